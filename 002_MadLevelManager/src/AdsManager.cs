@@ -30,7 +30,7 @@ public class AdsManager : MonoBehaviour {
 		}
 		DontDestroyOnLoad (this);
 		// The Mobile Ads SDK is initialized only for the Google Android build.
-		if (GamePlay.androidversion == AndroidVersion.Google) {
+		if (GamePlay.androidversion == AndroidVersion.GooglePlayVersion) {
 			MobileAds.Initialize ("ca-app-pub-0000000000000000~0000000000");
 		}
 	}

@@ -35,7 +35,7 @@ public class AskForRating : MonoBehaviour
 	{
 		if (Application.platform == RuntimePlatform.Android) {
 			/* If the platform is android, we display the rating dialog for each user platform */
-			if (GamePlay.androidversion == AndroidVersion.Google || GamePlay.androidversion == AndroidVersion.Amazon) {
+			if (GamePlay.androidversion == AndroidVersion.GooglePlayVersion || GamePlay.androidversion == AndroidVersion.KindleFireVersion) {
 				getUrlAndroidStore ();
 				NativeAndroidBridge.showDialogRate ("Mahjong Deluxe 3", Localization.getLocalizedString ("ratings"), androidUrlStore);
 			}

@@ -27,7 +27,7 @@ public class BackToMainMenu : MonoBehaviour {
         if (wasClicked)
         {
             wasClicked = false;
-            SoundEffect.Play(Sound.Click);
+            SoundEffect.Play(Sound.click);
             GameGUI.currentChoose = 0;
             TransitionManager.instance.LoadScene("MainMenu",true);
         }

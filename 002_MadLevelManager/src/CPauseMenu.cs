@@ -185,7 +185,7 @@ public class CPauseMenu : MonoBehaviour {
 		// transition.
 		GameGUI.gamePlaying = false;
 		
-		MusicEffect.Play(Music.menu);
+		MusicEffect.Play(Music.menumusic);
 		
 		// Theme 1 and 2 select their own scenes; any other stored value, including an unset key,
 		// uses the default scene.
@@ -263,7 +263,7 @@ public class CPauseMenu : MonoBehaviour {
 		
 		else 
 		{	
-			MusicEffect.Play(Music.game);
+			MusicEffect.Play(Music.gamemusic);
 			MusicButton.image.sprite = sprMusicOn;
 			MusicButton.spriteState = sstMusicOn;
 		}

@@ -93,7 +93,7 @@ public class CResultManager : MonoBehaviour
 		systemTwo.Stop();
 		
 		// Requests the interstitial early so it can be loaded before it is shown.
-		if(GamePlay.androidversion == AndroidVersion.GooglePlay)
+		if(GamePlay.androidversion == AndroidVersion.GooglePlayVersion)
 			AdsManager.Instance.RequestInterstitial();
 		
 		// LOCALIZATION
@@ -246,7 +246,7 @@ ImageFinalScoreText.sprite = Localization.getLocalizedSprite("resultsScreen_21")
 		// the saved best compare against the final score, not match points.
 		GameGUI.totalPoints = score;
 		
-		if(GamePlay.androidversion == AndroidVersion.GooglePlay)
+		if(GamePlay.androidversion == AndroidVersion.GooglePlayVersion)
 			FirebaseAnalytics.LogEvent("End_Game");
 
 		// Saving and star display happen only after the final score count finishes, about duration
@@ -307,7 +307,7 @@ ImageFinalScoreText.sprite = Localization.getLocalizedSprite("resultsScreen_21")
 
 		// This event is logged here and again when the final count ends, so each results screen
 		// sends it twice.
-		if(GamePlay.androidversion == AndroidVersion.GooglePlay)
+		if(GamePlay.androidversion == AndroidVersion.GooglePlayVersion)
 			FirebaseAnalytics.LogEvent("End_Game");
 	}
 
@@ -551,7 +551,7 @@ ImageFinalScoreText.sprite = Localization.getLocalizedSprite("resultsScreen_21")
 	{
 		if(GamePlay.isTesting)
 		{
-			if(GamePlay.androidversion == AndroidVersion.GooglePlay)
+			if(GamePlay.androidversion == AndroidVersion.GooglePlayVersion)
 				AdsManager.Instance.ShowAd();
 			
 			return;

@@ -82,8 +82,8 @@ public class ChangeThemeButton : MonoBehaviour {
         PlayerPrefs.SetInt("CurrentTheme", nextThemeId);
         PlayerPrefs.Save();
         MusicEffect.Instance._lastMusic = Music.None;
-        MusicEffect.Play(Music.Menu);
-        SoundEffect.Play(Sound.Click);
+        MusicEffect.Play(Music.menumusic);
+        SoundEffect.Play(Sound.click);
         TransitionManager.Instance.LoadScene(nextThemeScene, true);
         
     }

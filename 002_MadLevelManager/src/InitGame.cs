@@ -1,13 +1,16 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 
 /// <summary>
-/// Start and Update are empty, so this component does nothing.
+/// The start: the startGame scene's script marks the game as started and opens the main menu.
 /// </summary>
 public class InitGame : MonoBehaviour
 {
     void Start()
     {
+        GameGUI.started = true;
+        SceneManager.LoadScene("MainMenu");
     }
 
 

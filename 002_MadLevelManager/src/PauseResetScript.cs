@@ -28,7 +28,7 @@ public class PauseResetScript : MonoBehaviour
 			GameGUI.showWin = false;
 			// This receives 0 stars and isHighScore, which is always false here.
 			CResultManager.Instance.ShowResulManagerBox (isHighScore, GameGUI.starsWon);
-			SoundEffect.Play (Sound.Win);
+			SoundEffect.Play (Sound.win1);
 		}
 	
 		if(GameGUI.showLose){
@@ -41,7 +41,7 @@ public class PauseResetScript : MonoBehaviour
 			GameGUI.gameFinished = true;
 			GameGUI.showLose = false;
 			CResultManager.Instance.ShowResulManagerBox (isHighScore, GameGUI.starsWon);
-			SoundEffect.Play (Sound.Lose);
+			SoundEffect.Play (Sound.fail1);
 		}
 	}
 }

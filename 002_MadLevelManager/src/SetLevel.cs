@@ -26,7 +26,7 @@ public class SetLevel : MonoBehaviour
         }
 
         // Level music starts even when no arguments were passed.
-        MusicEffect.Play(Music.Music_Level);
+        MusicEffect.Play(Music.gamemusic);
     }
 
     // Update is called once per frame

@@ -9,7 +9,7 @@ public class SetPositionObjectScreen : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		if(GamePlay.androidversion == AndroidVersion.Google){
+		if(GamePlay.androidversion == AndroidVersion.GooglePlayVersion){
 
 			menuCamera = GameObject.Find("Main Camera").GetComponent<Camera>();
 

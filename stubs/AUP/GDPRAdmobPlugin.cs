@@ -1,0 +1,107 @@
+// Stand-in for the AUP consent plugin: the consent status and EU flag, and a consent form that closes with non-personalized ads.
+using System;
+
+namespace AUP
+{
+	public class GDPRAdmobPlugin
+	{
+		// 0: personalized, 1: non-personalized, 2: unknown.
+		public event Action<int, bool> OnConsentInfoUpdated;
+		public event Action<string> OnPrivacyURLMalformedError;
+		public event Action OnConsentFormLoaded;
+		public event Action OnConsentFormOpened;
+		public event Action<int, bool> OnConsentFormClosed;
+		public event Action<string> OnConsentFormError;
+		// Never raised: the consent information is always at hand.
+#pragma warning disable 0067
+		public event Action<string> OnFailedToUpdateConsentInfo;
+#pragma warning restore 0067
+
+		static GDPRAdmobPlugin instance;
+
+		int consentStatus = 2;
+		bool inEU;
+		bool formCreated;
+		bool formLoaded;
+
+		public static GDPRAdmobPlugin GetInstance()
+		{
+			if (instance == null) {
+				instance = new GDPRAdmobPlugin();
+			}
+			return instance;
+		}
+
+		public void SetDebug(int debug)
+		{
+		}
+
+		public void Init()
+		{
+		}
+
+		public void SetTestDevice(string deviceId)
+		{
+		}
+
+		public void SetToEU(bool isInEU)
+		{
+			inEU = isInEU;
+		}
+
+		public void CheckConsent(string[] publisherIds)
+		{
+			if (OnConsentInfoUpdated != null) {
+				OnConsentInfoUpdated(consentStatus, inEU);
+			}
+		}
+
+		public void CreateConsentForm(string privacyUrl, bool removeAdFreeOption)
+		{
+			Uri uri;
+			formLoaded = false;
+			formCreated = Uri.TryCreate(privacyUrl, UriKind.Absolute, out uri)
+				&& (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps);
+			if (!formCreated && OnPrivacyURLMalformedError != null) {
+				OnPrivacyURLMalformedError(privacyUrl);
+			}
+		}
+
+		public void LoadConsentForm()
+		{
+			if (!formCreated) {
+				FormError("consent form not created");
+				return;
+			}
+			formLoaded = true;
+			if (OnConsentFormLoaded != null) {
+				OnConsentFormLoaded();
+			}
+		}
+
+		// The form opens and closes at once with the non-personalized choice, which is kept.
+		public void ShowConsentForm()
+		{
+			if (!formLoaded) {
+				FormError("consent form not loaded");
+				return;
+			}
+			formCreated = false;
+			formLoaded = false;
+			if (OnConsentFormOpened != null) {
+				OnConsentFormOpened();
+			}
+			consentStatus = 1;
+			if (OnConsentFormClosed != null) {
+				OnConsentFormClosed(consentStatus, false);
+			}
+		}
+
+		void FormError(string error)
+		{
+			if (OnConsentFormError != null) {
+				OnConsentFormError(error);
+			}
+		}
+	}
+}

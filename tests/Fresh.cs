@@ -54,5 +54,55 @@ public abstract class Fresh : IDisposable
 			? Activator.CreateInstance(first.GetType(), true) : first;
 	}
 
+	// The game started as the player starts it, then the level select's icon for this level.
+	protected static void OpenLevel(int level)
+	{
+		Host.LoadFirstScene("startGame");
+		Steps(3);
+		GameGUI.globalChapter = 0;
+		GameGUI.globalLevel = level;
+		UnityEngine.SceneManagement.SceneManager.LoadScene("GameScene");
+		Steps(2);
+	}
+
+	protected static void Steps(int count)
+	{
+		for (int i = 0; i < count; i++) Host.Step();
+	}
+
+	// A player's click; the game drops clicks that come within 100 ms of the last one.
+	protected static void Click(GameObject tile)
+	{
+		System.Threading.Thread.Sleep(110);
+		Host.Click(tile);
+	}
+
+	protected static List<GameObject> Tiles()
+	{
+		List<GameObject> tiles = new List<GameObject>();
+		for (int i = 0; i < GameGUI.puzzletiles; i++)
+			if (GameGUI.arrayTilesInPuzzle[i] != null && GameGUI.arrayTilesInPuzzle[i].activeSelf) tiles.Add(GameGUI.arrayTilesInPuzzle[i]);
+		return tiles;
+	}
+
+	// Two open tiles of one kind, or null.
+	protected static GameObject[] OpenPair()
+	{
+		List<GameObject> open = Tiles().FindAll(GameGUI.gameGui.isTileOpen2d);
+		foreach (GameObject a in open)
+			foreach (GameObject b in open)
+				if (a != b && a.name == b.name) return new[] { a, b };
+		return null;
+	}
+
+	protected static void ClearBoard()
+	{
+		for (GameObject[] pair = OpenPair(); pair != null; pair = OpenPair())
+		{
+			Click(pair[0]);
+			Click(pair[1]);
+		}
+	}
+
 	public void Dispose() { File.Delete(prefs); }
 }

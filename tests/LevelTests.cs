@@ -1,0 +1,179 @@
+using System.Collections.Generic;
+using MadLevelManager;
+using UnityEngine;
+using Xunit;
+
+public class LevelTests : Fresh
+{
+	[Fact]
+	public void LevelLoadsScoresMatchesAndWinsWhenCleared()
+	{
+		OpenLevel(0);
+		Assert.Equal(10, GameGUI.puzzletiles);
+		Assert.Equal(1000, GameGUI.star1Points);
+		Assert.Equal("2:59", GameGUI.gameGui.timerText.text);
+		Host.Run(1f);
+		Assert.Equal("2:58", GameGUI.gameGui.timerText.text);
+		Assert.Equal(75, GameGUI.counter);
+
+		GameObject[] pair = OpenPair();
+		Click(pair[0]);
+		Click(pair[1]);
+		Assert.False(pair[0].activeSelf);
+		Assert.False(pair[1].activeSelf);
+		Assert.InRange(GameGUI.totalPoints, 170, 200);
+		Assert.NotNull(GameObject.Find(pair[0].name.Contains("bamboo") ? "BambooEffect(Clone)" : pair[0].name.Contains("circle") ? "CircleEffect(Clone)"
+			: pair[0].name.Contains("character") ? "CharacterEffect(Clone)" : "DragonEffect(Clone)"));
+
+		int before = GameGUI.totalPoints;
+		ClearBoard();
+		Assert.True(GameGUI.gameEnded_levelCompleted);
+		Assert.Equal(1000, GameGUI.completedBonus);
+		Assert.InRange(GameGUI.timeBonus, 17000, 17900);
+		Assert.Equal(GameGUI.totalPoints + GameGUI.completedBonus + GameGUI.timeBonus, GameGUI.finalScore);
+		Assert.True(GameGUI.totalPoints >= before + 4 * 100);
+	}
+
+	[Theory]
+	[InlineData(0f, 3)]
+	[InlineData(70f, 2)]
+	[InlineData(170f, 1)]
+	public void WinShowsResultsWithStarsByThresholdAndSavesTheBest(float wait, int stars)
+	{
+		OpenLevel(0);
+		Time.deltaTime = 0.5f;
+		Host.Run(wait);
+		Time.deltaTime = 0.02f;
+		ClearBoard();
+		Host.Run(2f);
+		CResultManager result = CResultManager.Instance;
+		Assert.True(result.PanelResult.activeSelf);
+		Assert.False(GameObject.Find("GameCamera") != null);
+		Assert.Equal(GameGUI.finalScore.ToString(), result.textFinalScore.text);
+		Assert.Equal(GameGUI.timeBonus.ToString(), result.textTimeBonus.text);
+		Assert.Equal(stars, GameGUI.starsWon);
+		Assert.Equal(stars == 3, result.ImageStar3.gameObject.activeSelf);
+		Assert.True(result.ImageStar1.gameObject.activeSelf);
+		Assert.Equal(GameGUI.finalScore, MadLevelProfile.GetLevelInteger("1-1", "score"));
+		Assert.True(result.ButtonNextLevel.gameObject.activeSelf);
+
+		result.ButtonNextLevel.onClick.Invoke();
+		Steps(3);
+		Assert.Equal(1, PlayerPrefs.GetInt("LastLevelPlayedWorld1"));
+		Assert.Equal(12, GameGUI.puzzletiles);
+	}
+
+	[Fact]
+	public void ClosedTileSleepsAndMismatchKeepsTheSecondSelected()
+	{
+		OpenLevel(0);
+		// The covered tile shows below and right of the one on top of it.
+		GameObject closed = Tiles().Find(t => !GameGUI.gameGui.isTileOpen2d(t));
+		Vector3 corner = Camera.main.WorldToScreenPoint(closed.transform.position + new Vector3(0.14f, -0.19f, 0f));
+		Input.mousePosition = new Vector3(corner.x, corner.y, 0f);
+		System.Threading.Thread.Sleep(110);
+		Input.SetMouseButton(0, true);
+		Steps(1);
+		Input.SetMouseButton(0, false);
+		Steps(1);
+		Assert.Equal(1, GameGUI.sleepingCounter);
+		Assert.NotNull(GameObject.Find("SleepEffect(Clone)"));
+		Assert.Null(GameGUI.selectedtile);
+
+		List<GameObject> open = Tiles().FindAll(GameGUI.gameGui.isTileOpen2d);
+		GameObject first = open[0], other = open.Find(t => t.name != first.name);
+		Click(first);
+		Click(other);
+		Assert.Same(other, GameGUI.selectedtile);
+		Assert.True(first.activeSelf && other.activeSelf);
+		Assert.Equal(0, GameGUI.totalPoints);
+	}
+
+	[Fact]
+	public void NoOpenPairLeftLosesTwoSecondsLater()
+	{
+		// Six tiles: after the open pair goes, each of the last two open tiles covers the other's twin.
+		Resources.Register("Puzzles/1", new TextAsset("tile=0|0|0|0\ntile=2|0|0|0\ntile=4|0|0|1\ntile=6|0|0|1\ntile=8|0|0|2\ntile=10|0|0|2\n"));
+		OpenLevel(0);
+		int[,] layout = { { 0, 0, 0 }, { 4, 0, 0 }, { 2, 0, 1 }, { 6, 0, 0 }, { 2, 0, 0 }, { 6, 0, 1 } };
+		for (int i = 0; i < 6; i++)
+		{
+			TilesScript ts = GameGUI.arrayTilesInPuzzle[i].GetComponent<TilesScript>();
+			ts.row = layout[i, 0];
+			ts.column = layout[i, 1];
+			ts.depth = layout[i, 2];
+		}
+		Click(GameGUI.arrayTilesInPuzzle[0]);
+		Click(GameGUI.arrayTilesInPuzzle[1]);
+		Assert.False(GameGUI.gameEnded_noMoreMatches);
+		Host.Run(1.9f);
+		Assert.False(GameGUI.gameEnded_noMoreMatches);
+		Host.Run(0.2f);
+		Assert.True(GameGUI.gameEnded_noMoreMatches);
+		Assert.Equal(GameGUI.totalPoints, GameGUI.finalScore);
+	}
+
+	[Fact]
+	public void TimerRunningOutLoses()
+	{
+		OpenLevel(0);
+		Time.deltaTime = 0.5f;
+		Host.Run(179f);
+		Assert.False(GameGUI.gameFinished);
+		Host.Run(2f);
+		Assert.True(GameGUI.gameEnded_timeRanOut);
+		Assert.True(GameGUI.gameFinished);
+		Assert.Equal("0:00", GameGUI.gameGui.timerText.text);
+		Assert.Equal(0, GameGUI.timeBonus);
+	}
+
+	[Fact]
+	public void SameSeedSameShuffleWithAnOpenPairAndNoTileOnItsTwin()
+	{
+		GameGUI.skillzRandomSeed = 1234;
+		OpenLevel(1);
+		string first = Layout();
+		Assert.NotNull(OpenPair());
+		foreach (GameObject tile in Tiles())
+			Assert.False(GameGUI.gameGui.isTileAboveItself2d(tile));
+
+		CPauseMenu.Instance.ReplayButton_Press();
+		GameGUI.skillzRandomSeed = 1234;
+		Steps(3);
+		Assert.Equal(first, Layout());
+	}
+
+	static string Layout()
+	{
+		List<string> cells = new List<string>();
+		foreach (GameObject tile in Tiles())
+		{
+			TilesScript ts = tile.GetComponent<TilesScript>();
+			cells.Add(tile.name + "@" + ts.row + "," + ts.column + "," + ts.depth);
+		}
+		return string.Join(" ", cells);
+	}
+
+	[Fact]
+	public void WorseScoreSavesNothing()
+	{
+		MadLevelProfile.SetLevelInteger("1-1", "score", 99999);
+		MadLevelProfile.Save();
+		OpenLevel(0);
+		ClearBoard();
+		Host.Run(2f);
+		Assert.Equal(3, GameGUI.starsWon);
+		Assert.Equal(99999, MadLevelProfile.GetLevelInteger("1-1", "score"));
+	}
+
+	[Fact]
+	public void NextLevelHiddenAfterTheLastLevel()
+	{
+		Resources.Register("Puzzles/80", Resources.Load<TextAsset>("Puzzles/1"));
+		OpenLevel(79);
+		ClearBoard();
+		Host.Run(2f);
+		Assert.True(CResultManager.Instance.ButtonReload.gameObject.activeSelf);
+		Assert.False(CResultManager.Instance.ButtonNextLevel.gameObject.activeSelf);
+	}
+}

@@ -13,7 +13,10 @@ public abstract class Fresh : IDisposable
 {
 	readonly string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
 
-	protected Fresh()
+	protected Fresh() { Restart(); }
+
+	// A new run of the player on this machine: only what the prefs file holds is left.
+	protected void Restart()
 	{
 		ResetStatics(typeof(GameGUI).Assembly);
 		ResetStatics(typeof(Host).Assembly);

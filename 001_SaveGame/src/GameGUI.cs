@@ -570,10 +570,11 @@ public class GameGUI : MonoBehaviour
 	}
 
 	public void OnApplicationPause(bool paused) {
-		// When the app goes to the background mid-game, the pause screen is requested so play does
+		// When the app goes to the background mid-game, the pause screen comes up so play does
 		// not run on unattended.
 		if (gamePlaying && !gamePaused) {
 				escPaused = true;
+				CPauseMenu.Instance.PauseGame();
 		}
 	}
 	

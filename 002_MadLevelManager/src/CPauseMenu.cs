@@ -330,17 +330,15 @@ public class CPauseMenu : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Flips the paused flag, then shows the menu only when it becomes paused and the panel is
-	/// inactive; every other case hides it.
+	/// Flips the paused flag, then shows the menu when it becomes paused and hides it when it
+	/// resumes.
 	/// </summary>
 	public void PauseGame()
 	{	
 
 		GameGUI.gamePaused = !GameGUI.gamePaused;
 		
-		// Because hiding leaves the panel active, a second pause after a hide takes the else
-		// branch and hides again while gamePaused is true.
-		if(!PanelButtons.activeSelf && GameGUI.gamePaused)
+		if(GameGUI.gamePaused)
 		{
 			ShowMenuButtons();
 			currSelection = 0;

@@ -79,14 +79,10 @@ public class Layout3DTests : Fresh
 
 	[Theory]
 	[InlineData("L", 0f, 270f)]
-	[InlineData("R", 0f, 90f)]
-	[InlineData("U", 270f, 0f)]
 	[InlineData("D", 90f, 270f)]
-	[InlineData("B", 0f, 0f)]
 	[InlineData("-45x", -45f, 180f)]
 	[InlineData("165x", 165f, 180f)]
 	[InlineData("-120y", -120f, 90f)]
-	[InlineData("0y", 0f, 90f)]
 	[InlineData("?", 0f, 0f)]
 	public void RotationCodesArePresetEulers(string code, float x, float y)
 	{

@@ -33,7 +33,6 @@ public class SetPositionObjectScreen : MonoBehaviour {
 	        this.gameObject.transform.position = screenLimit;
 		}else{
 			// Outside the Google build the object is removed entirely.
-			enabled = false; // no camera: no Update in the frame before it goes
 			Destroy(this.gameObject);
 		}
 	

@@ -359,8 +359,9 @@ namespace UnityEngine
 			}
 			catch (TargetInvocationException e)
 			{
-				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-				throw;
+				// As in Unity, a script's exception is logged and the player goes on.
+				Debug.LogError(e.InnerException);
+				return;
 			}
 			if (result is IEnumerator routine && b is MonoBehaviour mb) StartCoroutine(mb, routine, null);
 		}

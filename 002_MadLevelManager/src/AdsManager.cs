@@ -29,6 +29,7 @@ public class AdsManager : MonoBehaviour {
 			instance = this;
 		}
 		DontDestroyOnLoad (this);
+		AppLovin.SetUnityAdListener (gameObject.name);
 		// The Mobile Ads SDK is initialized only for the Google Android build.
 		if (GamePlay.androidversion == AndroidVersion.GooglePlayVersion) {
 			MobileAds.Initialize ("ca-app-pub-0000000000000000~0000000000");

@@ -44,7 +44,13 @@ public class AskForRating : MonoBehaviour
 
 	private void getUrlAndroidStore ()
 	{
-		return;
+		if (GamePlay.androidversion == AndroidVersion.KindleFireVersion) {
+			androidUrlStore = "amzn://apps/android?p=" + Application.identifier;
+		} else if (GamePlay.androidversion == AndroidVersion.NookVersion) {
+			androidUrlStore = "https://www.barnesandnoble.com/s/" + Application.identifier;
+		} else {
+			androidUrlStore = "market://details?id=" + Application.identifier;
+		}
 	}
 
 	public void DelayShowRateDialog (string index)

@@ -252,6 +252,7 @@ ImageFinalScoreText.sprite = Localization.getLocalizedSprite("resultsScreen_21")
 		// Saving and star display happen only after the final score count finishes, about duration
 		// seconds after the screen opens.
 		SaveScore();
+		ShowAd();
 	}
 	
 	

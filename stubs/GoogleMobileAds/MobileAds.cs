@@ -3,8 +3,12 @@ namespace GoogleMobileAds.Api
 {
 	public static class MobileAds
 	{
+		// The app id the SDK was started with (null until started).
+		public static string startedAppId;
+
 		public static void Initialize(string appId)
 		{
+			startedAppId = appId;
 		}
 	}
 }

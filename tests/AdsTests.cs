@@ -68,6 +68,7 @@ public class AdsTests : Fresh, IDisposable
 		Assert.True(GameGUI.SecondsSinceLastInterstitial() < 5);
 		Assert.False(RatingDialogShown());
 		Assert.Equal(13000, MadLevelManager.MadLevelProfile.GetLevelInteger("1-5", "score"));
+		Assert.NotNull(CResultManager.Instance.ImageMatchPointsText.sprite);
 	}
 
 	[Fact]

@@ -38,6 +38,20 @@ public static class Scenes
 	static void MainMenuScene()
 	{
 		new GameObject("MainMenu").AddComponent<MainMenu>();
+		PrivacyAndConsent();
+	}
+
+	// The main menu's privacy notice and its privacy and consent buttons.
+	static void PrivacyAndConsent()
+	{
+		GameObject notice = new GameObject("PrivacyPolicy");
+		notice.AddComponent<Text>();
+		new GameObject("PrivacyPolicyScript").AddComponent<PrivacyPolicyScript>().privacyText = notice;
+		GDPRController gdpr = new GameObject("GDPRController").AddComponent<GDPRController>();
+		gdpr.btnPrivacy = new GameObject("ButtonPrivacy").AddComponent<Button>();
+		gdpr.btnPrivacy.onClick.AddListener(gdpr.ClickPrivacyLink);
+		gdpr.btnConsent = new GameObject("ButtonConsent").AddComponent<Button>();
+		gdpr.btnConsent.onClick.AddListener(gdpr.ClickShowConsent);
 	}
 
 	// The tile kinds that the puzzle files index, named as GameGUI and TilesScript read them.

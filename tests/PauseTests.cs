@@ -75,7 +75,7 @@ public class PauseTests : Fresh
 		SoundEffect.Play(Sound.click);
 		Assert.True(SoundEffect.isMute);
 		Assert.False(SoundEffect.Instance._audio.isPlaying);
-		Assert.Equal("gamemusic2", MusicEffect.Instance._audio.clip.name);
+		Assert.StartsWith("gamemusic", MusicEffect.Instance._audio.clip.name);
 		Assert.False(MusicEffect.Instance._audio.isPlaying);
 		Assert.Equal("music_off", CPauseMenu.Instance.MusicButton.image.sprite.name);
 

@@ -1,0 +1,178 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+public class GamepadTests : Fresh
+{
+	Transform pivot;
+	Camera cam;
+	CJoystickCursor cursor;
+	CJoystickCursor3D cursor3D;
+	CMenuCursor menuCursor;
+	GameObject xboxEvents, psEvents, pauseButton, consoleButton;
+	ButtonsPopup popupButton;
+	readonly Sprite normal = new Sprite(), pressed = new Sprite();
+	readonly Texture normalTexture = new Texture(), pressedTexture = new Texture();
+
+	// The console objects of the game and menu scenes: the 2D cursor with its orthographic game
+	// camera, the 3D canvas cursor with the camera pivot and pinch zoom, the menu cursor, the pad
+	// support with its event systems, a console button and a popup button.
+	void Build(bool console, params string[] pads)
+	{
+		GamePlay.isConsole = console;
+		Input.SetJoystickNames(pads);
+		GameObject gameCamera = new GameObject("GameCamera");
+		gameCamera.transform.position = new Vector3(0f, 0f, -10f);
+		Camera camera2D = gameCamera.AddComponent<Camera>();
+		camera2D.orthographic = true;
+		cursor = NewCursor("Cursor").AddComponent<CJoystickCursor>();
+		menuCursor = NewCursor("MenuCursor").AddComponent<CMenuCursor>();
+		cursor.gameCamera = camera2D;
+		cursor.spriteNormal = menuCursor.spriteNormal = normal;
+		cursor.spritePressed = menuCursor.spritePressed = pressed;
+
+		pivot = new GameObject("CameraPivot").transform;
+		GameObject main = new GameObject("Main Camera");
+		main.tag = "MainCamera";
+		main.transform.parent = pivot;
+		cam = main.AddComponent<Camera>();
+		cam.fieldOfView = GameGUI.originalFOV;
+		new GameObject("EasyTouch").AddComponent<EasyTouch>();
+		new GameObject("Pinch").AddComponent<Pinch>();
+		GameObject canvas = new GameObject("CanvasJoystick");
+		canvas.AddComponent<RectTransform>().sizeDelta = new Vector2(1280f, 720f);
+		GameObject c3 = new GameObject("Cursor3D");
+		c3.AddComponent<RectTransform>();
+		c3.AddComponent<RawImage>();
+		cursor3D = c3.AddComponent<CJoystickCursor3D>();
+		cursor3D.CanvasJoystick = canvas.AddComponent<Canvas>();
+		cursor3D.cameraPivot = pivot;
+		cursor3D.textureNormal = normalTexture;
+		cursor3D.texturePressed = pressedTexture;
+
+		menuCursor.gameCamera = cam;
+
+		JSupport support = new GameObject("JSupport").AddComponent<JSupport>();
+		xboxEvents = new GameObject("EventSystemXbox");
+		psEvents = new GameObject("EventSystemPS");
+		foreach (GameObject es in new[] { xboxEvents, psEvents })
+		{
+			es.SetActive(false);
+			es.AddComponent<EventSystem>();
+		}
+		support.esXboxController = xboxEvents.GetComponent<EventSystem>();
+		support.esPsController = psEvents.GetComponent<EventSystem>();
+		pauseButton = new GameObject("PauseButton");
+		support.PauseButton = pauseButton.AddComponent<Button>();
+
+		consoleButton = new GameObject("ConsoleButton");
+		consoleButton.AddComponent<SpriteRenderer>();
+		consoleButton.AddComponent<ConsoleButtonInit>();
+		GameObject popup = new GameObject("PopupButton");
+		popup.AddComponent<SpriteRenderer>();
+		popupButton = popup.AddComponent<ButtonsPopup>();
+		popupButton.sprites = new[] { normal, new Sprite(), pressed };
+		popupButton.actionButton = KeyCode.JoystickButton0;
+		Host.Step();
+	}
+
+	GameObject NewCursor(string name)
+	{
+		GameObject go = new GameObject(name);
+		SpriteRenderer sr = go.AddComponent<SpriteRenderer>();
+		sr.sprite = normal;
+		return go;
+	}
+
+	void Hold(string axis, float value, float seconds)
+	{
+		Input.SetAxis(axis, value);
+		Input.SetAxis(axis.Replace("_Joystick", ""), value);
+		Host.Run(seconds);
+		Input.SetAxis(axis, 0f);
+	}
+
+	[Fact]
+	public void PadMovesCursorsTurnsPivotZoomsAndPresses()
+	{
+		Build(true, "Controller (XBOX 360 For Windows)");
+		Input.SetAxis("Horizontal_Joystick", 1f);
+		Input.SetAxis("Horizontal", 1f);
+		Input.SetAxis("R_Joystick_H", 1f);
+		Input.SetAxis("RT_Xbox", 1f);
+		Input.SetButton("Submit", true);
+		Input.SetKey(KeyCode.JoystickButton0, true);
+		Host.Step();
+		Assert.Equal(8f * 0.02f, cursor.transform.position.x, 4);
+		Assert.Equal(90f * 0.02f, cursor3D.transform.position.x, 4);
+		Assert.Equal(9f * 0.02f, menuCursor.transform.position.x, 4);
+		Assert.Equal(180f * 0.02f * 2.2f, pivot.eulerAngles.y, 3);
+		Assert.Equal(GameGUI.originalFOV - 1.5f, cam.fieldOfView, 3);
+		Assert.Same(pressed, cursor.GetComponent<SpriteRenderer>().sprite);
+		Assert.Same(pressed, menuCursor.GetComponent<SpriteRenderer>().sprite);
+		Assert.Same(pressedTexture, cursor3D.GetComponent<RawImage>().texture);
+		Assert.Same(pressed, popupButton.GetComponent<SpriteRenderer>().sprite);
+		Input.SetButton("Submit", false);
+		Host.Step();
+		Assert.Same(normal, cursor.GetComponent<SpriteRenderer>().sprite);
+		Assert.Same(normal, menuCursor.GetComponent<SpriteRenderer>().sprite);
+		Assert.Same(normalTexture, cursor3D.GetComponent<RawImage>().texture);
+	}
+
+	[Fact]
+	public void CursorsStayWithinTheScreen()
+	{
+		Build(true, "Wireless Controller");
+		menuCursor.transform.position = new Vector3(635f, 355f, 0f);
+		foreach (KeyCode key in new[] { KeyCode.H, KeyCode.T, KeyCode.RightArrow, KeyCode.UpArrow }) Input.SetKey(key, true);
+		Hold("Horizontal_Joystick", 1f, 15f);
+		Hold("Vertical_Joystick", 1f, 10f);
+		// Each stops once past its edge: the game camera's view (5 high, 16:9), the canvas (1280
+		// by 720) and, for the menu, the screen at the depth where a unit is a pixel.
+		Assert.InRange(cursor.transform.position.x, 8.89f, 8.89f + 0.16f);
+		Assert.InRange(cursor.transform.position.y, 5f, 5f + 0.16f);
+		Assert.InRange(cursor3D.transform.position.x, 1280f, 1280f + 1.8f);
+		Assert.InRange(cursor3D.transform.position.y, 720f, 720f + 1.8f);
+		Assert.InRange(menuCursor.transform.position.x, 640f, 640f + 0.18f);
+		Assert.InRange(menuCursor.transform.position.y, 360f, 360f + 0.18f);
+		foreach (KeyCode key in new[] { KeyCode.H, KeyCode.T, KeyCode.RightArrow, KeyCode.UpArrow }) Input.SetKey(key, false);
+		Hold("Horizontal_Joystick", -1f, 15f);
+		Hold("Vertical_Joystick", -1f, 10f);
+		Assert.InRange(cursor.transform.position.x, -8.89f - 0.16f, -8.89f);
+		Assert.InRange(cursor3D.transform.position.x, -1.8f, 0f);
+		Assert.InRange(cursor3D.transform.position.y, -1.8f, 0f);
+	}
+
+	// Names with the Xbox text after their first letter, and unknown ones, take the Xbox mapping;
+	// the PlayStation pads go by their exact names; with no name no pad is detected.
+	[Theory]
+	[InlineData("Controller (XBOX ONE For Windows)", true, true)]
+	[InlineData("Wireless Controller", false, true)]
+	[InlineData("Generic USB Gamepad", true, true)]
+	[InlineData("", false, false)]
+	public void PadKindComesFromItsName(string pad, bool xbox, bool detected)
+	{
+		Build(true, pad);
+		Assert.Equal(xbox, xboxEvents.activeSelf);
+		Assert.Equal(!xbox, psEvents.activeSelf);
+		Assert.Equal(detected, ConsoleButtonInit.IsControllerDetected);
+		Assert.False(pauseButton.activeSelf);
+	}
+
+	[Fact]
+	public void OffConsoleCursorsAndConsoleButtonsGoAway()
+	{
+		Build(false, "Wireless Controller");
+		Assert.False(cursor.gameObject.activeSelf);
+		Assert.False(cursor3D.gameObject.activeSelf);
+		Assert.False(menuCursor.gameObject.activeSelf);
+		Assert.True(consoleButton == null);
+		Assert.True(xboxEvents.activeSelf);
+		Assert.True(pauseButton.activeSelf);
+		Assert.False(ConsoleButtonInit.IsControllerDetected);
+		Input.SetKey(KeyCode.JoystickButton0, true);
+		Host.Step();
+		Assert.Null(popupButton.GetComponent<SpriteRenderer>().sprite);
+	}
+}

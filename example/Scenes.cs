@@ -147,6 +147,26 @@ public static class Scenes
 		result.systemThree = Ui("ParticlesThree", panel).AddComponent<ParticleSystem>();
 		result.systemFour = Ui("ParticlesFour", panel).AddComponent<ParticleSystem>();
 		panel.SetActive(false);
+
+		// The pad's parts: the cursor whose place TilesScript's Submit clicks (it hides itself off
+		// console), and the pad support with its two event systems and the pause button it hides.
+		GameObject cursor = new GameObject("JoystickCursor");
+		cursor.AddComponent<SpriteRenderer>();
+		CJoystickCursor joystickCursor = cursor.AddComponent<CJoystickCursor>();
+		joystickCursor.gameCamera = gameCamera.GetComponent<Camera>();
+		joystickCursor.spriteNormal = new Sprite { name = "cursor" };
+		joystickCursor.spritePressed = new Sprite { name = "cursor_pressed" };
+		JSupport support = new GameObject("JSupport").AddComponent<JSupport>();
+		support.esXboxController = Inactive("EventSystemXbox").AddComponent<EventSystem>();
+		support.esPsController = Inactive("EventSystemPS").AddComponent<EventSystem>();
+		support.PauseButton = pause.PauseButton;
+	}
+
+	static GameObject Inactive(string name)
+	{
+		GameObject go = new GameObject(name);
+		go.SetActive(false);
+		return go;
 	}
 
 	static GameObject Camera(string name, bool orthographic)

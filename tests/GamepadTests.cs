@@ -12,6 +12,7 @@ public class GamepadTests : Fresh
 	CMenuCursor menuCursor;
 	GameObject xboxEvents, psEvents, pauseButton, consoleButton;
 	ButtonsPopup popupButton;
+	Text axisText;
 	readonly Sprite normal = new Sprite(), pressed = new Sprite();
 	readonly Texture normalTexture = new Texture(), pressedTexture = new Texture();
 
@@ -74,6 +75,9 @@ public class GamepadTests : Fresh
 		popupButton = popup.AddComponent<ButtonsPopup>();
 		popupButton.sprites = new[] { normal, new Sprite(), pressed };
 		popupButton.actionButton = KeyCode.JoystickButton0;
+		GameObject dj = new GameObject("AxisText");
+		axisText = dj.AddComponent<Text>();
+		dj.AddComponent<DJScript>();
 		Host.Step();
 	}
 
@@ -113,11 +117,59 @@ public class GamepadTests : Fresh
 		Assert.Same(pressed, menuCursor.GetComponent<SpriteRenderer>().sprite);
 		Assert.Same(pressedTexture, cursor3D.GetComponent<RawImage>().texture);
 		Assert.Same(pressed, popupButton.GetComponent<SpriteRenderer>().sprite);
+		Assert.Equal("1", axisText.text);
 		Input.SetButton("Submit", false);
 		Host.Step();
 		Assert.Same(normal, cursor.GetComponent<SpriteRenderer>().sprite);
 		Assert.Same(normal, menuCursor.GetComponent<SpriteRenderer>().sprite);
 		Assert.Same(normalTexture, cursor3D.GetComponent<RawImage>().texture);
+	}
+
+	// In the game the pad's arrows bring the cursor onto a tile and Submit clicks it; Start pauses.
+	[Fact]
+	public void SubmitClicksTheTileUnderTheCursorAndStartPauses()
+	{
+		GamePlay.isConsole = true;
+		Input.SetJoystickNames("Controller (XBOX 360 For Windows)");
+		OpenLevel(0);
+		GameObject[] pair = OpenPair();
+		foreach (GameObject tile in pair)
+		{
+			MoveOnto(tile);
+			System.Threading.Thread.Sleep(110);
+			Input.SetButton("Submit", true);
+			Host.Step();
+			Input.SetButton("Submit", false);
+			Host.Step();
+		}
+		Assert.False(pair[0].activeSelf || pair[1].activeSelf);
+		Assert.True(GameGUI.totalPoints > 0);
+
+		foreach (bool paused in new[] { true, false })
+		{
+			Input.SetKey(KeyCode.JoystickButton7, true);
+			Host.Step();
+			Input.SetKey(KeyCode.JoystickButton7, false);
+			Steps(2);
+			Assert.Equal(paused, GameGUI.gamePaused);
+			Assert.Equal(paused, CPauseMenu.Instance.lblScore.gameObject.activeSelf);
+			Assert.Equal(!paused, CJoystickCursor.Instance.isVisible);
+		}
+	}
+
+	static void MoveOnto(GameObject tile)
+	{
+		Transform cursor = CJoystickCursor.Instance.transform;
+		for (int i = 0; i < 500; i++)
+		{
+			Vector3 d = tile.transform.position - cursor.position;
+			Input.SetKey(KeyCode.RightArrow, d.x > 0.08f);
+			Input.SetKey(KeyCode.LeftArrow, d.x < -0.08f);
+			Input.SetKey(KeyCode.UpArrow, d.y > 0.08f);
+			Input.SetKey(KeyCode.DownArrow, d.y < -0.08f);
+			if (!Input.anyKey) return;
+			Host.Step();
+		}
 	}
 
 	[Fact]

@@ -55,37 +55,28 @@ public class GamepadTests : Fresh
 		menuCursor.gameCamera = cam;
 
 		JSupport support = new GameObject("JSupport").AddComponent<JSupport>();
-		xboxEvents = new GameObject("EventSystemXbox");
-		psEvents = new GameObject("EventSystemPS");
-		foreach (GameObject es in new[] { xboxEvents, psEvents })
-		{
-			es.SetActive(false);
-			es.AddComponent<EventSystem>();
-		}
-		support.esXboxController = xboxEvents.GetComponent<EventSystem>();
-		support.esPsController = psEvents.GetComponent<EventSystem>();
+		support.esXboxController = (xboxEvents = new GameObject("EventSystemXbox")).AddComponent<EventSystem>();
+		support.esPsController = (psEvents = new GameObject("EventSystemPS")).AddComponent<EventSystem>();
+		xboxEvents.SetActive(false);
+		psEvents.SetActive(false);
 		pauseButton = new GameObject("PauseButton");
 		support.PauseButton = pauseButton.AddComponent<Button>();
 
 		consoleButton = new GameObject("ConsoleButton");
 		consoleButton.AddComponent<SpriteRenderer>();
 		consoleButton.AddComponent<ConsoleButtonInit>();
-		GameObject popup = new GameObject("PopupButton");
-		popup.AddComponent<SpriteRenderer>();
-		popupButton = popup.AddComponent<ButtonsPopup>();
+		popupButton = NewCursor("PopupButton").AddComponent<ButtonsPopup>();
 		popupButton.sprites = new[] { normal, new Sprite(), pressed };
 		popupButton.actionButton = KeyCode.JoystickButton0;
-		GameObject dj = new GameObject("AxisText");
-		axisText = dj.AddComponent<Text>();
-		dj.AddComponent<DJScript>();
+		axisText = new GameObject("AxisText").AddComponent<Text>();
+		axisText.gameObject.AddComponent<DJScript>();
 		Host.Step();
 	}
 
 	GameObject NewCursor(string name)
 	{
 		GameObject go = new GameObject(name);
-		SpriteRenderer sr = go.AddComponent<SpriteRenderer>();
-		sr.sprite = normal;
+		go.AddComponent<SpriteRenderer>().sprite = normal;
 		return go;
 	}
 
@@ -225,6 +216,6 @@ public class GamepadTests : Fresh
 		Assert.False(ConsoleButtonInit.IsControllerDetected);
 		Input.SetKey(KeyCode.JoystickButton0, true);
 		Host.Step();
-		Assert.Null(popupButton.GetComponent<SpriteRenderer>().sprite);
+		Assert.Same(normal, popupButton.GetComponent<SpriteRenderer>().sprite);
 	}
 }

@@ -13,9 +13,13 @@ public static class Program
 		StepUntil(() => SceneManager.GetActiveScene().name == "MainMenu");
 		Host.Step();
 
-		// The level select's icon for level 1 opens the game scene.
-		GameGUI.globalChapter = 0;
-		GameGUI.globalLevel = 0;
+		// Return on the main menu opens the level select at chapter 1, level 1; its icon for level 1
+		// opens the game scene.
+		Input.SetKey(KeyCode.Return, true);
+		Host.Step();
+		Input.SetKey(KeyCode.Return, false);
+		StepUntil(() => SceneManager.GetActiveScene().name == "LevelsScene");
+		Host.Step();
 		SceneManager.LoadScene("GameScene");
 		StepUntil(() => SceneManager.GetActiveScene().name == "GameScene");
 		Host.Step();

@@ -15,22 +15,7 @@ public class AdsTests : Fresh, IDisposable
 	{
 		Console.SetOut(log);
 		Application.platform = RuntimePlatform.Android;
-		// A results screen of the tests' own: CResultManager with each object it is handed.
-		Host.RegisterScene("Results", () => {
-			CResultManager results = new GameObject("ResultManager").AddComponent<CResultManager>();
-			foreach (FieldInfo f in typeof(CResultManager).GetFields(BindingFlags.Public | BindingFlags.Instance))
-				if (f.FieldType == typeof(GameObject)) f.SetValue(results, new GameObject(f.Name));
-				else if (typeof(Component).IsAssignableFrom(f.FieldType)) {
-					GameObject go = new GameObject(f.Name);
-					go.AddComponent<Animator>();
-					f.SetValue(results, go.AddComponent(f.FieldType));
-				}
-		});
-		GameGUI.globalChapter = 0;
-		GameGUI.globalLevel = 4;
-		GameGUI.star1Points = 1000;
-		GameGUI.star2Points = 12500;
-		GameGUI.star3Points = 15000;
+		Resources.Register("Puzzles/5", Resources.Load<TextAsset>("Puzzles/1"));
 	}
 
 	void IDisposable.Dispose()
@@ -39,15 +24,14 @@ public class AdsTests : Fresh, IDisposable
 		Dispose();
 	}
 
-	// The start, then a finished level's results screen counting up to the final score.
-	void StartAndFinishLevel(int finalScore)
+	// The start, then a level (5 unless said) cleared fast (three stars) or slowly (two), and its results screen.
+	void StartAndFinishLevel(bool threeStars, int level = 4)
 	{
-		Host.LoadFirstScene("startGame");
-		Host.Run(0.1f);
-		SceneManager.LoadScene("Results");
-		Host.Step();
-		GameGUI.finalScore = finalScore;
-		CResultManager.Instance.ShowResulManagerBox(false, 0);
+		OpenLevel(level);
+		Time.deltaTime = 0.5f;
+		Host.Run(threeStars ? 0f : 70f);
+		Time.deltaTime = 0.02f;
+		ClearBoard();
 		Host.Run(2f);
 	}
 
@@ -61,13 +45,13 @@ public class AdsTests : Fresh, IDisposable
 	[Fact]
 	public void AfterTheResultsScreenTheInterstitialShows()
 	{
-		StartAndFinishLevel(13000);
+		StartAndFinishLevel(false);
 		Assert.Equal("ca-app-pub-0000000000000000~0000000000", MobileAds.startedAppId);
 		Assert.NotNull(Interstitial().Request);
 		Assert.False(Interstitial().IsLoaded());
 		Assert.True(GameGUI.SecondsSinceLastInterstitial() < 5);
 		Assert.False(RatingDialogShown());
-		Assert.Equal(13000, MadLevelManager.MadLevelProfile.GetLevelInteger("1-5", "score"));
+		Assert.Equal(GameGUI.finalScore, MadLevelManager.MadLevelProfile.GetLevelInteger("1-5", "score"));
 		Assert.NotNull(CResultManager.Instance.ImageMatchPointsText.sprite);
 	}
 
@@ -75,7 +59,7 @@ public class AdsTests : Fresh, IDisposable
 	public void TheFifthThreeStarWinAsksForARatingWithTheStoreAddress()
 	{
 		PlayerPrefs.SetInt("Review3StarGamesWon", 4);
-		StartAndFinishLevel(16000);
+		StartAndFinishLevel(true);
 		Assert.True(RatingDialogShown());
 		Assert.Contains("market://details?id=com.example.mahjong", log.ToString());
 		Assert.True(Interstitial().IsLoaded());
@@ -90,7 +74,7 @@ public class AdsTests : Fresh, IDisposable
 	public void TheFourthOrSixthThreeStarWinShowsTheAdInstead(int threeStarWinsBefore)
 	{
 		PlayerPrefs.SetInt("Review3StarGamesWon", threeStarWinsBefore);
-		StartAndFinishLevel(16000);
+		StartAndFinishLevel(true);
 		Assert.False(RatingDialogShown());
 		Assert.False(Interstitial().IsLoaded());
 		Assert.Equal(threeStarWinsBefore + 1, PlayerPrefs.GetInt("Review3StarGamesWon"));
@@ -116,8 +100,7 @@ public class AdsTests : Fresh, IDisposable
 	public void AnAdShowsAtMostOnceIn180SecondsAndNotAfterLevelOne(int secondsSinceLastAd, int level, bool shown)
 	{
 		GameGUI.lastInterstitialTime = GameGUI.GetCurrentTime() - secondsSinceLastAd;
-		GameGUI.globalLevel = level;
-		StartAndFinishLevel(13000);
+		StartAndFinishLevel(false, level);
 		Assert.Equal(shown, !Interstitial().IsLoaded());
 	}
 
@@ -144,13 +127,9 @@ public class AdsTests : Fresh, IDisposable
 	[InlineData(true)]
 	public void AnAppLovinAdPausesAndResumesTheMusic(bool muted)
 	{
-		GameObject prefab = Host.Asset("MusicEffect");
-		prefab.AddComponent<AudioSource>();
-		prefab.AddComponent<MusicEffect>();
-		Resources.Register("MusicEffect", prefab);
 		SaveGame.SaveGameManager.SetInt("MusicOn", muted ? 1 : 0);
 		AppLovin.PreloadInterstitial();
-		StartAndFinishLevel(13000);
+		StartAndFinishLevel(false);
 		Assert.Contains("AppLovin Ad", log.ToString());
 		Assert.Equal(!muted, MusicEffect.Instance._audio.isPlaying);
 		Assert.True(AppLovin.HasPreloadedInterstitial());

@@ -12,21 +12,18 @@ namespace MadLevelManager
 
 		// level + "\t" + property -> value; properties are "int:<name>", "bool:<name>" and "completed".
 		static Dictionary<string, string> values;
-		static string loadedText;
-		static bool unsaved;
 
+		// Read from PlayerPrefs at the first use.
 		static Dictionary<string, string> Values {
 			get {
-				string text = PlayerPrefs.GetString(PrefsKey);
-				if (values == null || (!unsaved && text != loadedText)) {
+				if (values == null) {
 					values = new Dictionary<string, string>();
-					foreach (string line in (text ?? "").Split('\n')) {
+					foreach (string line in PlayerPrefs.GetString(PrefsKey).Split('\n')) {
 						string[] parts = line.Split('\t');
 						if (parts.Length == 3) {
 							values[parts[0] + "\t" + parts[1]] = parts[2];
 						}
 					}
-					loadedText = text;
 				}
 				return values;
 			}
@@ -35,7 +32,6 @@ namespace MadLevelManager
 		static void Set(string levelName, string property, string value)
 		{
 			Values[levelName + "\t" + property] = value;
-			unsaved = true;
 		}
 
 		public static int GetLevelInteger(string levelName, string property)
@@ -66,7 +62,6 @@ namespace MadLevelManager
 		public static void Reset()
 		{
 			Values.Clear();
-			unsaved = true;
 		}
 
 		public static void Save()
@@ -75,9 +70,7 @@ namespace MadLevelManager
 			foreach (KeyValuePair<string, string> entry in Values) {
 				text.Append(entry.Key).Append('\t').Append(entry.Value).Append('\n');
 			}
-			loadedText = text.ToString();
-			unsaved = false;
-			PlayerPrefs.SetString(PrefsKey, loadedText);
+			PlayerPrefs.SetString(PrefsKey, text.ToString());
 			PlayerPrefs.Save();
 		}
 	}

@@ -13,14 +13,16 @@ public static class Program
 		StepUntil(() => SceneManager.GetActiveScene().name == "MainMenu");
 		Host.Step();
 
-		// Return on the main menu opens the level select at chapter 1, level 1; its icon for level 1
-		// opens the game scene.
+		// Return on the main menu opens the level select at chapter 1; its icon for level 1 opens the
+		// Tutorial, whose Play opens the game scene.
 		Input.SetKey(KeyCode.Return, true);
 		Host.Step();
 		Input.SetKey(KeyCode.Return, false);
 		StepUntil(() => SceneManager.GetActiveScene().name == "LevelsScene");
 		Host.Step();
-		SceneManager.LoadScene("GameScene");
+		Scenes.LevelIcon(0);
+		Host.Run(0.6f);
+		Host.Click(GameObject.Find("PlayGameButton"));
 		StepUntil(() => SceneManager.GetActiveScene().name == "GameScene");
 		Host.Step();
 		PlayLevel();

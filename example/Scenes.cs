@@ -1,7 +1,9 @@
 // The host's part of building the game's scenes: what Unity would load from the scene files, made
 // in code with only the objects that the scenes' scripts look up or are handed.
+using MadLevelManager;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 public static class Scenes
@@ -24,6 +26,17 @@ public static class Scenes
 		Host.RegisterScene("Tutorial3D", () => Tutorial(true));
 		Resources.Register("SoundEffect", Player<SoundEffect>("SoundEffect"));
 		Resources.Register("MusicEffect", Player<MusicEffect>("MusicEffect"));
+	}
+
+	// A level icon of the level select, the package's part: it hands the level's index to the scene that
+	// it opens, and only to that scene.
+	public static void LevelIcon(int level)
+	{
+		MadLevel.arguments = level.ToString();
+		MadLevel.lastPlayedLevelName = (GameGUI.globalChapter + 1) + "-" + (level + 1);
+		SceneManager.LoadScene("Tutorial");
+		Host.Step();
+		MadLevel.arguments = "";
 	}
 
 	// The persistent sound and music players' prefabs: the script and its AudioSource.
@@ -127,6 +140,7 @@ public static class Scenes
 	// Three pages, the page buttons, back to the levels on the left and on to the game on the right.
 	static void Tutorial(bool in3D)
 	{
+		new GameObject("SetLevel").AddComponent<SetLevel>();
 		Camera camera = MainCamera();
 		TutorialManager manager = new GameObject("TutorialManager").AddComponent<TutorialManager>();
 		manager.pages = new GameObject[3];
@@ -226,7 +240,6 @@ public static class Scenes
 
 	static void GameScene()
 	{
-		new GameObject("SetLevel").AddComponent<SetLevel>();
 		GameObject gameCamera = NewCamera("GameCamera", true);
 		gameCamera.tag = "MainCamera";
 		GameObject effectCamera = NewCamera("EffectCamera", false);

@@ -57,15 +57,25 @@ public abstract class Fresh : IDisposable
 			? Activator.CreateInstance(first.GetType(), true) : first;
 	}
 
-	// The game started as the player starts it, then the level select's icon for this level.
+	// The game started as the player starts it: the main menu's Return, the level select's icon for this
+	// level and the Tutorial's Play.
 	protected static void OpenLevel(int level)
 	{
 		Host.LoadFirstScene("startGame");
-		Steps(3);
-		GameGUI.globalChapter = 0;
-		GameGUI.globalLevel = level;
-		UnityEngine.SceneManagement.SceneManager.LoadScene("GameScene");
-		Steps(2);
+		StepUntil("MainMenu");
+		Keys.Press(KeyCode.Return);
+		StepUntil("LevelsScene");
+		Scenes.LevelIcon(level);
+		Host.Run(0.6f);
+		Host.Click(GameObject.Find("PlayGameButton"));
+		StepUntil("GameScene");
+		Steps(1);
+	}
+
+	// Steps until a scene whose name starts so is open.
+	protected static void StepUntil(string scene)
+	{
+		for (int i = 0; i < 500 && !Keys.Scene().StartsWith(scene); i++) Host.Step();
 	}
 
 	protected static void Steps(int count)

@@ -19,6 +19,17 @@ public class LevelSelectTests : Menus
 		PlayerPrefs.Reload();
 		Assert.Equal(1, PlayerPrefs.GetInt("LastChapterPlayed", -1));
 		Assert.Equal("World 2", PlayerPrefs.GetString("LastWorldPlayed"));
+
+		// A level icon's arguments reach only the Tutorial that it opens.
+		Scenes.LevelIcon(3);
+		Host.Run(0.6f);
+		Host.Click(GameObject.Find("PlayGameButton"));
+		StepUntil("GameScene");
+		CPauseMenu.Instance.LevelListButton_Press();
+		StepUntil("LevelsScene");
+		Host.Step();
+		Assert.Equal(1, GameGUI.globalChapter);
+		Assert.Equal(1, PlayerPrefs.GetInt("LastChapterPlayed", -1));
 	}
 
 	[Fact]
@@ -32,16 +43,22 @@ public class LevelSelectTests : Menus
 	}
 
 	[Fact]
-	public void TheGameSceneTakesTheLevelSavesItAndStartsTheLevelMusic()
+	public void ALevelIconPlaysItsPuzzleAndNextLevelTheFollowingOne()
 	{
-		GameGUI.globalChapter = 1;
-		MadLevel.arguments = "7";
-		Host.LoadFirstScene("GameScene");
-		Host.Step();
-		Assert.Equal(7, GameGUI.globalLevel);
-		PlayerPrefs.Reload();
-		Assert.Equal(7, PlayerPrefs.GetInt("LastLevelPlayedWorld2", -1));
+		Resources.Register("Puzzles/5", new TextAsset("tile=0|0|0|0\ntile=2|0|0|0\n"));
+		Resources.Register("Puzzles/6", new TextAsset("tile=0|0|0|1\ntile=2|0|0|1\ntile=4|0|0|2\ntile=6|0|0|2\n"));
+		OpenLevel(4);
+		Assert.Equal(2, GameGUI.puzzletiles);
 		Assert.Equal(Music.gamemusic, MusicEffect.Instance._lastMusic);
+		ClearBoard();
+		Host.Run(2f);
+		Assert.Equal(GameGUI.totalPoints, MadLevelProfile.GetLevelInteger("1-5", "score"));
+		CResultManager.Instance.ButtonNextLevel.onClick.Invoke();
+		Steps(3);
+		Assert.Equal(5, GameGUI.globalLevel);
+		Assert.Equal(4, GameGUI.puzzletiles);
+		PlayerPrefs.Reload();
+		Assert.Equal(5, PlayerPrefs.GetInt("LastLevelPlayedWorld1", -1));
 	}
 
 	[Fact]
@@ -51,7 +68,7 @@ public class LevelSelectTests : Menus
 		GameGUI.globalLevel = 5;
 		Host.LoadFirstScene("LevelsScene");
 		Host.Step();
-		Host.LoadFirstScene("GameScene");
+		Host.LoadFirstScene("Tutorial");
 		Host.Step();
 		Assert.Equal(2, GameGUI.globalChapter);
 		Assert.Equal(5, GameGUI.globalLevel);

@@ -130,15 +130,15 @@ public class LevelTests : Fresh
 	[Fact]
 	public void SameSeedSameShuffleWithAnOpenPairAndNoTileOnItsTwin()
 	{
-		GameGUI.skillzRandomSeed = 1234;
 		OpenLevel(1);
+		int seed = GameGUI.skillzRandomSeed;
 		string first = Layout();
 		Assert.NotNull(OpenPair());
 		foreach (GameObject tile in Tiles())
 			Assert.False(GameGUI.gameGui.isTileAboveItself2d(tile));
 
 		CPauseMenu.Instance.ReplayButton_Press();
-		GameGUI.skillzRandomSeed = 1234;
+		GameGUI.skillzRandomSeed = seed;
 		Steps(3);
 		Assert.Equal(first, Layout());
 	}

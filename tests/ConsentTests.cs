@@ -16,29 +16,43 @@ public class ConsentTests : Fresh
 		return Object.FindObjectOfType<GDPRController>();
 	}
 
-	[Fact]
-	public void AnUndecidedEUUserGetsTheFormWhoseAnswerTheAdRequestKeeps()
+	static string Npa()
 	{
-		GDPRController gdpr = StartOnDevice(RuntimePlatform.Android, true);
-		Assert.True(GDPRController.userInEU);
-		Assert.Equal(1, GDPRController.consentUserStatus);
-		gdpr.btnPrivacy.onClick.Invoke();
-		Assert.Equal("http://www.gamestudio.example/privacy.html", Application.lastOpenedURL);
 		AdsManager.Instance.RequestInterstitial();
 		InterstitialAd ad = (InterstitialAd)typeof(AdsManager).GetField("interstitial", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(AdsManager.Instance);
-		Assert.Equal("1", ad.Request.Extras["npa"]);
+		return ad.Request.Extras.ContainsKey("npa") ? ad.Request.Extras["npa"] : null;
+	}
+
+	// After the relaunch the form would close with the other answer, so an unchanged status shows it was not shown.
+	[Theory]
+	[InlineData(0, null)]
+	[InlineData(1, "1")]
+	public void AnUndecidedEUUserGetsTheFormWhoseAnswerTheAdRequestKeepsAcrossARelaunch(int answer, string npa)
+	{
+		GDPRAdmobPlugin.userAnswer = answer;
+		GDPRController gdpr = StartOnDevice(RuntimePlatform.Android, true);
+		Assert.True(GDPRController.userInEU);
+		Assert.Equal(answer, GDPRController.consentUserStatus);
+		gdpr.btnPrivacy.onClick.Invoke();
+		Assert.Equal("http://www.gamestudio.example/privacy.html", Application.lastOpenedURL);
+		Assert.Equal(npa, Npa());
+		Restart();
+		GDPRAdmobPlugin.userAnswer = 1 - answer;
+		StartOnDevice(RuntimePlatform.Android, true);
+		Assert.Equal(answer, GDPRController.consentUserStatus);
+		Assert.Equal(npa, Npa());
 	}
 
 	[Theory]
-	[InlineData(RuntimePlatform.Android, true, true, true)]
-	[InlineData(RuntimePlatform.Android, false, true, false)]
-	[InlineData(RuntimePlatform.IPhonePlayer, true, false, false)]
-	public void ThePrivacyAndConsentButtonsFollowTheEUFlag(RuntimePlatform platform, bool inEU, bool privacyShown, bool consentShown)
+	[InlineData(RuntimePlatform.Android, true, true, true, 1)]
+	[InlineData(RuntimePlatform.Android, false, true, false, 2)]
+	[InlineData(RuntimePlatform.IPhonePlayer, true, false, false, 0)]
+	public void ThePrivacyAndConsentButtonsFollowTheEUFlag(RuntimePlatform platform, bool inEU, bool privacyShown, bool consentShown, int status)
 	{
 		GDPRController gdpr = StartOnDevice(platform, inEU);
 		Assert.Equal(privacyShown, gdpr.btnPrivacy.gameObject.activeSelf);
 		Assert.Equal(consentShown, gdpr.btnConsent.gameObject.activeSelf);
-		Assert.Equal(consentShown ? 1 : 0, GDPRController.consentUserStatus);
+		Assert.Equal(status, GDPRController.consentUserStatus);
 	}
 
 	[Fact]

@@ -145,6 +145,7 @@ public class GDPRController : MonoBehaviour
             Debug.Log(" isInEU: " + isInEU);
 
             userInEU = isInEU;
+            consentUserStatus = consentStatus;
 
             /// 0: PERSONALIZED (consent provided)
             /// 1: NON_PERSONALIZED (consent declined)
@@ -216,7 +217,7 @@ public class GDPRController : MonoBehaviour
             Debug.Log(" consentStatus: " + consentStatus);
             Debug.Log(" userPrefersAdFree: " + userPrefersAdFree);
 
-            // The form's result is stored here, not in the status from the first check.
+            // The form's result is stored here, as is the status a check reports.
             consentUserStatus = consentStatus;
 
             switch (consentStatus)

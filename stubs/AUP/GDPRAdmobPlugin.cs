@@ -1,5 +1,6 @@
-// Stand-in for the AUP consent plugin: the consent status and EU flag, and a consent form that closes with non-personalized ads.
+// Stand-in for the AUP consent plugin: the consent status (kept in PlayerPrefs) and EU flag, and a consent form that closes with the user's answer.
 using System;
+using UnityEngine;
 
 namespace AUP
 {
@@ -17,9 +18,12 @@ namespace AUP
 		public event Action<string> OnFailedToUpdateConsentInfo;
 #pragma warning restore 0067
 
+		// The user's answer on the form, handed in by the host; none is non-personalized.
+		public static int? userAnswer;
+
 		static GDPRAdmobPlugin instance;
 
-		int consentStatus = 2;
+		const string StatusKey = "AUP.consentStatus";
 		bool inEU;
 		bool formCreated;
 		bool formLoaded;
@@ -52,7 +56,7 @@ namespace AUP
 		public void CheckConsent(string[] publisherIds)
 		{
 			if (OnConsentInfoUpdated != null) {
-				OnConsentInfoUpdated(consentStatus, inEU);
+				OnConsentInfoUpdated(PlayerPrefs.GetInt(StatusKey, 2), inEU);
 			}
 		}
 
@@ -79,7 +83,7 @@ namespace AUP
 			}
 		}
 
-		// The form opens and closes at once with the non-personalized choice, which is kept.
+		// The form opens and closes at once with the user's answer, which is kept across launches.
 		public void ShowConsentForm()
 		{
 			if (!formLoaded) {
@@ -91,7 +95,9 @@ namespace AUP
 			if (OnConsentFormOpened != null) {
 				OnConsentFormOpened();
 			}
-			consentStatus = 1;
+			int consentStatus = userAnswer ?? 1;
+			PlayerPrefs.SetInt(StatusKey, consentStatus);
+			PlayerPrefs.Save();
 			if (OnConsentFormClosed != null) {
 				OnConsentFormClosed(consentStatus, false);
 			}

@@ -242,6 +242,30 @@ public static class Scenes
 	{
 		GameObject gameCamera = NewCamera("GameCamera", true);
 		gameCamera.tag = "MainCamera";
+		GameObject[] tiles = new GameObject[TileNames.Length];
+		for (int i = 0; i < tiles.Length; i++)
+		{
+			tiles[i] = Host.Asset(TileNames[i]);
+			tiles[i].transform.localScale = new Vector3(0.34f, 0.1f, 0.43f);
+			tiles[i].AddComponent<MeshRenderer>();
+			tiles[i].AddComponent<BoxCollider>();
+			tiles[i].AddComponent<TilesScript>();
+		}
+		Game(gameCamera).tiles = tiles;
+
+		// The pad's cursor whose place TilesScript's Submit clicks (it hides itself off console).
+		GameObject cursor = new GameObject("JoystickCursor");
+		cursor.AddComponent<SpriteRenderer>();
+		CJoystickCursor joystickCursor = cursor.AddComponent<CJoystickCursor>();
+		joystickCursor.gameCamera = gameCamera.GetComponent<Camera>();
+		joystickCursor.spriteNormal = new Sprite { name = "cursor" };
+		joystickCursor.spritePressed = new Sprite { name = "cursor_pressed" };
+	}
+
+	// What the 2D and the 3D game share: GameGUI with its score canvas and effects, the end of the game,
+	// the pause menu, the results box and the pad support.
+	static GameGUI Game(GameObject gameCamera)
+	{
 		GameObject effectCamera = NewCamera("EffectCamera", false);
 		new GameObject("selectedEffect");
 		new GameObject("selectedEffect2");
@@ -262,18 +286,7 @@ public static class Scenes
 		spriteText.usableLetters = "0123456789";
 		spriteText.spriteCols = 10;
 
-		GameObject[] tiles = new GameObject[TileNames.Length];
-		for (int i = 0; i < tiles.Length; i++)
-		{
-			tiles[i] = Host.Asset(TileNames[i]);
-			tiles[i].transform.localScale = new Vector3(0.34f, 0.1f, 0.43f);
-			tiles[i].AddComponent<MeshRenderer>();
-			tiles[i].AddComponent<BoxCollider>();
-			tiles[i].AddComponent<TilesScript>();
-		}
-
 		GameGUI gui = new GameObject("GameGUI").AddComponent<GameGUI>();
-		gui.tiles = tiles;
 		gui.scoreCanvas = scoreCanvas;
 		gui.timerText = timer.AddComponent<Text>();
 		gui.scoreText = Ui("ScoreText", scoreCanvas).AddComponent<Text>();
@@ -343,18 +356,12 @@ public static class Scenes
 		result.systemFour = Ui("ParticlesFour", panel).AddComponent<ParticleSystem>();
 		panel.SetActive(false);
 
-		// The pad's parts: the cursor whose place TilesScript's Submit clicks (it hides itself off
-		// console), and the pad support with its two event systems and the pause button it hides.
-		GameObject cursor = new GameObject("JoystickCursor");
-		cursor.AddComponent<SpriteRenderer>();
-		CJoystickCursor joystickCursor = cursor.AddComponent<CJoystickCursor>();
-		joystickCursor.gameCamera = gameCamera.GetComponent<Camera>();
-		joystickCursor.spriteNormal = new Sprite { name = "cursor" };
-		joystickCursor.spritePressed = new Sprite { name = "cursor_pressed" };
+		// The pad support with its two event systems and the pause button it hides.
 		JSupport support = new GameObject("JSupport").AddComponent<JSupport>();
 		support.esXboxController = Inactive("EventSystemXbox").AddComponent<EventSystem>();
 		support.esPsController = Inactive("EventSystemPS").AddComponent<EventSystem>();
 		support.PauseButton = pause.PauseButton;
+		return gui;
 	}
 
 	static GameObject Inactive(string name)

@@ -22,11 +22,15 @@ public static class Scenes
 		Host.RegisterScene("LevelsSceneBarnyard", LevelsScene);
 		Host.RegisterScene("LevelsSceneSweetCandy", LevelsScene);
 		Host.RegisterScene("GameScene", GameScene);
+		Host.RegisterScene("GameScene3D", GameScene3D);
 		Host.RegisterScene("Tutorial", () => Tutorial(false));
 		Host.RegisterScene("Tutorial3D", () => Tutorial(true));
 		Resources.Register("SoundEffect", Player<SoundEffect>("SoundEffect"));
 		Resources.Register("MusicEffect", Player<MusicEffect>("MusicEffect"));
 	}
+
+	// The level whose puzzle (Puzzles/81) is laid out in 3D; no 2D level comes after level 80.
+	public const int Level3D = 80;
 
 	// A level icon of the level select, the package's part: it hands the level's index to the scene that
 	// it opens, and only to that scene.
@@ -34,7 +38,7 @@ public static class Scenes
 	{
 		MadLevel.arguments = level.ToString();
 		MadLevel.lastPlayedLevelName = (GameGUI.globalChapter + 1) + "-" + (level + 1);
-		SceneManager.LoadScene("Tutorial");
+		SceneManager.LoadScene(level == Level3D ? "Tutorial3D" : "Tutorial");
 		Host.Step();
 		MadLevel.arguments = "";
 	}
@@ -260,6 +264,65 @@ public static class Scenes
 		joystickCursor.gameCamera = gameCamera.GetComponent<Camera>();
 		joystickCursor.spriteNormal = new Sprite { name = "cursor" };
 		joystickCursor.spritePressed = new Sprite { name = "cursor_pressed" };
+	}
+
+	// The 3D game: the camera on its pivot, turned by the touch stick, the pinch and the pad's cursor;
+	// the 180 tile cubes that GameGUI finds by name and copies where the puzzle file places them.
+	static void GameScene3D()
+	{
+		Transform pivot = new GameObject("CameraPivot").transform;
+		GameObject camera = new GameObject("Main Camera");
+		camera.tag = "MainCamera";
+		camera.transform.parent = pivot;
+		camera.transform.localPosition = new Vector3(0f, 0f, -10f);
+		Camera cam = camera.AddComponent<Camera>();
+
+		// The stick's area and finger, then the camera control that it drives.
+		JoystickCircle stick = new GameObject("Joystick").AddComponent<JoystickCircle>();
+		foreach (string part in new[] { "ThumbArea", "ThumbFinger" })
+		{
+			GameObject thumb = new GameObject(part);
+			thumb.transform.parent = stick.transform;
+			thumb.transform.localScale = new Vector3(0.2f, 0.2f, 1f);
+			thumb.AddComponent<GUITexture>().pixelInset = new Rect(0f, 0f, 64f, 64f);
+		}
+		CameraRelativeControlExt control = stick.gameObject.AddComponent<CameraRelativeControlExt>();
+		control.joystickSingle = stick;
+		control.cameraPivot = pivot;
+		stick.cameraControl = control;
+		new GameObject("EasyTouch").AddComponent<EasyTouch>();
+		new GameObject("Pinch").AddComponent<Pinch>().cameraPivot = pivot;
+		// The sky drifts, the lantern turns and the sign faces the camera.
+		new GameObject("Sky").AddComponent<MouseLook>();
+		new GameObject("Lantern").AddComponent<AutoRotate>();
+		new GameObject("Sign").AddComponent<CameraFacingBillboard>().transform.position = new Vector3(0f, 3f, 2f);
+
+		string[] kinds = { "bamboo", "circle", "dragons", "character" };
+		int[] faces = { 9, 9, 3, 9 };
+		for (int kind = 0; kind < kinds.Length; kind++)
+			for (int face = 1; face <= faces[kind]; face++)
+				for (int copy = 1; copy <= 6; copy++)
+				{
+					GameObject cube = new GameObject("cube_" + kinds[kind] + "_" + face + "_" + copy);
+					cube.transform.localScale = new Vector3(0.34f, 0.43f, 0.2f);
+					cube.AddComponent<MeshRenderer>();
+					cube.AddComponent<BoxCollider>();
+				}
+
+		new GameObject("GuiMenu");
+		Game(camera).joystickSingle = stick;
+
+		// The pad's cursor on a screen-sized canvas: Submit clicks the tile under it.
+		GameObject canvas = new GameObject("CanvasJoystick");
+		canvas.AddComponent<RectTransform>().sizeDelta = new Vector2(Screen.width, Screen.height);
+		GameObject cursor = Ui("Cursor3D", canvas);
+		cursor.AddComponent<RawImage>();
+		CJoystickCursor3D cursor3D = cursor.AddComponent<CJoystickCursor3D>();
+		cursor3D.CanvasJoystick = canvas.AddComponent<Canvas>();
+		cursor3D.gameCamera = cam;
+		cursor3D.cameraPivot = pivot;
+		cursor3D.textureNormal = new Texture2D(2, 2) { name = "cursor" };
+		cursor3D.texturePressed = new Texture2D(2, 2) { name = "cursor_pressed" };
 	}
 
 	// What the 2D and the 3D game share: GameGUI with its score canvas and effects, the end of the game,

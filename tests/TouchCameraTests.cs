@@ -6,36 +6,24 @@ public class TouchCameraTests : Fresh
 	Transform pivot;
 	Camera cam;
 	JoystickCircle stick;
+	Quaternion start;
 
-	// The 3D game's camera rig: a pivot holding the main camera, the touch stick with its area and
-	// finger textures, the camera control it drives, and EasyTouch with the pinch zoom.
-	void BuildRig()
+	// The 3D game on its shipped puzzle: the camera on its pivot at the file's angles, the touch stick
+	// with the camera control that it drives, and EasyTouch with the pinch zoom.
+	void Open3D()
 	{
-		pivot = new GameObject("CameraPivot").transform;
-		GameObject camera = new GameObject("Main Camera");
-		camera.tag = "MainCamera";
-		camera.transform.parent = pivot;
-		camera.transform.localPosition = new Vector3(0f, 0f, -10f);
-		cam = camera.AddComponent<Camera>();
-		cam.fieldOfView = GameGUI.originalFOV;
-		GameObject joystick = new GameObject("Joystick");
-		stick = joystick.AddComponent<JoystickCircle>();
-		foreach (string part in new[] { "ThumbArea", "ThumbFinger" })
-		{
-			GameObject t = new GameObject(part);
-			t.transform.parent = joystick.transform;
-			t.transform.localScale = new Vector3(0.2f, 0.2f, 1f);
-			t.AddComponent<GUITexture>().pixelInset = new Rect(0f, 0f, 64f, 64f);
-		}
-		CameraRelativeControlExt control = joystick.AddComponent<CameraRelativeControlExt>();
-		control.joystickSingle = stick;
-		control.cameraPivot = pivot;
-		stick.cameraControl = control;
-		new GameObject("EasyTouch").AddComponent<EasyTouch>();
-		new GameObject("Pinch").AddComponent<Pinch>().cameraPivot = pivot;
-		GameGUI.gamePlaying = true;
+		GameGUI.started = true;
+		GameGUI.globalLevel = Scenes.Level3D;
+		Host.LoadFirstScene("GameScene3D");
 		Host.Step();
+		pivot = GameObject.Find("CameraPivot").transform;
+		cam = Camera.main;
+		stick = Object.FindObjectOfType<JoystickCircle>();
+		start = pivot.rotation;
 	}
+
+	// The pivot's turn since the given rotation, in its own axes.
+	Quaternion TurnSince(Quaternion before) { return Quaternion.Inverse(before) * pivot.rotation; }
 
 	static Touch T(int id, float x, float y, TouchPhase phase)
 	{
@@ -53,13 +41,13 @@ public class TouchCameraTests : Fresh
 	[Fact]
 	public void DragTurnsPivotArrowsTurnPinchZoomsDoubleTapRestores()
 	{
-		BuildRig();
+		Open3D();
 		Input.SetTouches(T(0, 640f, 360f, TouchPhase.Began));
 		Host.Step();
 		Input.SetTouches(T(0, 740f, 360f, TouchPhase.Moved));
 		Host.Run(0.5f);
-		Assert.True(pivot.forward.x > 0.5f);
-		Assert.Equal(0f, pivot.forward.y, 3);
+		Assert.True((TurnSince(start) * Vector3.forward).x > 0.5f);
+		Assert.Equal(0f, (TurnSince(start) * Vector3.forward).y, 3);
 
 		Input.SetTouches();
 		Host.Run(0.4f);
@@ -67,11 +55,11 @@ public class TouchCameraTests : Fresh
 		Assert.Equal(0f, stick.outputForce);
 		// The stick resets again on every frame without input, so the finger closes in on the centre.
 		Assert.InRange(stick.GetComponentsInChildren<GUITexture>()[1].pixelInset.x, 0f, 2f);
-		float yaw = pivot.eulerAngles.y;
+		Quaternion before = pivot.rotation;
 		Input.SetKey(KeyCode.LeftArrow, true);
 		Host.Step();
 		Input.SetKey(KeyCode.LeftArrow, false);
-		Assert.Equal(yaw - 180f * 0.02f * 2.2f, pivot.eulerAngles.y, 2);
+		Assert.Equal(0f, Quaternion.Angle(Quaternion.Euler(0f, -180f * 0.02f * 2.2f, 0f), TurnSince(before)), 2);
 
 		Input.SetTouches(T(0, 600f, 360f, TouchPhase.Began), T(1, 680f, 360f, TouchPhase.Began));
 		Host.Step();
@@ -83,8 +71,8 @@ public class TouchCameraTests : Fresh
 
 		Tap(640f);
 		Tap(640f);
-		Assert.Equal(GameGUI.originalFOV, cam.fieldOfView);
-		Assert.Equal(0f, Quaternion.Angle(Quaternion.identity, pivot.rotation), 2);
+		Assert.Equal(60f, cam.fieldOfView);
+		Assert.Equal(0f, Quaternion.Angle(Quaternion.Euler(30f, 0f, 0f), pivot.rotation), 2);
 	}
 
 	// A press on the area turns the pivot only after it is held: a touch after movementTheshold,
@@ -94,7 +82,7 @@ public class TouchCameraTests : Fresh
 	[InlineData(true, 0.4f)]
 	public void PressTurnsOnlyAfterTheHoldTime(bool mouse, float held)
 	{
-		BuildRig();
+		Open3D();
 		Input.mousePosition = new Vector3(640f, 360f, 0f);
 		Input.SetMouseButton(0, mouse);
 		if (!mouse)
@@ -104,30 +92,30 @@ public class TouchCameraTests : Fresh
 			Input.SetTouches(T(0, 640f, 360f, TouchPhase.Stationary));
 		}
 		Host.Run(held);
-		Assert.True(pivot.rotation == Quaternion.identity);
+		Assert.True(pivot.rotation == start);
 		Host.Run(0.1f);
-		Assert.False(pivot.rotation == Quaternion.identity);
+		Assert.False(pivot.rotation == start);
 	}
 
 	[Fact]
 	public void DragTurnsNothingWhilePaused()
 	{
-		BuildRig();
+		Open3D();
 		GameGUI.gamePaused = true;
 		Input.SetTouches(T(0, 640f, 360f, TouchPhase.Began));
 		Host.Step();
 		Input.SetTouches(T(0, 740f, 360f, TouchPhase.Moved));
 		Host.Run(0.5f);
-		Assert.True(pivot.rotation == Quaternion.identity);
+		Assert.True(pivot.rotation == start);
 	}
 
-	// Opening fingers zoom in, closing zoom out, 1.5 a step, until past originalFOV - 35 or + 50.
+	// Opening fingers zoom in, closing zoom out, 1.5 a step, until past the file's 60 - 35 or + 50.
 	[Theory]
-	[InlineData(5f, 37f)]
-	[InlineData(-5f, 124f)]
+	[InlineData(5f, 24f)]
+	[InlineData(-5f, 111f)]
 	public void PinchStopsAtItsBounds(float step, float last)
 	{
-		BuildRig();
+		Open3D();
 		Input.SetTouches(T(0, 400f, 360f, TouchPhase.Began), T(1, 880f, 360f, TouchPhase.Began));
 		Host.Step();
 		for (int i = 1; i <= 40; i++)
@@ -141,19 +129,19 @@ public class TouchCameraTests : Fresh
 	[Fact]
 	public void MouseLookAutoRotateAndBillboardTurnTheirObjects()
 	{
-		BuildRig();
-		MouseLook drift = new GameObject("Drift").AddComponent<MouseLook>();
-		MouseLook look = new GameObject("Look").AddComponent<MouseLook>();
-		look.axes = MouseLook.RotationAxes.MouseX;
-		look.maximumX = 90f;
-		Transform spin = new GameObject("Spin").AddComponent<AutoRotate>().transform;
-		Transform board = new GameObject("Board").AddComponent<CameraFacingBillboard>().transform;
-		board.position = new Vector3(3f, 0f, 5f);
+		Open3D();
+		MouseLook sky = GameObject.Find("Sky").GetComponent<MouseLook>();
+		Transform lantern = GameObject.Find("Lantern").transform, sign = GameObject.Find("Sign").transform;
+		float yaw = lantern.eulerAngles.y;
+		Host.Run(1f);
+		Assert.True(Quaternion.AngleAxis(50 * 0.08f, Vector3.up) * Quaternion.AngleAxis(50 * -0.06f, Vector3.left) == sky.transform.localRotation);
+		Assert.Equal(yaw + 50f, lantern.eulerAngles.y, 1);
+		Assert.Equal(0f, Vector3.Angle(sign.forward, cam.transform.position - sign.position), 1);
+		// Following the mouse's x instead, within its maximum.
+		sky.axes = MouseLook.RotationAxes.MouseX;
+		sky.maximumX = 90f;
 		Input.SetAxis("Mouse X", 2f);
 		Host.Run(1f);
-		Assert.True(Quaternion.AngleAxis(50 * 0.08f, Vector3.up) * Quaternion.AngleAxis(50 * -0.06f, Vector3.left) == drift.transform.localRotation);
-		Assert.Equal(90f, look.transform.eulerAngles.y, 2);
-		Assert.Equal(50f, spin.eulerAngles.y, 1);
-		Assert.Equal(0f, Vector3.Angle(board.forward, cam.transform.position - board.position), 1);
+		Assert.Equal(90f, sky.transform.eulerAngles.y, 2);
 	}
 }

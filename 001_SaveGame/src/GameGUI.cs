@@ -320,6 +320,11 @@ public class GameGUI : MonoBehaviour
 			enabledTimer = SaveGame.SaveGameManager.GetInt("timerStateOn", 1) == 1;
 
 
+			if (SceneManager.GetActiveScene().name == "GameScene3D") {
+				addTilesToArrayAndScriptToTiles();
+				createPuzzleFromFile();
+				randomlyRearrangeAllPuzzleTiles();
+			} else
 			createPuzzleFromFile2d();
 
 			// On very small screens the floating score text is drawn at half size.
@@ -818,8 +823,8 @@ public class GameGUI : MonoBehaviour
 		{
 			// Picks two random slots and swaps their tiles' position and rotation. The tiles
 			// themselves stay at the same index in the array.
-			int randomTile1 = UnityEngine.Random.Range(0, puzzletiles - 1);
-			int randomTile2 = UnityEngine.Random.Range(0, puzzletiles - 1);
+			int randomTile1 = UnityEngine.Random.Range(0, puzzletiles);
+			int randomTile2 = UnityEngine.Random.Range(0, puzzletiles);
 			
 			GameObject go1 = arrayTilesInPuzzle[randomTile1];
 			GameObject go2 = arrayTilesInPuzzle[randomTile2];

@@ -54,7 +54,7 @@ public class LevelSelectTests : Menus
 		Host.Run(2f);
 		Assert.Equal(GameGUI.totalPoints, MadLevelProfile.GetLevelInteger("1-5", "score"));
 		CResultManager.Instance.ButtonNextLevel.onClick.Invoke();
-		Steps(3);
+		Host.Run(0.6f);
 		Assert.Equal(5, GameGUI.globalLevel);
 		Assert.Equal(4, GameGUI.puzzletiles);
 		PlayerPrefs.Reload();

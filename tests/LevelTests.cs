@@ -58,7 +58,7 @@ public class LevelTests : Fresh
 		Assert.True(result.ButtonNextLevel.gameObject.activeSelf);
 
 		result.ButtonNextLevel.onClick.Invoke();
-		Steps(3);
+		Host.Run(0.6f);
 		Assert.Equal(1, PlayerPrefs.GetInt("LastLevelPlayedWorld1"));
 		Assert.Equal(12, GameGUI.puzzletiles);
 	}

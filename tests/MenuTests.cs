@@ -36,7 +36,7 @@ public class MenuTests : Menus
 		GameGUI.globalLevel = 7;
 		int seed = GameGUI.skillzRandomSeed;
 		Keys.Press(KeyCode.Return);
-		Host.Step();
+		Host.Run(0.6f);
 		Assert.Equal("LevelsScene", Keys.Scene());
 		Assert.Equal(0, GameGUI.globalChapter);
 		Assert.Equal(0, GameGUI.globalLevel);
@@ -52,7 +52,7 @@ public class MenuTests : Menus
 		Host.LoadFirstScene("MainMenu");
 		Host.Run(wait);
 		Host.Click(GameObject.Find("PlayButton"));
-		Host.Step();
+		Host.Run(0.6f);
 		Assert.Equal(scene, Keys.Scene());
 	}
 
@@ -66,7 +66,7 @@ public class MenuTests : Menus
 		PlayerPrefs.SetInt("CurrentTheme", theme);
 		Host.LoadFirstScene("MainMenu");
 		Keys.Press(KeyCode.Return);
-		Host.Step();
+		Host.Run(0.6f);
 		Assert.Equal(scene, Keys.Scene());
 	}
 
@@ -92,7 +92,7 @@ public class MenuTests : Menus
 		Host.Click(GameObject.Find("Theme1"));
 		Assert.Equal(Music.menumusic, MusicEffect.Instance._lastMusic);
 		Assert.True(MusicEffect.Instance._audio.isPlaying);
-		Host.Step();
+		Host.Run(0.6f);
 		Assert.Equal("MainMenuBarnyard", Keys.Scene());
 		Assert.Equal("background1", GameObject.Find("Background").GetComponent<Renderer>().material.mainTexture.name);
 		PlayerPrefs.Reload();

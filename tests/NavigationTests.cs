@@ -11,7 +11,7 @@ public class NavigationTests : Menus
 		Host.LoadFirstScene(tutorial);
 		Host.Run(0.6f);
 		Host.Click(GameObject.Find("PlayGameButton"));
-		Host.Step();
+		StepUntil(game);
 		Assert.Equal(game, Keys.Scene());
 	}
 
@@ -23,7 +23,7 @@ public class NavigationTests : Menus
 		Host.LoadFirstScene("Tutorial");
 		Host.Run(0.6f);
 		Keys.Press(KeyCode.JoystickButton1);
-		Host.Step();
+		StepUntil("GameScene");
 		Assert.Equal("GameScene", Keys.Scene());
 	}
 
@@ -33,7 +33,7 @@ public class NavigationTests : Menus
 		Host.LoadFirstScene("Tutorial");
 		Host.Step();
 		Keys.Press(KeyCode.Escape);
-		Host.Step();
+		StepUntil("LevelsScene");
 		Assert.Equal("LevelsScene", Keys.Scene());
 	}
 
@@ -60,8 +60,23 @@ public class NavigationTests : Menus
 		Host.LoadFirstScene("LevelsScene");
 		Host.Run(2.8f);
 		Host.Click(GameObject.Find("ReturnToWorldsButton"));
-		Host.Step();
+		StepUntil(menu);
 		Assert.Equal(menu, Keys.Scene());
+	}
+
+	// The key's release comes within the transition, so the main menu's PlayButton, which quits on
+	// Escape's release, does not see it.
+	[Fact]
+	public void EscapeOnTheLevelSelectOpensTheMainMenuAndTheGameGoesOn()
+	{
+		GameGUI.started = true;
+		Host.LoadFirstScene("LevelsScene");
+		Host.Run(2.8f);
+		Keys.Press(KeyCode.Escape);
+		StepUntil("MainMenu");
+		Host.Run(0.5f);
+		Assert.Equal("MainMenu", Keys.Scene());
+		Assert.False(Application.quitRequested);
 	}
 
 	[Fact]
@@ -71,7 +86,7 @@ public class NavigationTests : Menus
 		Host.LoadFirstScene("WorldsScene");
 		Host.Step();
 		Host.Click(GameObject.Find("BackToMainMenu"));
-		Host.Step();
+		StepUntil("MainMenu");
 		Assert.Equal("MainMenu", Keys.Scene());
 		Assert.Equal(0, GameGUI.currentChoose);
 	}

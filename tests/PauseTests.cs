@@ -93,12 +93,12 @@ public class PauseTests : Fresh
 		OpenLevel(0);
 		PlayerPrefs.SetInt("CurrentTheme", theme);
 		CPauseMenu.Instance.ReplayButton_Press();
-		Steps(1);
+		Host.Run(0.6f);
 		Assert.Equal(game, SceneManager.GetActiveScene().name);
 		OpenLevel(0);
 		int seed = GameGUI.skillzRandomSeed;
 		CPauseMenu.Instance.LevelListButton_Press();
-		Steps(1);
+		Host.Run(0.6f);
 		Assert.Equal(levels, SceneManager.GetActiveScene().name);
 		Assert.NotEqual(seed, GameGUI.skillzRandomSeed);
 	}

@@ -1,9 +1,10 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Scene changes of the menus and the game. There is no transition effect: the scene is loaded
-/// directly.
+/// Scene changes of the menus and the game. With a transition, the scene is loaded after half a
+/// second of game time, so a key pressed in one scene is released there; without, at once.
 /// </summary>
 public class TransitionManager
 {
@@ -20,11 +21,28 @@ public class TransitionManager
 		}
 	}
 
-	/// <summary>
-	/// useTransition asks for a transition effect; there is none, so it does not change the load.
-	/// </summary>
 	public void LoadScene(string sceneName, bool useTransition)
 	{
+		if (!useTransition) {
+			SceneManager.LoadScene(sceneName);
+			return;
+		}
+		// The wait runs in the player loop on an object kept across loads, found by its name as
+		// MusicEffect's is.
+		GameObject go = GameObject.Find("TransitionManager");
+		if (go == null) {
+			go = new GameObject("TransitionManager", typeof(Wait));
+			Object.DontDestroyOnLoad(go);
+		}
+		go.GetComponent<Wait>().StartCoroutine(Load(sceneName));
+	}
+
+	IEnumerator Load(string sceneName)
+	{
+		yield return new WaitForSeconds(0.5f);
 		SceneManager.LoadScene(sceneName);
 	}
+
+	// Only a behaviour runs coroutines; this one has nothing else to do.
+	class Wait : MonoBehaviour { }
 }

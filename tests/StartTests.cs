@@ -5,7 +5,7 @@ using Xunit;
 public class StartTests : Fresh
 {
 	[Fact]
-	public void MainMenuSendsToStartGameWhichStartsAndOpensMainMenu()
+	public void MainMenuSendsToStartGameWhichStartsAndOpensMainMenuWithItsMusic()
 	{
 		Host.LoadFirstScene("MainMenu");
 		Assert.False(GameGUI.started);
@@ -16,6 +16,8 @@ public class StartTests : Fresh
 		Assert.True(GameGUI.started);
 		Host.Step();
 		Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+		Assert.Equal(Music.menumusic, MusicEffect.Instance._lastMusic);
+		Assert.True(MusicEffect.Instance._audio.isPlaying);
 		Host.Run(1f);
 		Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
 		Assert.NotNull(GameObject.Find("AdsManager"));

@@ -1,6 +1,7 @@
 // The host's part of building the game's scenes: what Unity would load from the scene files, made
 // in code with only the objects that the scenes' scripts look up or are handed.
 using MadLevelManager;
+using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -22,6 +23,9 @@ public static class Scenes
 		Host.RegisterScene("LevelsSceneBarnyard", LevelsScene);
 		Host.RegisterScene("LevelsSceneSweetCandy", LevelsScene);
 		Host.RegisterScene("GameScene", GameScene);
+		// The game, one scene per theme, as Replay and Next level open it.
+		Host.RegisterScene("GameSceneBarnyard", GameScene);
+		Host.RegisterScene("GameSceneSweetCandy", GameScene);
 		Host.RegisterScene("Tutorial", () => Tutorial(false));
 		Host.RegisterScene("Tutorial3D", () => Tutorial(true));
 		Resources.Register("SoundEffect", Player<SoundEffect>("SoundEffect"));
@@ -57,6 +61,10 @@ public static class Scenes
 		GameObject rating = new GameObject("AskForRating");
 		rating.transform.parent = ads.transform;
 		rating.AddComponent<AskForRating>();
+		// The start's picture, made for iPhone screens and fitted to this one.
+		GameObject splash = new GameObject("Splash");
+		splash.AddComponent<GUITexture>();
+		splash.AddComponent<SetupScale>().aspectRatioTypeInEditorMode = SetupScale.AspectRatioExtended.iPhones;
 	}
 
 	static void MainMenuScene()
@@ -72,6 +80,26 @@ public static class Scenes
 		exitButton.materials = Looks("Exit");
 		Button("GotoWeb", -6f, -4f).AddComponent<GotoWeb>();
 		PrivacyAndConsent();
+
+		// The logo fades in and, in Simplified Chinese, takes its Chinese picture; a picture whose
+		// colour changes every tenth of a second.
+		GameObject logo = new GameObject("Logo");
+		logo.transform.position = new Vector3(0f, 2f, 10f);
+		logo.AddComponent<MeshRenderer>();
+		logo.AddComponent<changeMaterialLanguage>().matChinese = new Material((Shader)null) { name = "logo_chinese" };
+		FadeInEffect fade = logo.AddComponent<FadeInEffect>();
+		fade.startTime = 0.5f;
+		fade.fadeTimeInterval = 0.02f;
+		new GameObject("Blink").AddComponent<GUITexture>().gameObject.AddComponent<RandomizeColor>();
+
+		// The console parts: the pad's menu cursor, and a pad-button hint that only a Wii U keeps.
+		GameObject cursor = new GameObject("MenuCursor");
+		cursor.AddComponent<SpriteRenderer>();
+		CMenuCursor menuCursor = cursor.AddComponent<CMenuCursor>();
+		menuCursor.gameCamera = camera;
+		menuCursor.spriteNormal = new Sprite { name = "cursor" };
+		menuCursor.spritePressed = new Sprite { name = "cursor_pressed" };
+		new GameObject("ConsoleButton").AddComponent<SpriteRenderer>().gameObject.AddComponent<ConsoleButtonInit>();
 	}
 
 	// Starts loading the theme choice.
@@ -135,6 +163,21 @@ public static class Scenes
 		text.transform.parent = popupObject.transform;
 		text.AddComponent<MeshRenderer>();
 		popup.textExit = text.AddComponent<TextMesh>();
+		SetExitText exitText = text.AddComponent<SetExitText>();
+		exitText.textMesh = popup.textExit;
+		exitText.token = "reset_scores";
+		PadButton(popup.btnYes, KeyCode.JoystickButton0);
+		PadButton(popup.btnNo, KeyCode.JoystickButton1);
+
+		// A backdrop picked at random, and the lower border: the border's art turned over.
+		GameObject backdrop = new GameObject("Backdrop");
+		backdrop.transform.position = new Vector3(0f, 0f, 20f);
+		backdrop.AddComponent<MeshRenderer>();
+		backdrop.AddComponent<RandomChangeTexture>().textures = Pictures("levels", 3);
+		GameObject border = new GameObject("BorderBottom");
+		border.transform.position = new Vector3(0f, -4.5f, 15f);
+		border.AddComponent<MeshRenderer>();
+		border.AddComponent<flipTexture>();
 	}
 
 	// Three pages, the page buttons, back to the levels on the left and on to the game on the right.
@@ -145,6 +188,12 @@ public static class Scenes
 		TutorialManager manager = new GameObject("TutorialManager").AddComponent<TutorialManager>();
 		manager.pages = new GameObject[3];
 		for (int i = 0; i < 3; i++) manager.pages[i] = new GameObject("Page" + (i + 1));
+		foreach (GameObject page in manager.pages)
+		{
+			SetTutorialText text = page.AddComponent<SetTutorialText>();
+			text.tmPro = page.AddComponent<TextMeshPro>();
+			text.desktopTextToken = "tutorial_" + page.name.ToLower();
+		}
 		NextButtonPage next = Button("NextButtonPage", 4f, -4f).AddComponent<NextButtonPage>();
 		next.tutorialManager = manager;
 		next.materials = Looks("Next");
@@ -227,12 +276,21 @@ public static class Scenes
 	{
 		GameObject notice = new GameObject("PrivacyPolicy");
 		notice.AddComponent<Text>();
-		new GameObject("PrivacyPolicyScript").AddComponent<PrivacyPolicyScript>().privacyText = notice;
+		// The privacy link with its own text, pinned near the right edge on the Google Play build and
+		// removed on the others.
+		GameObject link = new GameObject("PrivacyPolicyScript");
+		link.transform.position = new Vector3(6f, -4f, 10f);
+		link.AddComponent<SetPositionObjectScreen>().valueX = 8f;
+		GameObject linkText = Ui("PrivacyText", link);
+		linkText.AddComponent<Text>();
+		link.AddComponent<PrivacyPolicyScript>().privacyText = linkText;
 		GDPRController gdpr = new GameObject("GDPRController").AddComponent<GDPRController>();
 		gdpr.btnPrivacy = new GameObject("ButtonPrivacy").AddComponent<Button>();
 		gdpr.btnPrivacy.onClick.AddListener(gdpr.ClickPrivacyLink);
 		gdpr.btnConsent = new GameObject("ButtonConsent").AddComponent<Button>();
 		gdpr.btnConsent.onClick.AddListener(gdpr.ClickShowConsent);
+		Caption(gdpr.btnPrivacy, "privacy");
+		Caption(gdpr.btnConsent, "consent");
 	}
 
 	// The tile kinds that the puzzle files index, named as GameGUI and TilesScript read them.
@@ -253,6 +311,14 @@ public static class Scenes
 		}
 		Game(gameCamera).tiles = tiles;
 
+		// The level's backdrop, which the camera's adjustCamera2D fits to the screen's height.
+		GameObject backdrop = new GameObject("Backdrop");
+		backdrop.transform.position = new Vector3(0f, 0f, 20f);
+		backdrop.AddComponent<MeshRenderer>();
+		backdrop.AddComponent<SetChapterBackground>().backgrounds = Pictures("chapter", 3);
+		gameCamera.AddComponent<adjustCamera2D>().obj = backdrop;
+		gameCamera.AddComponent<DevicesAspectRatio>().cam = gameCamera.GetComponent<Camera>();
+
 		// The pad's cursor whose place TilesScript's Submit clicks (it hides itself off console).
 		GameObject cursor = new GameObject("JoystickCursor");
 		cursor.AddComponent<SpriteRenderer>();
@@ -269,6 +335,11 @@ public static class Scenes
 		GameObject effectCamera = NewCamera("EffectCamera", false);
 		new GameObject("selectedEffect");
 		new GameObject("selectedEffect2");
+		// The hide effects that GameGUI looks up for chapters above 5.
+		foreach (string effect in new[] { "character", "circle", "dragon", "bamboo" })
+			for (int i = 1; i <= 2; i++) new GameObject(effect + "HideEffect" + i);
+		new GameObject("bambooHideEffect1s");
+		new GameObject("bambooHideEffect2s");
 		new GameObject("EventSystem").AddComponent<EventSystem>();
 
 		GameObject canvas = new GameObject("Canvas");
@@ -307,7 +378,9 @@ public static class Scenes
 
 		CPauseMenu pause = Ui("PauseMenu", canvas).AddComponent<CPauseMenu>();
 		pause.PanelButtons = Ui("PanelButtons", pause.gameObject);
-		pause.PanelButtons.AddComponent<Animator>();
+		pause.PanelButtons.AddComponent<CPanelButtons>();
+		// The hide clip's event takes the panel away as it ends.
+		pause.PanelButtons.AddComponent<Animator>().events["PauseMenu_Hide"] = "HidePanelMenu";
 		pause.PanelButtons.SetActive(false);
 		pause.PauseButton = Button("PauseButton", scoreCanvas, pause.PauseButton_Press);
 		pause.MusicButton = Button("MusicButton", pause.PanelButtons, pause.MusicButton_Press);
@@ -398,5 +471,29 @@ public static class Scenes
 		button.targetGraphic = go.AddComponent<Image>();
 		button.onClick.AddListener(onClick);
 		return button;
+	}
+
+	static Texture[] Pictures(string name, int count)
+	{
+		Texture[] pictures = new Texture[count];
+		for (int i = 0; i < count; i++) pictures[i] = new Texture2D(2, 2) { name = name + i };
+		return pictures;
+	}
+
+	// A popup button's normal, hover and pressed looks, and the pad's key that presses it on console.
+	static void PadButton(SpriteRenderer button, KeyCode key)
+	{
+		ButtonsPopup pad = button.gameObject.AddComponent<ButtonsPopup>();
+		pad.sprites = new[] { new Sprite { name = button.name }, new Sprite { name = button.name + "Over" }, new Sprite { name = button.name + "Pressed" } };
+		pad.actionButton = key;
+	}
+
+	// A button's caption, in capitals, from the localization file.
+	static void Caption(Button button, string key)
+	{
+		SetUITextLocalizedText caption = Ui("Caption", button.gameObject).AddComponent<SetUITextLocalizedText>();
+		caption.uiText = caption.gameObject.AddComponent<Text>();
+		caption.localizationKey = key;
+		caption.uppercase = true;
 	}
 }

@@ -9,16 +9,14 @@ public class GamepadTests : Fresh
 	Camera cam;
 	CJoystickCursor cursor;
 	CJoystickCursor3D cursor3D;
-	CMenuCursor menuCursor;
-	GameObject xboxEvents, psEvents, pauseButton, consoleButton;
-	ButtonsPopup popupButton;
+	GameObject xboxEvents, psEvents, pauseButton;
 	Text axisText;
 	readonly Sprite normal = new Sprite(), pressed = new Sprite();
 	readonly Texture normalTexture = new Texture(), pressedTexture = new Texture();
 
 	// The console objects of the game and menu scenes: the 2D cursor with its orthographic game
-	// camera, the 3D canvas cursor with the camera pivot and pinch zoom, the menu cursor, the pad
-	// support with its event systems, a console button and a popup button.
+	// camera, the 3D canvas cursor with the camera pivot and pinch zoom, the pad support with its
+	// event systems.
 	void Build(bool console, params string[] pads)
 	{
 		GamePlay.isConsole = console;
@@ -28,10 +26,9 @@ public class GamepadTests : Fresh
 		Camera camera2D = gameCamera.AddComponent<Camera>();
 		camera2D.orthographic = true;
 		cursor = NewCursor("Cursor").AddComponent<CJoystickCursor>();
-		menuCursor = NewCursor("MenuCursor").AddComponent<CMenuCursor>();
 		cursor.gameCamera = camera2D;
-		cursor.spriteNormal = menuCursor.spriteNormal = normal;
-		cursor.spritePressed = menuCursor.spritePressed = pressed;
+		cursor.spriteNormal = normal;
+		cursor.spritePressed = pressed;
 
 		pivot = new GameObject("CameraPivot").transform;
 		GameObject main = new GameObject("Main Camera");
@@ -52,8 +49,6 @@ public class GamepadTests : Fresh
 		cursor3D.textureNormal = normalTexture;
 		cursor3D.texturePressed = pressedTexture;
 
-		menuCursor.gameCamera = cam;
-
 		JSupport support = new GameObject("JSupport").AddComponent<JSupport>();
 		support.esXboxController = (xboxEvents = new GameObject("EventSystemXbox")).AddComponent<EventSystem>();
 		support.esPsController = (psEvents = new GameObject("EventSystemPS")).AddComponent<EventSystem>();
@@ -62,12 +57,6 @@ public class GamepadTests : Fresh
 		pauseButton = new GameObject("PauseButton");
 		support.PauseButton = pauseButton.AddComponent<Button>();
 
-		consoleButton = new GameObject("ConsoleButton");
-		consoleButton.AddComponent<SpriteRenderer>();
-		consoleButton.AddComponent<ConsoleButtonInit>();
-		popupButton = NewCursor("PopupButton").AddComponent<ButtonsPopup>();
-		popupButton.sprites = new[] { normal, new Sprite(), pressed };
-		popupButton.actionButton = KeyCode.JoystickButton0;
 		axisText = new GameObject("AxisText").AddComponent<Text>();
 		axisText.gameObject.AddComponent<DJScript>();
 		Host.Step();
@@ -97,22 +86,17 @@ public class GamepadTests : Fresh
 		Input.SetAxis("R_Joystick_H", 1f);
 		Input.SetAxis("RT_Xbox", 1f);
 		Input.SetButton("Submit", true);
-		Input.SetKey(KeyCode.JoystickButton0, true);
 		Host.Step();
 		Assert.Equal(8f * 0.02f, cursor.transform.position.x, 4);
 		Assert.Equal(90f * 0.02f, cursor3D.transform.position.x, 4);
-		Assert.Equal(9f * 0.02f, menuCursor.transform.position.x, 4);
 		Assert.Equal(180f * 0.02f * 2.2f, pivot.eulerAngles.y, 3);
 		Assert.Equal(GameGUI.originalFOV - 1.5f, cam.fieldOfView, 3);
 		Assert.Same(pressed, cursor.GetComponent<SpriteRenderer>().sprite);
-		Assert.Same(pressed, menuCursor.GetComponent<SpriteRenderer>().sprite);
 		Assert.Same(pressedTexture, cursor3D.GetComponent<RawImage>().texture);
-		Assert.Same(pressed, popupButton.GetComponent<SpriteRenderer>().sprite);
 		Assert.Equal("1", axisText.text);
 		Input.SetButton("Submit", false);
 		Host.Step();
 		Assert.Same(normal, cursor.GetComponent<SpriteRenderer>().sprite);
-		Assert.Same(normal, menuCursor.GetComponent<SpriteRenderer>().sprite);
 		Assert.Same(normalTexture, cursor3D.GetComponent<RawImage>().texture);
 	}
 
@@ -167,18 +151,15 @@ public class GamepadTests : Fresh
 	public void CursorsStayWithinTheScreen()
 	{
 		Build(true, "Wireless Controller");
-		menuCursor.transform.position = new Vector3(635f, 355f, 0f);
 		foreach (KeyCode key in new[] { KeyCode.H, KeyCode.T, KeyCode.RightArrow, KeyCode.UpArrow }) Input.SetKey(key, true);
 		Hold("Horizontal_Joystick", 1f, 15f);
 		Hold("Vertical_Joystick", 1f, 10f);
 		// Each stops once past its edge: the game camera's view (5 high, 16:9), the canvas (1280
-		// by 720) and, for the menu, the screen at the depth where a unit is a pixel.
+		// by 720).
 		Assert.InRange(cursor.transform.position.x, 8.89f, 8.89f + 0.16f);
 		Assert.InRange(cursor.transform.position.y, 5f, 5f + 0.16f);
 		Assert.InRange(cursor3D.transform.position.x, 1280f, 1280f + 1.8f);
 		Assert.InRange(cursor3D.transform.position.y, 720f, 720f + 1.8f);
-		Assert.InRange(menuCursor.transform.position.x, 640f, 640f + 0.18f);
-		Assert.InRange(menuCursor.transform.position.y, 360f, 360f + 0.18f);
 		foreach (KeyCode key in new[] { KeyCode.H, KeyCode.T, KeyCode.RightArrow, KeyCode.UpArrow }) Input.SetKey(key, false);
 		Hold("Horizontal_Joystick", -1f, 15f);
 		Hold("Vertical_Joystick", -1f, 10f);
@@ -188,18 +169,17 @@ public class GamepadTests : Fresh
 	}
 
 	// Names with the Xbox text after their first letter, and unknown ones, take the Xbox mapping;
-	// the PlayStation pads go by their exact names; with no name no pad is detected.
+	// the PlayStation pads go by their exact names.
 	[Theory]
-	[InlineData("Controller (XBOX ONE For Windows)", true, true)]
-	[InlineData("Wireless Controller", false, true)]
-	[InlineData("Generic USB Gamepad", true, true)]
-	[InlineData("", false, false)]
-	public void PadKindComesFromItsName(string pad, bool xbox, bool detected)
+	[InlineData("Controller (XBOX ONE For Windows)", true)]
+	[InlineData("Wireless Controller", false)]
+	[InlineData("Generic USB Gamepad", true)]
+	[InlineData("", false)]
+	public void PadKindComesFromItsName(string pad, bool xbox)
 	{
 		Build(true, pad);
 		Assert.Equal(xbox, xboxEvents.activeSelf);
 		Assert.Equal(!xbox, psEvents.activeSelf);
-		Assert.Equal(detected, ConsoleButtonInit.IsControllerDetected);
 		Assert.False(pauseButton.activeSelf);
 	}
 
@@ -209,13 +189,7 @@ public class GamepadTests : Fresh
 		Build(false, "Wireless Controller");
 		Assert.False(cursor.gameObject.activeSelf);
 		Assert.False(cursor3D.gameObject.activeSelf);
-		Assert.False(menuCursor.gameObject.activeSelf);
-		Assert.True(consoleButton == null);
 		Assert.True(xboxEvents.activeSelf);
 		Assert.True(pauseButton.activeSelf);
-		Assert.False(ConsoleButtonInit.IsControllerDetected);
-		Input.SetKey(KeyCode.JoystickButton0, true);
-		Host.Step();
-		Assert.Same(normal, popupButton.GetComponent<SpriteRenderer>().sprite);
 	}
 }

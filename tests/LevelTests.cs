@@ -63,6 +63,44 @@ public class LevelTests : Fresh
 		Assert.Equal(12, GameGUI.puzzletiles);
 	}
 
+	[Theory]
+	[InlineData(1, "GameSceneBarnyard")]
+	[InlineData(2, "GameSceneSweetCandy")]
+	public void ReplayAndNextLevelOpenAPlayableBoardOfTheSavedTheme(int theme, string scene)
+	{
+		PlayerPrefs.SetInt("CurrentTheme", theme);
+		OpenLevel(0);
+		CPauseMenu.Instance.ReplayButton_Press();
+		StepUntil(scene);
+		Steps(1);
+		Assert.Equal(scene, Keys.Scene());
+		ClearBoard();
+		Assert.True(GameGUI.gameEnded_levelCompleted);
+		Host.Run(2f);
+		CResultManager.Instance.ButtonNextLevel.onClick.Invoke();
+		Host.Run(1f);
+		Assert.Equal(scene, Keys.Scene());
+		Assert.Equal(12, Tiles().Count);
+		Assert.NotNull(OpenPair());
+	}
+
+	// Chapters above 5 find and hide their effects as the board is built.
+	[Fact]
+	public void AChapterSevenLevelBuildsItsBoardAndPlays()
+	{
+		GameGUI.started = true;
+		GameGUI.globalChapter = 6;
+		GameGUI.globalLevel = 0;
+		Host.LoadFirstScene("GameScene");
+		Steps(1);
+		Assert.Equal(10, Tiles().Count);
+		Assert.False(GameGUI.characterhideeffect2.activeSelf || GameGUI.bamboohideeffect2.activeSelf);
+		GameObject[] pair = OpenPair();
+		Click(pair[0]);
+		Click(pair[1]);
+		Assert.False(pair[0].activeSelf || pair[1].activeSelf);
+	}
+
 	[Fact]
 	public void ClosedTileSleepsAndMismatchKeepsTheSecondSelected()
 	{

@@ -1,3 +1,4 @@
+using AUP;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -5,55 +6,52 @@ using Xunit;
 
 public class LocalizationTests : Fresh
 {
-	SetExitText exit;
-	SetUITextLocalizedText title;
-	SetTutorialText tutorial;
-	changeMaterialLanguage sign;
-
-	public LocalizationTests()
-	{
-		// A scene of the tests' own holding each text setter and what it is handed.
-		Host.RegisterScene("Texts", () => {
-			exit = new GameObject("Exit").AddComponent<SetExitText>();
-			exit.textMesh = exit.gameObject.AddComponent<TextMesh>();
-			exit.token = "ratings";
-			title = new GameObject("Title").AddComponent<SetUITextLocalizedText>();
-			title.uiText = title.gameObject.AddComponent<Text>();
-			title.localizationKey = "world2";
-			title.uppercase = true;
-			tutorial = new GameObject("Tutorial").AddComponent<SetTutorialText>();
-			tutorial.tmPro = tutorial.gameObject.AddComponent<TextMeshPro>();
-			tutorial.desktopTextToken = "tutorial_page1";
-			sign = new GameObject("Sign").AddComponent<changeMaterialLanguage>();
-			sign.gameObject.AddComponent<MeshRenderer>();
-			sign.matChinese = new Material((Shader)null);
-		});
-	}
-
 	[Fact]
 	public void TheMainMenuShowsThePrivacyTextInChineseFromTheEnglishFile()
 	{
 		Application.systemLanguage = SystemLanguage.ChineseSimplified;
 		Host.LoadFirstScene("startGame");
 		Host.Run(0.1f);
-		Assert.Equal("Privacy Policy", GameObject.Find("PrivacyPolicyScript").GetComponent<PrivacyPolicyScript>().privacyText.GetComponent<Text>().text);
+		GameObject privacyText = GameObject.Find("PrivacyPolicyScript").GetComponent<PrivacyPolicyScript>().privacyText;
+		Assert.Equal("Privacy Policy", privacyText.GetComponent<Text>().text);
+		Assert.True(privacyText.activeInHierarchy);
 		Assert.Null(GameObject.Find("PrivacyPolicy"));
 		Assert.Equal("en", Localization.getLanguageCode());
 	}
 
+	static string Caption(string button) { return GameObject.Find(button).transform.GetChild(0).GetComponent<Text>().text; }
+
+	static string Page(string page) { return GameObject.Find(page).GetComponent<TextMeshPro>().text; }
+
+	// The texts as the game opens its scenes, on an Android phone in the EU (where the privacy and consent
+	// buttons show): the main menu's logo and captions, the reset dialog and the tutorial pages.
 	[Theory]
 	[InlineData(SystemLanguage.English, false)]
 	[InlineData(SystemLanguage.ChineseSimplified, true)]
-	public void TheTextSettersShowTheTextOrTheKeyWhenMissing(SystemLanguage language, bool chinese)
+	public void TheScenesShowTheirTextsFromTheFile(SystemLanguage language, bool chinese)
 	{
 		Application.systemLanguage = language;
-		Host.LoadFirstScene("Texts");
+		Application.platform = RuntimePlatform.Android;
+		GDPRAdmobPlugin.GetInstance().SetToEU(true);
+		Host.LoadFirstScene("startGame");
+		StepUntil("MainMenu");
+		Host.Run(0.1f);
+		changeMaterialLanguage logo = Object.FindObjectOfType<changeMaterialLanguage>();
+		Assert.Equal(chinese, logo.GetComponent<Renderer>().material == logo.matChinese);
+		Assert.Equal(chinese ? -1f : 2f, logo.transform.position.y);
+		Assert.Equal("PRIVACY POLICY", Caption("ButtonPrivacy"));
+		Assert.Equal("CONSENT", Caption("ButtonConsent"));
+
+		Keys.Press(KeyCode.Return);
+		StepUntil("LevelsScene");
 		Host.Step();
-		Assert.Equal("Enjoying the game? Please take a moment to rate it.\nThank you for your support!", exit.textMesh.text);
-		Assert.Equal("WORLD 2", title.uiText.text);
-		Assert.Equal("tutorial_page1", tutorial.tmPro.text);
-		Assert.Equal(chinese, sign.GetComponent<Renderer>().material == sign.matChinese);
-		Assert.Equal(chinese ? -3f : 0f, sign.transform.position.y);
+		Assert.Equal("Reset the scores of every level?", GameObject.Find("TextExit").GetComponent<TextMesh>().text);
+		Scenes.LevelIcon(0);
+		Host.Step();
+		Assert.Equal("Click two free tiles of the same kind to take them off the board.", Page("Page1"));
+		Host.Click(GameObject.Find("NextButtonPage"));
+		Host.Step();
+		Assert.Equal("A tile is free when no tile lies on it and its left or right side is open.", Page("Page2"));
 	}
 
 	[Fact]

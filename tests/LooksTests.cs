@@ -1,8 +1,6 @@
-// Job 18: screen fitting and looks. No script looks these objects up, so each test loads a small
-// scene of its own holding them, sets the screen and steps.
+// Job 18: screen fitting and looks, each in the scene where the game shows it.
 using System;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class LooksTests : Fresh
@@ -22,23 +20,6 @@ public class LooksTests : Fresh
 		return made;
 	}
 
-	static Camera MainCamera()
-	{
-		GameObject go = new GameObject("Main Camera");
-		go.tag = "MainCamera";
-		return go.AddComponent<Camera>();
-	}
-
-	static SetupScale Scaled(SetupScale.AspectRatioExtended art, SetupScale.ScaleModeExtended mode)
-	{
-		GameObject go = new GameObject("Backdrop");
-		go.AddComponent<GUITexture>();
-		SetupScale s = go.AddComponent<SetupScale>();
-		s.aspectRatioTypeInEditorMode = art;
-		s.scalingMode = mode;
-		return s;
-	}
-
 	static Renderer Shown<T>(string name) where T : MonoBehaviour
 	{
 		Renderer r = new GameObject(name).AddComponent<MeshRenderer>();
@@ -46,70 +27,54 @@ public class LooksTests : Fresh
 		return r;
 	}
 
+	static Renderer Find(string name) { return GameObject.Find(name).GetComponent<Renderer>(); }
+
+	// From the start on an iPad's screen: the start's picture, the main menu's logo, blinking picture and
+	// privacy link, the level select's backdrop and border, the level's backdrop, camera and pause panel.
 	[Fact]
-	public void ScreenFittingAndLooksRunWhenTheSceneLoads()
+	public void ScreenFittingAndLooksActAsTheGameRuns()
 	{
 		Screen.width = 1024;
 		Screen.height = 768;
-		GameGUI.globalLevel = 4;
-		Texture[] backgrounds = Textures(3), randoms = Textures(2);
-		SetupScale setup = null; adjustCamera2D adjust = null; DevicesAspectRatio devices = null; SetPositionObjectScreen pinned = null;
-		Renderer background = null, random = null, flipped = null, fading = null;
-		RandomizeColor blink = null; CPanelButtons panel = null;
-		Load(() =>
-		{
-			Camera cam = MainCamera();
-			adjust = cam.gameObject.AddComponent<adjustCamera2D>();
-			adjust.obj = new GameObject("Board");
-			adjust.obj.SetActive(false);
-			devices = new GameObject("Aspect").AddComponent<DevicesAspectRatio>();
-			devices.cam = cam;
-			setup = Scaled(SetupScale.AspectRatioExtended.iPhones, SetupScale.ScaleModeExtended.ScaleToFit);
-			pinned = new GameObject("Corner").AddComponent<SetPositionObjectScreen>();
-			pinned.transform.position = new Vector3(0f, 0f, 10f);
-			pinned.valueX = 10f;
-			background = Shown<SetChapterBackground>("Background");
-			background.GetComponent<SetChapterBackground>().backgrounds = backgrounds;
-			random = Shown<RandomChangeTexture>("Random");
-			random.GetComponent<RandomChangeTexture>().textures = randoms;
-			flipped = Shown<flipTexture>("Flipped");
-			fading = Shown<FadeInEffect>("Fading");
-			fading.GetComponent<FadeInEffect>().startTime = 0.5f;
-			fading.GetComponent<FadeInEffect>().fadeTimeInterval = 0.02f;
-			blink = new GameObject("Blink").AddComponent<RandomizeColor>();
-			blink.gameObject.AddComponent<GUITexture>();
-			panel = new GameObject("Panel").AddComponent<CPanelButtons>();
-			return setup;
-		});
+		Host.LoadFirstScene("startGame");
 		// iPhone art on an iPad screen shrinks to fit: y = 1 * (4/3) / 1.5.
-		Assert.Equal(0.8889f, setup.transform.localScale.y, 3);
-		Assert.Same(backgrounds[1], background.material.mainTexture);
-		Host.Step();
-
-		Assert.True(adjust.obj.activeSelf);
-		Assert.Equal(1f - (0.75f / 10f + 0.05f), adjust.obj.transform.localScale.x, 4);
-		Assert.Equal(4f / 3f, devices.aspect, 4);
-		Assert.Equal(1024f - 102.4f, Camera.main.WorldToScreenPoint(pinned.transform.position).x, 1);
-		Assert.Contains(random.material.mainTexture, randoms);
-		Assert.True(flipped.material.mainTextureScale == new Vector2(-1f, -1f));
-		Assert.Equal(0f, fading.material.color.a);
+		Assert.Equal(0.8889f, GameObject.Find("Splash").transform.localScale.y, 3);
+		StepUntil("MainMenu");
+		Renderer logo = Find("Logo");
+		Assert.Equal(0f, logo.material.color.a);
 		Assert.True(FadeInEffect.fading);
+		Assert.Equal(1024f - 1024f / 8f, Keys.ScreenX("PrivacyPolicyScript"), 1);
 		Host.Run(1f);
-		Assert.InRange(fading.material.color.a, 0.2f, 0.3f);
-		Assert.InRange(blink.GetComponent<GUITexture>().color.r, 0.1f, 0.9f);
-		Assert.Equal(1f, blink.GetComponent<GUITexture>().color.a);
+		Assert.InRange(logo.material.color.a, 0.2f, 0.3f);
+		GUITexture blink = GameObject.Find("Blink").GetComponent<GUITexture>();
+		Assert.InRange(blink.color.r, 0.1f, 0.9f);
+		Assert.Equal(1f, blink.color.a);
 		Host.Run(2f);
-		Assert.Equal(1f, fading.material.color.a);
+		Assert.Equal(1f, logo.material.color.a);
 		Assert.False(FadeInEffect.fading);
 
-		Button hide = new GameObject("Close").AddComponent<Button>();
-		hide.onClick.AddListener(panel.HidePanelMenu);
-		hide.onClick.Invoke();
-		Assert.False(panel.gameObject.activeSelf);
-		panel.ShowPanelMenu();
-		Assert.True(panel.gameObject.activeSelf);
+		Keys.Press(KeyCode.Return);
+		StepUntil("LevelsScene");
+		Host.Step();
+		Assert.StartsWith("levels", Find("Backdrop").material.mainTexture.name);
+		Assert.True(Find("BorderBottom").material.mainTextureScale == new Vector2(-1f, -1f));
+
+		Scenes.LevelIcon(1);
+		Host.Run(0.6f);
+		Host.Click(GameObject.Find("PlayGameButton"));
+		StepUntil("GameScene");
+		Host.Step();
+		Assert.Equal("chapter1", Find("Backdrop").material.mainTexture.name);
+		Assert.Equal(1f - (0.75f / 10f + 0.05f), Find("Backdrop").transform.localScale.x, 4);
+		Assert.Equal(4f / 3f, UnityEngine.Object.FindObjectOfType<DevicesAspectRatio>().aspect, 4);
+		// The pause panel goes away as its hide clip ends.
+		CPauseMenu.Instance.PauseButton.onClick.Invoke();
+		Assert.True(CPauseMenu.Instance.PanelButtons.activeSelf);
+		CPauseMenu.Instance.PauseButton.onClick.Invoke();
+		Assert.False(CPauseMenu.Instance.PanelButtons.activeSelf);
 	}
 
+	// The start's picture, made with other art and scaling modes.
 	[Theory]
 	[InlineData(1024, 768, SetupScale.AspectRatioExtended.iPhones, SetupScale.ScaleModeExtended.ScaleToFill, 1.125f, 1f)]
 	[InlineData(960, 640, SetupScale.AspectRatioExtended.iPhones, SetupScale.ScaleModeExtended.ScaleToFit, 1f, 1f)]
@@ -121,7 +86,12 @@ public class LooksTests : Fresh
 	{
 		Screen.width = w;
 		Screen.height = h;
-		SetupScale s = Load(() => Scaled(art, mode));
+		Host.LoadFirstScene("startGame");
+		SetupScale s = UnityEngine.Object.FindObjectOfType<SetupScale>();
+		s.transform.localScale = Vector3.one;
+		s.aspectRatioTypeInEditorMode = art;
+		s.scalingMode = mode;
+		s.Awake();
 		Assert.Equal(x, s.transform.localScale.x, 3);
 		Assert.Equal(y, s.transform.localScale.y, 3);
 	}
@@ -133,47 +103,38 @@ public class LooksTests : Fresh
 	{
 		Screen.width = w;
 		Screen.height = h;
-		adjustCamera2D adjust = Load(() =>
-		{
-			adjustCamera2D a = MainCamera().gameObject.AddComponent<adjustCamera2D>();
-			a.obj = new GameObject("Board");
-			a.obj.transform.localScale = new Vector3(1f, 1f, 3f);
-			return a;
-		});
+		GameGUI.started = true;
+		Host.LoadFirstScene("GameScene");
 		Host.Step();
-		Assert.Equal(scale, adjust.obj.transform.localScale.x, 4);
-		Assert.Equal(scale, adjust.obj.transform.localScale.y, 4);
-		Assert.Equal(3f, adjust.obj.transform.localScale.z);
+		Transform backdrop = GameObject.Find("Backdrop").transform;
+		Assert.Equal(scale, backdrop.localScale.x, 4);
+		Assert.Equal(scale, backdrop.localScale.y, 4);
+		Assert.Equal(1f, backdrop.localScale.z);
 	}
 
 	[Fact]
 	public void PinnedObjectFollowsTheScreenWidth()
 	{
 		Screen.width = 1000;
-		SetPositionObjectScreen pinned = Load(() =>
-		{
-			MainCamera();
-			SetPositionObjectScreen p = new GameObject("Corner").AddComponent<SetPositionObjectScreen>();
-			p.transform.position = new Vector3(1f, 2f, 10f);
-			p.valueX = 20f;
-			return p;
-		});
+		GameGUI.started = true;
+		Host.LoadFirstScene("MainMenu");
 		Host.Step();
-		float y = Camera.main.WorldToScreenPoint(pinned.transform.position).y;
-		Assert.Equal(950f, Camera.main.WorldToScreenPoint(pinned.transform.position).x, 1);
+		float y = Camera.main.WorldToScreenPoint(GameObject.Find("PrivacyPolicyScript").transform.position).y;
+		Assert.Equal(875f, Keys.ScreenX("PrivacyPolicyScript"), 1);
 		Screen.width = 2000;
 		Host.Step();
-		Assert.Equal(1900f, Camera.main.WorldToScreenPoint(pinned.transform.position).x, 1);
-		Assert.Equal(y, Camera.main.WorldToScreenPoint(pinned.transform.position).y, 1);
+		Assert.Equal(1750f, Keys.ScreenX("PrivacyPolicyScript"), 1);
+		Assert.Equal(y, Camera.main.WorldToScreenPoint(GameObject.Find("PrivacyPolicyScript").transform.position).y, 1);
 	}
 
 	[Fact]
 	public void PinnedObjectIsRemovedOutsideTheGooglePlayBuild()
 	{
 		GamePlay.androidversion = AndroidVersion.KindleFireVersion;
-		Load(() => { MainCamera(); return new GameObject("Corner").AddComponent<SetPositionObjectScreen>(); });
+		GameGUI.started = true;
+		Host.LoadFirstScene("MainMenu");
 		Host.Step();
-		Assert.Null(GameObject.Find("Corner"));
+		Assert.Null(GameObject.Find("PrivacyPolicyScript"));
 	}
 
 	[Theory]
@@ -182,12 +143,14 @@ public class LooksTests : Fresh
 	[InlineData(-1, 0)]
 	public void ChapterBackgroundWrapsTheLevel(int level, int index)
 	{
+		GameGUI.started = true;
 		GameGUI.globalLevel = level;
-		Texture[] backgrounds = Textures(3);
-		Renderer r = Load(() => { Renderer m = Shown<SetChapterBackground>("Background"); m.GetComponent<SetChapterBackground>().backgrounds = backgrounds; return m; });
-		Assert.Same(backgrounds[index], r.material.mainTexture);
+		Resources.Register("Puzzles/" + (level + 1), Resources.Load<TextAsset>("Puzzles/1"));
+		Host.LoadFirstScene("GameScene");
+		Assert.Equal("chapter" + index, Find("Backdrop").material.mainTexture.name);
 	}
 
+	// CreditsManager's scene is one that no script of the game opens: the test builds it.
 	[Fact]
 	public void CreditsFadeInHoldFadeOutAndSwapTexture()
 	{

@@ -136,4 +136,43 @@ public class MenuTests : Menus
 		Host.Click(GameObject.Find("GotoWeb"));
 		Assert.EndsWith("/products/" + page, Application.lastOpenedURL);
 	}
+
+	// The menus' console parts: the main menu's pad cursor, moving within the screen and pressed by
+	// Submit, and its pad-button hint; the reset dialog's buttons that the pad's keys press.
+	[Theory]
+	[InlineData(true, "Controller (XBOX ONE For Windows)", true)]
+	[InlineData(true, "", false)]
+	[InlineData(false, "Wireless Controller", false)]
+	public void TheMenusConsolePartsTakeThePadOnlyOnConsole(bool console, string pad, bool detected)
+	{
+		GamePlay.isConsole = console;
+		Input.SetJoystickNames(pad);
+		Host.LoadFirstScene("startGame");
+		StepUntil("MainMenu");
+		Host.Step();
+		Assert.Null(GameObject.Find("ConsoleButton"));
+		Assert.Equal(detected, ConsoleButtonInit.IsControllerDetected);
+		Transform cursor = CMenuCursor.Instance.transform;
+		Assert.Equal(console, cursor.gameObject.activeSelf);
+		cursor.position = new Vector3(635f, 355f, 0f);
+		Input.SetKey(KeyCode.H, true);
+		Input.SetKey(KeyCode.T, true);
+		Host.Run(1f);
+		Input.SetKey(KeyCode.H, false);
+		Input.SetKey(KeyCode.T, false);
+		// It stops once past the screen's edge, at the depth where a unit is a pixel.
+		Assert.InRange(cursor.position.x, console ? 640f : 635f, console ? 640.18f : 635f);
+		Assert.InRange(cursor.position.y, console ? 360f : 355f, console ? 360.18f : 355f);
+		Input.SetButton("Submit", true);
+		Host.Step();
+		Input.SetButton("Submit", false);
+		Assert.Equal(console, cursor.GetComponent<SpriteRenderer>().sprite == CMenuCursor.Instance.spritePressed);
+
+		Keys.Press(KeyCode.Return);
+		StepUntil("LevelsScene");
+		Host.Click(GameObject.Find("ResetButton"));
+		Keys.Press(KeyCode.JoystickButton0);
+		Sprite yes = GameObject.Find("BtnYes").GetComponent<SpriteRenderer>().sprite;
+		Assert.Equal(console ? "BtnYesPressed" : null, yes == null ? null : yes.name);
+	}
 }

@@ -245,9 +245,18 @@ namespace UnityEngine
 		public float speed = 1f;
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 
-		public void Play(string stateName) { currentState = stateName; }
-		public void Play(string stateName, int layer) { currentState = stateName; }
-		public void Play(string stateName, int layer, float normalizedTime) { currentState = stateName; }
+		// The host's clips: the function that a state's clip calls as its animation event, sent to the
+		// animator's object when the state plays (the clips here take no time).
+		public readonly Dictionary<string, string> events = new Dictionary<string, string>();
+
+		public void Play(string stateName)
+		{
+			currentState = stateName;
+			string function;
+			if (events.TryGetValue(stateName, out function)) gameObject.SendMessage(function);
+		}
+		public void Play(string stateName, int layer) { Play(stateName); }
+		public void Play(string stateName, int layer, float normalizedTime) { Play(stateName); }
 		public void SetTrigger(string name) { parameters[name] = true; }
 		public void SetBool(string name, bool value) { parameters[name] = value; }
 		public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && (bool)v; }

@@ -1,103 +1,30 @@
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
 public class GamepadTests : Fresh
 {
-	Transform pivot;
-	Camera cam;
-	CJoystickCursor cursor;
-	CJoystickCursor3D cursor3D;
-	GameObject xboxEvents, psEvents, pauseButton;
-	Text axisText;
-	readonly Sprite normal = new Sprite(), pressed = new Sprite();
-	readonly Texture normalTexture = new Texture(), pressedTexture = new Texture();
-
-	// The console objects of the game and menu scenes: the 2D cursor with its orthographic game
-	// camera, the 3D canvas cursor with the camera pivot and pinch zoom, the pad support with its
-	// event systems.
-	void Build(bool console, params string[] pads)
+	static void Pad(bool console, params string[] pads)
 	{
 		GamePlay.isConsole = console;
 		Input.SetJoystickNames(pads);
-		GameObject gameCamera = new GameObject("GameCamera");
-		gameCamera.transform.position = new Vector3(0f, 0f, -10f);
-		Camera camera2D = gameCamera.AddComponent<Camera>();
-		camera2D.orthographic = true;
-		cursor = NewCursor("Cursor").AddComponent<CJoystickCursor>();
-		cursor.gameCamera = camera2D;
-		cursor.spriteNormal = normal;
-		cursor.spritePressed = pressed;
+	}
 
-		pivot = new GameObject("CameraPivot").transform;
-		GameObject main = new GameObject("Main Camera");
-		main.tag = "MainCamera";
-		main.transform.parent = pivot;
-		cam = main.AddComponent<Camera>();
-		cam.fieldOfView = GameGUI.originalFOV;
-		new GameObject("EasyTouch").AddComponent<EasyTouch>();
-		new GameObject("Pinch").AddComponent<Pinch>();
-		GameObject canvas = new GameObject("CanvasJoystick");
-		canvas.AddComponent<RectTransform>().sizeDelta = new Vector2(1280f, 720f);
-		GameObject c3 = new GameObject("Cursor3D");
-		c3.AddComponent<RectTransform>();
-		c3.AddComponent<RawImage>();
-		cursor3D = c3.AddComponent<CJoystickCursor3D>();
-		cursor3D.CanvasJoystick = canvas.AddComponent<Canvas>();
-		cursor3D.cameraPivot = pivot;
-		cursor3D.textureNormal = normalTexture;
-		cursor3D.texturePressed = pressedTexture;
-
-		JSupport support = new GameObject("JSupport").AddComponent<JSupport>();
-		support.esXboxController = (xboxEvents = new GameObject("EventSystemXbox")).AddComponent<EventSystem>();
-		support.esPsController = (psEvents = new GameObject("EventSystemPS")).AddComponent<EventSystem>();
-		xboxEvents.SetActive(false);
-		psEvents.SetActive(false);
-		pauseButton = new GameObject("PauseButton");
-		support.PauseButton = pauseButton.AddComponent<Button>();
-
-		axisText = new GameObject("AxisText").AddComponent<Text>();
-		axisText.gameObject.AddComponent<DJScript>();
+	// The game's scene, GameScene on level 1 or GameScene3D on the 3D puzzle.
+	static void Open(string scene)
+	{
+		GameGUI.started = true;
+		if (scene == "GameScene3D") GameGUI.globalLevel = Scenes.Level3D;
+		Host.LoadFirstScene(scene);
 		Host.Step();
 	}
 
-	GameObject NewCursor(string name)
-	{
-		GameObject go = new GameObject(name);
-		go.AddComponent<SpriteRenderer>().sprite = normal;
-		return go;
-	}
-
-	void Hold(string axis, float value, float seconds)
+	static void Hold(string axis, float value, float seconds)
 	{
 		Input.SetAxis(axis, value);
 		Input.SetAxis(axis.Replace("_Joystick", ""), value);
 		Host.Run(seconds);
 		Input.SetAxis(axis, 0f);
-	}
-
-	[Fact]
-	public void PadMovesCursorsTurnsPivotZoomsAndPresses()
-	{
-		Build(true, "Controller (XBOX 360 For Windows)");
-		Input.SetAxis("Horizontal_Joystick", 1f);
-		Input.SetAxis("Horizontal", 1f);
-		Input.SetAxis("R_Joystick_H", 1f);
-		Input.SetAxis("RT_Xbox", 1f);
-		Input.SetButton("Submit", true);
-		Host.Step();
-		Assert.Equal(8f * 0.02f, cursor.transform.position.x, 4);
-		Assert.Equal(90f * 0.02f, cursor3D.transform.position.x, 4);
-		Assert.Equal(180f * 0.02f * 2.2f, pivot.eulerAngles.y, 3);
-		Assert.Equal(GameGUI.originalFOV - 1.5f, cam.fieldOfView, 3);
-		Assert.Same(pressed, cursor.GetComponent<SpriteRenderer>().sprite);
-		Assert.Same(pressedTexture, cursor3D.GetComponent<RawImage>().texture);
-		Assert.Equal("1", axisText.text);
-		Input.SetButton("Submit", false);
-		Host.Step();
-		Assert.Same(normal, cursor.GetComponent<SpriteRenderer>().sprite);
-		Assert.Same(normalTexture, cursor3D.GetComponent<RawImage>().texture);
 	}
 
 	// In the game the pad's arrows bring the cursor onto a tile and Submit clicks it; Start pauses.
@@ -114,6 +41,7 @@ public class GamepadTests : Fresh
 			System.Threading.Thread.Sleep(110);
 			Input.SetButton("Submit", true);
 			Host.Step();
+			Assert.Same(CJoystickCursor.Instance.spritePressed, CJoystickCursor.Instance.GetComponent<SpriteRenderer>().sprite);
 			Input.SetButton("Submit", false);
 			Host.Step();
 		}
@@ -147,25 +75,66 @@ public class GamepadTests : Fresh
 		}
 	}
 
+	// In the 3D game the pad's sticks move the canvas cursor and turn the pivot, its trigger zooms,
+	// and Submit clicks the tile under the cursor.
+	[Fact]
+	public void In3DThePadMovesTheCursorTurnsZoomsAndSubmitsTheTileUnderIt()
+	{
+		Pad(true, "Controller (XBOX 360 For Windows)");
+		// Chapters above 5 match the 3D tiles by their faces.
+		GameGUI.globalChapter = 6;
+		Open("GameScene3D");
+		CJoystickCursor3D cursor3D = CJoystickCursor3D.Instance;
+		Transform pivot = GameObject.Find("CameraPivot").transform;
+		Quaternion start = pivot.rotation;
+		foreach (string axis in new[] { "Horizontal_Joystick", "Horizontal", "R_Joystick_H", "RT_Xbox" }) Input.SetAxis(axis, 1f);
+		Host.Step();
+		foreach (string axis in new[] { "Horizontal_Joystick", "Horizontal", "R_Joystick_H", "RT_Xbox" }) Input.SetAxis(axis, 0f);
+		Assert.Equal(90f * 0.02f, cursor3D.transform.position.x, 4);
+		Assert.Equal(0f, Quaternion.Angle(start * Quaternion.Euler(0f, 180f * 0.02f * 2.2f, 0f), pivot.rotation), 2);
+		Assert.Equal(60f - 1.5f, Camera.main.fieldOfView, 3);
+
+		GameObject top = GameGUI.arrayTilesInPuzzle[0];
+		foreach (GameObject tile in GameGUI.arrayTilesInPuzzle[..GameGUI.puzzletiles])
+			if (tile.transform.position.y > top.transform.position.y) top = tile;
+		Vector3 onTop = Camera.main.WorldToScreenPoint(top.transform.position);
+		cursor3D.transform.position = new Vector3(onTop.x, onTop.y, 0f);
+		System.Threading.Thread.Sleep(110);
+		Input.SetButton("Submit", true);
+		Host.Step();
+		Assert.Same(top, GameGUI.selectedtile);
+		Assert.Same(cursor3D.texturePressed, cursor3D.GetComponent<RawImage>().texture);
+		Input.SetButton("Submit", false);
+		Host.Step();
+		Assert.Same(cursor3D.textureNormal, cursor3D.GetComponent<RawImage>().texture);
+	}
+
+	// Each cursor stops once past its edge: the 2D one at the game camera's view, the 3D one at its
+	// canvas (1280 by 720).
 	[Fact]
 	public void CursorsStayWithinTheScreen()
 	{
-		Build(true, "Wireless Controller");
-		foreach (KeyCode key in new[] { KeyCode.H, KeyCode.T, KeyCode.RightArrow, KeyCode.UpArrow }) Input.SetKey(key, true);
+		Pad(true, "Wireless Controller");
+		Open("GameScene");
+		Transform cursor = CJoystickCursor.Instance.transform;
+		Vector3 edge = GameObject.Find("GameCamera").GetComponent<Camera>().ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0f));
 		Hold("Horizontal_Joystick", 1f, 15f);
 		Hold("Vertical_Joystick", 1f, 10f);
-		// Each stops once past its edge: the game camera's view (5 high, 16:9), the canvas (1280
-		// by 720).
-		Assert.InRange(cursor.transform.position.x, 8.89f, 8.89f + 0.16f);
-		Assert.InRange(cursor.transform.position.y, 5f, 5f + 0.16f);
-		Assert.InRange(cursor3D.transform.position.x, 1280f, 1280f + 1.8f);
-		Assert.InRange(cursor3D.transform.position.y, 720f, 720f + 1.8f);
-		foreach (KeyCode key in new[] { KeyCode.H, KeyCode.T, KeyCode.RightArrow, KeyCode.UpArrow }) Input.SetKey(key, false);
+		Assert.InRange(cursor.position.x, edge.x, edge.x + 0.16f);
+		Assert.InRange(cursor.position.y, edge.y, edge.y + 0.16f);
+		Hold("Horizontal_Joystick", -1f, 15f);
+		Assert.InRange(cursor.position.x, -edge.x - 0.16f, -edge.x);
+
+		Open("GameScene3D");
+		Transform cursor3D = CJoystickCursor3D.Instance.transform;
+		Hold("Horizontal_Joystick", 1f, 15f);
+		Hold("Vertical_Joystick", 1f, 10f);
+		Assert.InRange(cursor3D.position.x, 1280f, 1280f + 1.8f);
+		Assert.InRange(cursor3D.position.y, 720f, 720f + 1.8f);
 		Hold("Horizontal_Joystick", -1f, 15f);
 		Hold("Vertical_Joystick", -1f, 10f);
-		Assert.InRange(cursor.transform.position.x, -8.89f - 0.16f, -8.89f);
-		Assert.InRange(cursor3D.transform.position.x, -1.8f, 0f);
-		Assert.InRange(cursor3D.transform.position.y, -1.8f, 0f);
+		Assert.InRange(cursor3D.position.x, -1.8f, 0f);
+		Assert.InRange(cursor3D.position.y, -1.8f, 0f);
 	}
 
 	// Names with the Xbox text after their first letter, and unknown ones, take the Xbox mapping;
@@ -177,19 +146,35 @@ public class GamepadTests : Fresh
 	[InlineData("", false)]
 	public void PadKindComesFromItsName(string pad, bool xbox)
 	{
-		Build(true, pad);
-		Assert.Equal(xbox, xboxEvents.activeSelf);
-		Assert.Equal(!xbox, psEvents.activeSelf);
-		Assert.False(pauseButton.activeSelf);
+		Pad(true, pad);
+		Open("GameScene");
+		JSupport support = Object.FindObjectOfType<JSupport>();
+		Assert.Equal(xbox, support.esXboxController.gameObject.activeSelf);
+		Assert.Equal(!xbox, support.esPsController.gameObject.activeSelf);
+		Assert.False(support.PauseButton.gameObject.activeSelf);
 	}
 
 	[Fact]
-	public void OffConsoleCursorsAndConsoleButtonsGoAway()
+	public void OffConsoleTheCursorsGoAway()
 	{
-		Build(false, "Wireless Controller");
-		Assert.False(cursor.gameObject.activeSelf);
-		Assert.False(cursor3D.gameObject.activeSelf);
-		Assert.True(xboxEvents.activeSelf);
-		Assert.True(pauseButton.activeSelf);
+		Pad(false, "Wireless Controller");
+		Open("GameScene");
+		Assert.False(CJoystickCursor.Instance.gameObject.activeSelf);
+		Open("GameScene3D");
+		Assert.False(CJoystickCursor3D.Instance.gameObject.activeSelf);
+		JSupport support = Object.FindObjectOfType<JSupport>();
+		Assert.True(support.esXboxController.gameObject.activeSelf);
+		Assert.True(support.PauseButton.gameObject.activeSelf);
+	}
+
+	// DJScript, in no scene of the game, shows the pad's horizontal axis.
+	[Fact]
+	public void DJScriptShowsTheHorizontalAxis()
+	{
+		Text text = new GameObject("AxisText").AddComponent<Text>();
+		text.gameObject.AddComponent<DJScript>();
+		Input.SetAxis("Horizontal", 1f);
+		Host.Step();
+		Assert.Equal("1", text.text);
 	}
 }

@@ -57,14 +57,19 @@ public abstract class Fresh : IDisposable
 			? Activator.CreateInstance(first.GetType(), true) : first;
 	}
 
-	// The game started as the player starts it: the main menu's Return, the level select's icon for this
-	// level and the Tutorial's Play.
+	// The game started as the player starts it: the main menu's Return, then the level's icon.
 	protected static void OpenLevel(int level)
 	{
 		Host.LoadFirstScene("startGame");
 		StepUntil("MainMenu");
 		Keys.Press(KeyCode.Return);
 		StepUntil("LevelsScene");
+		PlayIcon(level);
+	}
+
+	// On the level select: the icon of this level, then the Tutorial's Play.
+	protected static void PlayIcon(int level)
+	{
 		Scenes.LevelIcon(level);
 		Host.Run(0.6f);
 		Host.Click(GameObject.Find("PlayGameButton"));

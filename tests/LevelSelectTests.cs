@@ -21,10 +21,7 @@ public class LevelSelectTests : Menus
 		Assert.Equal("World 2", PlayerPrefs.GetString("LastWorldPlayed"));
 
 		// A level icon's arguments reach only the Tutorial that it opens.
-		Scenes.LevelIcon(3);
-		Host.Run(0.6f);
-		Host.Click(GameObject.Find("PlayGameButton"));
-		StepUntil("GameScene");
+		PlayIcon(3);
 		CPauseMenu.Instance.LevelListButton_Press();
 		StepUntil("LevelsScene");
 		Host.Step();

@@ -88,11 +88,13 @@ public class LevelTests : Fresh
 	[Fact]
 	public void AChapterSevenLevelBuildsItsBoardAndPlays()
 	{
+		// The level select of world 7, then its first level's icon.
 		GameGUI.started = true;
-		GameGUI.globalChapter = 6;
-		GameGUI.globalLevel = 0;
-		Host.LoadFirstScene("GameScene");
-		Steps(1);
+		MadLevel.arguments = "6";
+		Host.LoadFirstScene("LevelsScene");
+		Host.Step();
+		PlayIcon(0);
+		Assert.Equal(6, GameGUI.globalChapter);
 		Assert.Equal(10, Tiles().Count);
 		Assert.False(GameGUI.characterhideeffect2.activeSelf || GameGUI.bamboohideeffect2.activeSelf);
 		GameObject[] pair = OpenPair();

@@ -342,6 +342,10 @@ public static class Scenes
 		camera.transform.parent = pivot;
 		camera.transform.localPosition = new Vector3(0f, 0f, -10f);
 		Camera cam = camera.AddComponent<Camera>();
+		// The camera of the tiles on the same view, through which TilesScript places a match's effects.
+		GameObject tilesCamera = new GameObject("GameCamera");
+		tilesCamera.transform.SetParent(camera.transform, false);
+		tilesCamera.AddComponent<Camera>();
 
 		// The stick's area and finger, then the camera control that it drives.
 		JoystickCircle stick = new GameObject("Joystick").AddComponent<JoystickCircle>();

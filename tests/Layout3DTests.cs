@@ -50,6 +50,15 @@ public class Layout3DTests : Fresh
 		Assert.True(GameObject.Find("CameraPivot").transform.rotation == Quaternion.Euler(30f, 0f, 0f));
 		Assert.True(stick.cameraPivotRot == new Vector3(30f, 0f, 0f));
 		Assert.Equal(new[] { 1000, 12500, 15000 }, new[] { GameGUI.star1Points, GameGUI.star2Points, GameGUI.star3Points });
+
+		// Two tiles of one face, each the first that the pointer meets there, go when both are clicked.
+		List<GameObject> seen = new List<GameObject>(GameGUI.arrayTilesInPuzzle[..10]).FindAll(t =>
+			Physics.Raycast(Camera.main.ScreenPointToRay(Camera.main.WorldToScreenPoint(t.transform.position)), out RaycastHit hit) && hit.collider.gameObject == t);
+		GameObject first = seen.Find(a => seen.Exists(b => b != a && b.name == a.name));
+		GameObject twin = seen.Find(b => b != first && b.name == first.name);
+		Click(first);
+		Click(twin);
+		Assert.False(first.activeSelf || twin.activeSelf);
 	}
 
 	[Fact]

@@ -59,11 +59,7 @@ public class LooksTests : Fresh
 		Assert.StartsWith("levels", Find("Backdrop").material.mainTexture.name);
 		Assert.True(Find("BorderBottom").material.mainTextureScale == new Vector2(-1f, -1f));
 
-		Scenes.LevelIcon(1);
-		Host.Run(0.6f);
-		Host.Click(GameObject.Find("PlayGameButton"));
-		StepUntil("GameScene");
-		Host.Step();
+		PlayIcon(1);
 		Assert.Equal("chapter1", Find("Backdrop").material.mainTexture.name);
 		Assert.Equal(1f - (0.75f / 10f + 0.05f), Find("Backdrop").transform.localScale.x, 4);
 		Assert.Equal(4f / 3f, UnityEngine.Object.FindObjectOfType<DevicesAspectRatio>().aspect, 4);

@@ -342,7 +342,8 @@ public static class Scenes
 		camera.transform.parent = pivot;
 		camera.transform.localPosition = new Vector3(0f, 0f, -10f);
 		Camera cam = camera.AddComponent<Camera>();
-		// The camera of the tiles on the same view, through which TilesScript places a match's effects.
+		// The camera of the tiles on the same view, through which TilesScript places a match's effects;
+		// the pause and the level's end switch it off, and the main camera stays on.
 		GameObject tilesCamera = new GameObject("GameCamera");
 		tilesCamera.transform.SetParent(camera.transform, false);
 		tilesCamera.AddComponent<Camera>();
@@ -380,7 +381,7 @@ public static class Scenes
 				}
 
 		new GameObject("GuiMenu");
-		Game(camera).joystickSingle = stick;
+		Game(tilesCamera).joystickSingle = stick;
 
 		// The pad's cursor on a screen-sized canvas: Submit clicks the tile under it.
 		GameObject canvas = new GameObject("CanvasJoystick");

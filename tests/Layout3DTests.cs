@@ -1,5 +1,6 @@
 // Job 17: the 3D table of GameScene3D, laid out by GameGUI's 3D path from a puzzle file.
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -50,15 +51,55 @@ public class Layout3DTests : Fresh
 		Assert.True(GameObject.Find("CameraPivot").transform.rotation == Quaternion.Euler(30f, 0f, 0f));
 		Assert.True(stick.cameraPivotRot == new Vector3(30f, 0f, 0f));
 		Assert.Equal(new[] { 1000, 12500, 15000 }, new[] { GameGUI.star1Points, GameGUI.star2Points, GameGUI.star3Points });
+	}
 
-		// Two tiles of one face, each the first that the pointer meets there, go when both are clicked.
-		List<GameObject> seen = new List<GameObject>(GameGUI.arrayTilesInPuzzle[..10]).FindAll(t =>
-			Physics.Raycast(Camera.main.ScreenPointToRay(Camera.main.WorldToScreenPoint(t.transform.position)), out RaycastHit hit) && hit.collider.gameObject == t);
-		GameObject first = seen.Find(a => seen.Exists(b => b != a && b.name == a.name));
-		GameObject twin = seen.Find(b => b != first && b.name == first.name);
-		Click(first);
-		Click(twin);
-		Assert.False(first.activeSelf || twin.activeSelf);
+	// Two tiles of one face, each the first that the pointer meets there, clicked; where one tile of a
+	// pair hides the other, the player first turns the table with the arrow keys.
+	static void MatchSeenPair()
+	{
+		GameObject first = null;
+		for (int turns = 0; first == null && turns < 50; turns++)
+		{
+			List<GameObject> seen = Tiles().FindAll(t =>
+				Physics.Raycast(Camera.main.ScreenPointToRay(Camera.main.WorldToScreenPoint(t.transform.position)), out RaycastHit hit) && hit.collider.gameObject == t);
+			first = seen.Find(a => seen.Exists(b => b != a && b.name == a.name));
+			if (first != null)
+			{
+				Click(first);
+				Click(seen.Find(b => b != first && b.name == first.name));
+				return;
+			}
+			Input.SetKey(KeyCode.LeftArrow, true);
+			Steps(5);
+			Input.SetKey(KeyCode.LeftArrow, false);
+		}
+	}
+
+	[Fact]
+	public void The3DLevelPlaysOnWhilePairsAreLeftAndEndsInAWinWithItsResults()
+	{
+		StringWriter log = new StringWriter();
+		TextWriter output = System.Console.Out;
+		System.Console.SetOut(log);
+		try
+		{
+			OpenLevel(Scenes.Level3D);
+			MatchSeenPair();
+			Assert.Equal(8, Tiles().Count);
+			Host.Run(2.5f);
+			Assert.True(GameGUI.gamePlaying);
+			Assert.False(GameGUI.gameEnded_noMoreMatches);
+
+			for (int pairs = 0; pairs < 4; pairs++) MatchSeenPair();
+			Assert.True(GameGUI.gameEnded_levelCompleted);
+			Assert.Equal(1000, GameGUI.completedBonus);
+			Assert.True(GameGUI.timeBonus > 0);
+			Host.Run(2f);
+			Assert.True(CResultManager.Instance.PanelResult.activeSelf);
+			Assert.NotNull(Camera.main);
+		}
+		finally { System.Console.SetOut(output); }
+		Assert.DoesNotContain("Exception", log.ToString());
 	}
 
 	[Fact]

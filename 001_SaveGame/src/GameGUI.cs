@@ -1483,9 +1483,7 @@ public class GameGUI : MonoBehaviour
                 TilesScript tile = go.GetComponent<TilesScript>();
                 
                 //Added checks to find characters which are not the same instance
-                if(tile.column != ctts.column ||
-                    tile.row != ctts.row ||
-                    tile.depth != ctts.depth)
+                if(go != checkTile)
                 {
                     //and then matching characters
                     if(tile.tile == ctts.tile) {              

@@ -281,13 +281,15 @@ public static class Scenes
 		GameObject notice = new GameObject("PrivacyPolicy");
 		notice.AddComponent<Text>();
 		// The privacy link with its own text, pinned near the right edge on the Google Play build and
-		// removed on the others.
+		// removed on the others; its click opens the privacy page.
 		GameObject link = new GameObject("PrivacyPolicyScript");
 		link.transform.position = new Vector3(6f, -4f, 10f);
 		link.AddComponent<SetPositionObjectScreen>().valueX = 8f;
 		GameObject linkText = Ui("PrivacyText", link);
-		linkText.AddComponent<Text>();
-		link.AddComponent<PrivacyPolicyScript>().privacyText = linkText;
+		linkText.AddComponent<Text>().text = "Privacy Policy";
+		PrivacyPolicyScript privacy = link.AddComponent<PrivacyPolicyScript>();
+		privacy.privacyText = linkText;
+		link.AddComponent<Button>().onClick.AddListener(privacy.GoToPrivacyPolicy);
 		GDPRController gdpr = new GameObject("GDPRController").AddComponent<GDPRController>();
 		gdpr.btnPrivacy = new GameObject("ButtonPrivacy").AddComponent<Button>();
 		gdpr.btnPrivacy.onClick.AddListener(gdpr.ClickPrivacyLink);

@@ -6,19 +6,6 @@ using Xunit;
 
 public class LocalizationTests : Fresh
 {
-	[Fact]
-	public void TheMainMenuShowsThePrivacyTextInChineseFromTheEnglishFile()
-	{
-		Application.systemLanguage = SystemLanguage.ChineseSimplified;
-		Host.LoadFirstScene("startGame");
-		Host.Run(0.1f);
-		GameObject privacyText = GameObject.Find("PrivacyPolicyScript").GetComponent<PrivacyPolicyScript>().privacyText;
-		Assert.Equal("Privacy Policy", privacyText.GetComponent<Text>().text);
-		Assert.True(privacyText.activeInHierarchy);
-		Assert.Null(GameObject.Find("PrivacyPolicy"));
-		Assert.Equal("en", Localization.getLanguageCode());
-	}
-
 	static string Caption(string button) { return GameObject.Find(button).transform.GetChild(0).GetComponent<Text>().text; }
 
 	static string Page(string page) { return GameObject.Find(page).GetComponent<TextMeshPro>().text; }
@@ -41,6 +28,17 @@ public class LocalizationTests : Fresh
 		Assert.Equal(chinese ? -1f : 2f, logo.transform.position.y);
 		Assert.Equal("PRIVACY POLICY", Caption("ButtonPrivacy"));
 		Assert.Equal("CONSENT", Caption("ButtonConsent"));
+		// The privacy link: the scene's text, or in Chinese the localized one (from the English file),
+		// and its click opens the page.
+		GameObject link = GameObject.Find("PrivacyPolicyScript");
+		GameObject privacyText = link.GetComponent<PrivacyPolicyScript>().privacyText;
+		Assert.True(privacyText.activeInHierarchy);
+		Assert.Equal("Privacy Policy", privacyText.GetComponent<Text>().text);
+		Assert.Equal("en", Localization.getLanguageCode());
+		Assert.Null(GameObject.Find("PrivacyPolicy"));
+		Application.lastOpenedURL = null;
+		link.GetComponent<Button>().onClick.Invoke();
+		Assert.EndsWith("/privacy.html", Application.lastOpenedURL);
 
 		Keys.Press(KeyCode.Return);
 		StepUntil("LevelsScene");

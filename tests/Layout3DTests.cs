@@ -57,12 +57,11 @@ public class Layout3DTests : Fresh
 	// pair hides the other, the player first turns the table with the arrow keys.
 	static void MatchSeenPair()
 	{
-		GameObject first = null;
-		for (int turns = 0; first == null && turns < 50; turns++)
+		for (int turns = 0; turns < 50; turns++)
 		{
 			List<GameObject> seen = Tiles().FindAll(t =>
 				Physics.Raycast(Camera.main.ScreenPointToRay(Camera.main.WorldToScreenPoint(t.transform.position)), out RaycastHit hit) && hit.collider.gameObject == t);
-			first = seen.Find(a => seen.Exists(b => b != a && b.name == a.name));
+			GameObject first = seen.Find(a => seen.Exists(b => b != a && b.name == a.name));
 			if (first != null)
 			{
 				Click(first);

@@ -305,11 +305,6 @@ ImageFinalScoreText.sprite = Localization.getLocalizedSprite("resultsScreen_21")
 		PanelResult.gameObject.SetActive(true);
 		
 		Debug.Log("Entra Aquí");
-
-		// This event is logged here and again when the final count ends, so each results screen
-		// sends it twice.
-		if(GamePlay.androidversion == AndroidVersion.GooglePlayVersion)
-			FirebaseAnalytics.LogEvent("End_Game");
 	}
 
 	

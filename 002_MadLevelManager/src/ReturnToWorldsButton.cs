@@ -101,7 +101,7 @@ public class ReturnToWorldsButton : MonoBehaviour {
                
         if (Screen.width != this.lastScreenWidth) {
 			Vector3 startPoint = menuCamera.WorldToScreenPoint(this.gameObject.transform.position);
-			Vector3 screenLimit = menuCamera.ScreenToWorldPoint(new Vector3(30f + Screen.width / 20f, startPoint.y, startPoint.z));
+			Vector3 screenLimit = menuCamera.ScreenToWorldPoint(new Vector3(60f + Screen.width / 20f, startPoint.y, startPoint.z));
 			this.lastScreenWidth = Screen.width;
 			this.gameObject.transform.position = screenLimit;    
 		}

@@ -32,7 +32,9 @@ public class SetPositionObjectScreen : MonoBehaviour {
 
 	        this.gameObject.transform.position = screenLimit;
 		}else{
-			// Outside the Google build the object is removed entirely.
+			// Outside the Google build the object is removed entirely, and its Update does not run
+			// in the frame before it goes.
+			this.enabled = false;
 			Destroy(this.gameObject);
 		}
 	

@@ -48,5 +48,16 @@ public class AudioTests : Fresh
 			Assert.True(audio.isPlaying);
 		}
 		Assert.Equal(1, SaveGameManager.GetInt("SongOn"));
+
+		// A paused song is held, not taken for one that ended; Play resumes it and the rotation goes on.
+		MusicEffect.Pause();
+		Steps(2);
+		Assert.False(audio.isPlaying);
+		Assert.Equal("gamemusic1", audio.clip.name);
+		MusicEffect.Play();
+		Assert.True(audio.isPlaying);
+		audio.Stop();
+		Steps(1);
+		Assert.Equal("gamemusic2", audio.clip.name);
 	}
 }

@@ -22,8 +22,7 @@ public class LevelTests : Fresh
 		Assert.False(pair[0].activeSelf);
 		Assert.False(pair[1].activeSelf);
 		Assert.InRange(GameGUI.totalPoints, 170, 200);
-		Assert.NotNull(GameObject.Find(pair[0].name.Contains("bamboo") ? "BambooEffect(Clone)" : pair[0].name.Contains("circle") ? "CircleEffect(Clone)"
-			: pair[0].name.Contains("character") ? "CharacterEffect(Clone)" : "DragonEffect(Clone)"));
+		Assert.NotNull(Effect(pair[0]));
 
 		int before = GameGUI.totalPoints;
 		ClearBoard();
@@ -32,6 +31,13 @@ public class LevelTests : Fresh
 		Assert.InRange(GameGUI.timeBonus, 17000, 17900);
 		Assert.Equal(GameGUI.totalPoints + GameGUI.completedBonus + GameGUI.timeBonus, GameGUI.finalScore);
 		Assert.True(GameGUI.totalPoints >= before + 4 * 100);
+	}
+
+	// The first of a match's two effects.
+	static GameObject Effect(GameObject tile)
+	{
+		return GameObject.Find(tile.name.Contains("bamboo") ? "BambooEffect(Clone)" : tile.name.Contains("circle") ? "CircleEffect(Clone)"
+			: tile.name.Contains("character") ? "CharacterEffect(Clone)" : "DragonEffect(Clone)");
 	}
 
 	[Theory]
@@ -101,6 +107,52 @@ public class LevelTests : Fresh
 		Click(pair[0]);
 		Click(pair[1]);
 		Assert.False(pair[0].activeSelf || pair[1].activeSelf);
+		// The selected tile's effect sits at that tile, as the other's does at its own.
+		Assert.Equal(pair[0].transform.position, Effect(pair[0]).transform.position);
+
+		// A selected tile, then one of another kind: the first loses its selection colour.
+		GameObject first = Tiles()[0];
+		GameObject other = Tiles().Find(t => t.GetComponent<TilesScript>().mytag != first.GetComponent<TilesScript>().mytag);
+		Click(first);
+		Assert.Equal(Color.cyan, first.GetComponent<Renderer>().material.color);
+		Click(other);
+		Steps(1);
+		Assert.Equal(first.GetComponent<TilesScript>().originalColor, first.GetComponent<Renderer>().material.color);
+	}
+
+	// The counter's sprite font: each glyph's margins come from its cell, and text is laid out line by line.
+	[Fact]
+	public void SpriteTextMeasuresItsGlyphsAndLaysOutItsLines()
+	{
+		// Cells of 10 x 4: "0" is two strokes with a gap between (columns 2 and 6), "1" a bar across the cell.
+		Texture2D font = new Texture2D(20, 4);
+		for (int y = 0; y < 4; y++)
+			for (int x = 0; x < 20; x++)
+				if (x == 2 || x == 6 || x >= 10) font.SetPixel(x, y, Color.white);
+		GameObject holder = new GameObject("SpriteText");
+		holder.SetActive(false);
+		SpriteText text = holder.AddComponent<SpriteText>();
+		text.sprite = font;
+		text.usableLetters = "01";
+		text.spriteCols = 2;
+		holder.SetActive(true);
+
+		// "0" keeps 1 px of its left margin and ends after its second stroke; "1" has no margins.
+		text.text = "01";
+		GUITexture[] slots = holder.GetComponentsInChildren<GUITexture>();
+		Assert.Equal(-1f, slots[0].pixelInset.x);
+		Assert.Equal(6f, slots[1].pixelInset.x);
+		text.text = "0\n";
+		Assert.Null(slots[1].texture);
+
+		// Centred lines that end in a space, an empty line and a leading line break; the last glyph
+		// takes the first slot.
+		text.textAlign = SpriteText.TextAlign.center;
+		text.text = "\n01 \n\n1";
+		slots = holder.GetComponentsInChildren<GUITexture>();
+		Assert.Equal(7, slots.Length);
+		Assert.NotNull(slots[0].texture);
+		Assert.Null(slots[1].texture);
 	}
 
 	[Fact]

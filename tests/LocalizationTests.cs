@@ -53,9 +53,10 @@ public class LocalizationTests : Fresh
 	}
 
 	[Fact]
-	public void CommentsInTheFilesAreLeftOut()
+	public void CommentsInTheFilesAreLeftOutAndAMissingFileShowsTheKey()
 	{
-		Localization.setFile("Default", "/* \"a\"=\"1\"\n\"b\"=\"2\" */\n// \"c\"=\"3\"\n\"d\"=\"4\" // after\n\"e\"=\"5\"");
-		Assert.Equal(new[] { "a", "b", "c", "4", "5" }, System.Array.ConvertAll(new[] { "a", "b", "c", "d", "e" }, Localization.getLocalizedString));
+		Localization.setFile("Default", "/* \"a\"=\"1\"\n\"b\"=\"2\" */\n// \"c\"=\"3\"\n\"d\"=\"4\" // after\n\"e\"=\"5\"\n\"f\"=\"http://a.b\" // web");
+		Assert.Equal(new[] { "a", "b", "c", "4", "5", "http://a.b" }, System.Array.ConvertAll(new[] { "a", "b", "c", "d", "e", "f" }, Localization.getLocalizedString));
+		Assert.Equal("key", Localization.getLocalizedString("Missing", "key"));
 	}
 }

@@ -50,6 +50,10 @@ public class PauseTests : Fresh
 	public void GoingToTheBackgroundPausesMidGame()
 	{
 		OpenLevel(0);
+		// The notification that the app is back, as a level starts, leaves it playing.
+		Host.ApplicationPause(false);
+		Steps(1);
+		AssertPaused(false);
 		Host.ApplicationPause(true);
 		Steps(1);
 		AssertPaused(true);

@@ -33,8 +33,8 @@ public class CJoystickCursor : MonoBehaviour
     {
         if (_instance != null && _instance != this)
         {
-            // Only this component is destroyed, not its GameObject.
-            Destroy(this);
+            // The duplicate's whole object goes, so its cursor sprite does not stay on screen.
+            Destroy(gameObject);
             return;
         }
 

@@ -36,7 +36,7 @@ public class CJoystickCursor3D : MonoBehaviour
 	{
 		if (_instance != null && _instance != this)
 		{
-			Destroy(this);
+			Destroy(gameObject);
 			return;
 		}
 		

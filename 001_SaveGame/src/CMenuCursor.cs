@@ -15,6 +15,14 @@ public class CMenuCursor : MonoBehaviour
 
     void Awake()
     {
+        // Only the component is destroyed here, not its GameObject. A duplicate leaves the live
+        // cursor's static state as it is.
+        if (_instance != null && _instance != this)
+        {
+            Destroy(this);
+            return;
+        }
+
         currentPos = Vector3.zero;
 
         bPressed = false;
@@ -23,19 +31,13 @@ public class CMenuCursor : MonoBehaviour
         bOnReleased = false;
         bOnPressed = false;
 
-        // Only the component is destroyed here, not its GameObject. Static state is reset before
-        // this check, so a duplicate still clears the live cursor's flags.
-        if (_instance != null && _instance != this)
-        {
-            Destroy(this);
-            return;
-        }
-
         _instance = this;
     }
 
     void OnDestroy()
     {
+        if (_instance != this)
+            return;
         // The flags are static, so they outlive this object unless they are cleared here.
         currentPos = Vector3.zero;
 

@@ -576,8 +576,8 @@ public class GameGUI : MonoBehaviour
 
 	public void OnApplicationPause(bool paused) {
 		// When the app goes to the background mid-game, the pause screen comes up so play does
-		// not run on unattended.
-		if (gamePlaying && !gamePaused) {
+		// not run on unattended. Coming back leaves the pause screen for the player to close.
+		if (paused && gamePlaying && !gamePaused) {
 				escPaused = true;
 				CPauseMenu.Instance.PauseGame();
 		}
@@ -1370,7 +1370,7 @@ public class GameGUI : MonoBehaviour
             // This uses the same placement formula as processPuzzleLine2d, so rearranged tiles sit
             // on the same world grid. Here maxTileColumn 5 / 2 is 2 in integer division, giving an
             // x offset of -0.72.
-            go1.transform.position = new Vector3(-0.36f * (maxTileColumn / 2) + 0.36f * ts1.column - 0.06f * ts1.depth, -0.455f * (maxTileRow / 2) + 0.455f * ts1.row + 0.06f * ts1.depth, 300 - (ts1.depth * 50) + ts1.row * 0.2f - 0.2f * ts1.column);
+            go1.transform.position = new Vector3(-0.36f * (maxTileColumn / 2) + 0.36f * ts1.column - 0.06f * ts1.depth + adjustX, -0.455f * (maxTileRow / 2) + 0.455f * ts1.row + 0.06f * ts1.depth + adjustY, 300 - (ts1.depth * 50) + ts1.row * 0.2f - 0.2f * ts1.column);
             
             // Tiles alternate between columns 0 and 3. The row advances only after the second
             // column is filled: (0,0), (0,3), (3,0), (3,3) and so on.

@@ -360,7 +360,6 @@ public class JoystickCircle : MonoBehaviour {
         }
         else
         {
-            isResetPreviously = false;
 			if (Input.GetMouseButton(0) )
             {
 				hasTouchOnButton = false;

@@ -31,7 +31,7 @@ public class Localization  {
 	public static string getLocalizedString (string file, string token) {
 		chackForFile(file);
 
-		if(files[file].ContainsKey(token)) {
+		if(files.ContainsKey(file) && files[file].ContainsKey(token)) {
 			return files[file][token];
 		}
 		
@@ -273,9 +273,16 @@ public class Localization  {
 	
 	private static string deletePatern(string text, string startPatern, string endPatern) {
 		// Removes from the start pattern up to the end pattern. If there is no end pattern,
-		// everything from the start pattern onward is cut off.
-		while(text.IndexOf(startPatern) != -1) {
-			int startComment = text.IndexOf(startPatern);
+		// everything from the start pattern onward is cut off. A start pattern inside a quoted
+		// value, such as the "//" of a web address, is kept.
+		int from = 0;
+		while(text.IndexOf(startPatern, from) != -1) {
+			int startComment = text.IndexOf(startPatern, from);
+			int lineStart = text.LastIndexOf("\n", startComment) + 1;
+			if (text.Substring(lineStart, startComment - lineStart).Split('"').Length % 2 == 0) {
+				from = startComment + startPatern.Length;
+				continue;
+			}
 			
 			string newLine = text.Substring(0, startComment);
 			string lastPart = text.Substring(startComment, text.Length - startComment);

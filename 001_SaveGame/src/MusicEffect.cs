@@ -13,6 +13,8 @@ public class MusicEffect : MonoBehaviour {
 	public Music 	 _lastMusic		  = Music.menumusic;
 	
 	public static		 bool	isMute	= false;
+	// Set by Pause and Stop, so that Update does not take the held song for one that has ended.
+	static private bool   isHeld  	= false;
 	//////////////////////////////
 	static private MusicEffect instance = null;
 	static private float  timeOfSound  	= 0;
@@ -52,7 +54,7 @@ public class MusicEffect : MonoBehaviour {
 		if (!instance)
 			return;
 		// Если грает игровая музыка, то по окончании - запустить заново
-		if (Instance._lastMusic == Music.gamemusic && !isMute)
+		if (Instance._lastMusic == Music.gamemusic && !isMute && !isHeld)
 		{
 			if (_audio != null)
 			{
@@ -76,6 +78,7 @@ public class MusicEffect : MonoBehaviour {
 			if (isMute || !Instance._audio.isPlaying || Instance._lastMusic != musicName)
 			{
 				Instance._lastMusic = musicName;
+				isHeld = false;
 				if (!isMute)
 					Instance._audio.Stop();
 				switch (musicName)
@@ -95,6 +98,7 @@ public class MusicEffect : MonoBehaviour {
     {
 		if (Instance._audio != null)
 		{
+			isHeld = false;
 			Instance._audio.Play();
 		}
 	}
@@ -103,6 +107,7 @@ public class MusicEffect : MonoBehaviour {
     {
 		if (Instance._audio != null)
 		{
+			isHeld = true;
 			Instance._audio.Pause();
 		}
 	}
@@ -111,6 +116,7 @@ public class MusicEffect : MonoBehaviour {
     {
 		if (Instance._audio != null)
 		{
+			isHeld = true;
 			Instance._audio.Stop();
 		}
 	}	

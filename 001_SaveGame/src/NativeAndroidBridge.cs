@@ -10,7 +10,7 @@ public class NativeAndroidBridge : MonoBehaviour
 
 	public static void showDialogRate(string title, string msg, string url)
 	{
-		AndroidJavaClass jclass = new AndroidJavaClass("com.lanmeza.nativedialog.NativeDialog");
+		using (AndroidJavaClass jclass = new AndroidJavaClass("com.lanmeza.nativedialog.NativeDialog"))
 	    if (jclass != null)
 	    {
 	        int result = jclass.CallStatic<int>("showDialogRating", title, msg, url);
@@ -20,7 +20,7 @@ public class NativeAndroidBridge : MonoBehaviour
 	public static void showAndroidDialog(string title, string msg)
 	{
 	    // This builds an instance of the class but then calls a static method on it.
-	    AndroidJavaObject jclass =new AndroidJavaObject( "com.lanmeza.nativedialog.NativeDialog");
+	    using (AndroidJavaObject jclass =new AndroidJavaObject( "com.lanmeza.nativedialog.NativeDialog"))
 
 		if (jclass != null)
 	    {

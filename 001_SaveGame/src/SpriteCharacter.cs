@@ -15,8 +15,8 @@ public class SpriteCharacter {
             for (j = 0; j < t.height; j++) {
                 if (t.GetPixel(i, j).a != 0) {
                     // The first column with any non-transparent pixel sets the left margin. A
-                    // glyph touching column 0 gets -1.
-                    this.whiteSpaceLeft = i - 1; //keep 1px empty for some reason
+                    // glyph touching column 0 gets 0.
+                    this.whiteSpaceLeft = Mathf.Max(i - 1, 0); //keep 1px empty for some reason
                 }
             }
             i++;
@@ -28,12 +28,12 @@ public class SpriteCharacter {
         if (this.whiteSpaceLeft == -1)
             this.whiteSpaceLeft = 0;
 
-        // Scans rightward from the column after the first opaque one. On an opaque pixel it moves
-        // one column right and rechecks the same row.
-        for (j = 0; j < t.height; j++) {
-            if (t.GetPixel(i, j).a > 0) {
-                j -= 1;
-                i++;
+        // Scans the columns after the first opaque one, up to the last column of the cell. i ends
+        // one past the last column with any opaque pixel.
+        for (int k = i; k < t.width; k++) {
+            for (j = 0; j < t.height; j++) {
+                if (t.GetPixel(k, j).a > 0)
+                    i = k + 1;
             }
         }
 

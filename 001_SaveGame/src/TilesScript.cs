@@ -48,7 +48,7 @@ public class TilesScript : MonoBehaviour
 				}
 			}
 			else
-				if (GetComponent<Renderer>().material.color == Color.white)
+				if (GetComponent<Renderer>().material.color == Color.white || GetComponent<Renderer>().material.color == Color.cyan)
 					GetComponent<Renderer>().material.color = originalColor;
 		}
 		else
@@ -150,7 +150,7 @@ public class TilesScript : MonoBehaviour
 			SoundEffect.Play(Sound.sleeping);
 			// Instantiate sleep card effect 
 			Vector3 tilepos = getGameObjectPosition();
-			Instantiate<GameObject>(GameGUI.gameGui.sleepEffect, tilepos, new Quaternion((float)0.0, (float)0.0, (float)0.0, (float)0.0));				
+			Instantiate<GameObject>(GameGUI.gameGui.sleepEffect, tilepos, Quaternion.identity);				
 			// Clicks on tiles that are not open only count as sleeping and never select the tile.
 			GameGUI.sleepingCounter ++;
 		}
@@ -451,11 +451,13 @@ public class TilesScript : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// This always uses the projected placement, whatever the chapter, and requires selectedtile to
-	/// be non-null.
+	/// The selected tile's counterpart of getGameObjectPosition. It requires selectedtile to be
+	/// non-null.
 	/// </summary>
 	public Vector3 getSelectedObjectPosition()
 	{
+		if (GameGUI.globalChapter > 5)
+			return GameGUI.selectedtile.transform.position;
 		GameObject gamecamera3d = GameObject.Find("GameCamera");
 		Vector3 tilepos = gamecamera3d.GetComponent<Camera>().WorldToScreenPoint(GameGUI.selectedtile.transform.position);
 		tilepos.z = 4;

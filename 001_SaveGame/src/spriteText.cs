@@ -147,10 +147,13 @@ public class SpriteText : MonoBehaviour {
     /// Length-1-index.
     /// </summary>
     private int GetTextWidth(int from, int to) {
-        if (from == to)
-            return this.spriteHeight;
+        // Characters not in usableLetters at either end of the line, such as a space or a line
+        // break, are left out, so both ends are glyphs. An empty line counts as one cell.
+        while (from > to && usableLetters.IndexOf(this._text[from]) == -1) from--;
+        while (to < from && usableLetters.IndexOf(this._text[to]) == -1) to++;
+        if (from <= to)
+            return this.spriteWidth;
         else {
-            // IndexOf returns -1 for characters not in usableLetters.
             var txtAIndex = usableLetters.IndexOf(this._text[from]);
             var txtA = this.textures[txtAIndex];
             dd1=txtA;
@@ -186,6 +189,7 @@ public class SpriteText : MonoBehaviour {
                 // placed afterwards.
                 this.pointer.y -= this.textAlign == TextAlign.left ? this.spriteHeight * this.lineHeight : -(this.spriteHeight * this.lineHeight);
                 this.pointer.x = this.position.x;
+                this.outputs[actualOutLetter].texture = null;
                 return;
             }
         }
@@ -208,7 +212,7 @@ public class SpriteText : MonoBehaviour {
         if (this.textAlign == TextAlign.left) {
             rect = new Rect(this.pointer.x + (this.fontSpacing - texture.whiteSpaceLeft) * this.customScale,
                             this.pointer.y,
-                            this.spriteWidth,
+                            this.spriteWidth * this.customScale,
                             this.spriteHeight * this.customScale);
         }
         else {
@@ -233,9 +237,8 @@ public class SpriteText : MonoBehaviour {
         //Destroy old stuff.
         if (this.outputs.Length > 0) {
             for (int i = 0; i < this.outputs.Length; i++) {
-                // Removes only the GUITexture components. The holder GameObjects they sat on stay
-                // under this object.
-                DestroyImmediate(this.outputs[i]);
+                // Removes the holder GameObjects with their GUITexture components.
+                DestroyImmediate(this.outputs[i].gameObject);
             }
         }
         this.outputs = new GUITexture[textLength];

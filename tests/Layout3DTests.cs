@@ -83,6 +83,10 @@ public class Layout3DTests : Fresh
 		try
 		{
 			OpenLevel(Scenes.Level3D);
+			// Replay opens the 3D level again in its own scene.
+			CPauseMenu.Instance.ReplayButton_Press();
+			Host.Run(1f);
+			Assert.Equal("GameScene3D", Keys.Scene());
 			MatchSeenPair();
 			Assert.Equal(8, Tiles().Count);
 			Host.Run(2.5f);
@@ -96,6 +100,12 @@ public class Layout3DTests : Fresh
 			Host.Run(2f);
 			Assert.True(CResultManager.Instance.PanelResult.activeSelf);
 			Assert.NotNull(Camera.main);
+			// The 3D level is the last one: no Next level, and the results' Replay too opens it in 3D.
+			Assert.False(CResultManager.Instance.ButtonNextLevel.gameObject.activeSelf);
+			CResultManager.Instance.ButtonReload.onClick.Invoke();
+			Host.Run(1f);
+			Assert.Equal("GameScene3D", Keys.Scene());
+			Assert.Equal(10, Tiles().Count);
 		}
 		finally { System.Console.SetOut(output); }
 		Assert.DoesNotContain("Exception", log.ToString());

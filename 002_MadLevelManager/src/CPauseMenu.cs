@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
 using SaveGame;
 
 
@@ -204,8 +205,8 @@ public class CPauseMenu : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Replays the current level by reloading the theme's game scene; globalLevel is left
-	/// unchanged.
+	/// Replays the current level by reloading the theme's game scene, or GameScene3D for the 3D
+	/// level; globalLevel is left unchanged.
 	/// </summary>
 	public void ReplayButton_Press()
 	{		
@@ -213,6 +214,9 @@ public class CPauseMenu : MonoBehaviour {
 				
 		SoundEffect.Play(Sound.click);
 			
+		if(SceneManager.GetActiveScene().name == "GameScene3D")
+			TransitionManager.Instance.LoadScene("GameScene3D", true);
+		else
 		switch(PlayerPrefs.GetInt("CurrentTheme"))
 		{
 			case 1:

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.SceneManagement;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Generic;
@@ -419,6 +420,9 @@ ImageFinalScoreText.sprite = Localization.getLocalizedSprite("resultsScreen_21")
 			}
 		}
 			
+		if(SceneManager.GetActiveScene().name == "GameScene3D")
+			TransitionManager.Instance.LoadScene("GameScene3D", true);
+		else
 		switch(PlayerPrefs.GetInt("CurrentTheme"))
 		{
 			case 1: // BARNYARD
@@ -484,9 +488,9 @@ ImageFinalScoreText.sprite = Localization.getLocalizedSprite("resultsScreen_21")
 		ButtonReload.gameObject.SetActive(true);
 		ButtonMainMenu.gameObject.SetActive(true);
 		
-		// Index 79 is the last level, 80 in one-based numbering, so there is no next level to
-		// offer.
-		if(GameGUI.globalLevel == 79)
+		// Index 79 is the last 2D level, 80 in one-based numbering, and the 3D level comes after it,
+		// so neither has a next level to offer.
+		if(GameGUI.globalLevel >= 79)
 		{
 			ButtonNextLevel.gameObject.SetActive(false);
         }

@@ -1,4 +1,4 @@
-// Job 17: the 3D table of GameScene3D, laid out by GameGUI's 3D path from a puzzle file.
+// The 3D table of GameScene3D, laid out by GameGUI's 3D path from a puzzle file.
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;

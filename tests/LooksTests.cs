@@ -1,4 +1,4 @@
-// Job 18: screen fitting and looks, each in the scene where the game shows it.
+// Screen fitting and looks, each in the scene where the game shows it.
 using System;
 using UnityEngine;
 using Xunit;

@@ -152,7 +152,7 @@ public class GameGUI : MonoBehaviour
 	public GameObject scoreCanvas;
 	public Text timerText;
 	public Text scoreText;
-	public UnityEngine.UI.Text counterText;
+	public Text counterText;
 	public Slider streakSlider;
 	public SpriteText spriteText;
 
@@ -245,7 +245,7 @@ public class GameGUI : MonoBehaviour
 
 	public void Awake() {
 		// Screens wider than 500 pixels use the larger GUI skin in OnGUI.
-		isIPhone4 = Screen.width > 500 ? true : false;
+		isIPhone4 = Screen.width > 500;
 
 		gameGui = this;
 
@@ -301,7 +301,6 @@ public class GameGUI : MonoBehaviour
 				bamboohideeffect2.SetActive(false);
 			}
 			
-			scoreSphere = null;
 			scoreSphere = GameObject.Find("ScoreSphere");
 			if (scoreSphere != null) {
 				scoreSphere.SetActive(false);
@@ -409,13 +408,11 @@ public class GameGUI : MonoBehaviour
 				// The slider's child order must keep the fill image at this path.
 				GameObject fill = streakSlider.transform.GetChild (1).GetChild (0).gameObject;
 				Image image = fill.GetComponent<Image> ();
-				Color color;
 
 				// Red falls and green rises with the streak. A full slider is pure green, an empty
 				// one pure red, and half is (0.5, 0.5, 0). The fill is found at child 1, then
 				// child 0, of the slider.
-				color = new Color (1 - (streakSlider.value / streakSlider.maxValue), streakSlider.value / streakSlider.maxValue, 0);
-				image.color = color;
+				image.color = new Color (1 - (streakSlider.value / streakSlider.maxValue), streakSlider.value / streakSlider.maxValue, 0);
 	}
 
 	public void Update()
@@ -428,13 +425,15 @@ public class GameGUI : MonoBehaviour
 			//-- Time --//
 			// Gameplay 
 
-						float points = puzzleStreakBonus / puzzleStreakDecay;
+			// The streak decay: integer division gives how many seconds the bonus lasts. With
+			// bonus 100 and decay 25 that is 4, so the counter falls by 25 points per second.
+						float streakSeconds = puzzleStreakBonus / puzzleStreakDecay;
 
 			// percentage is the share of the streak window already used. Example: 2 s after a
-			// match with points 4, 2 * 100 / 4 = 50 percent. If the decay is larger than the
-			// bonus, points is 0 and the float division gives infinity, which the clamp below
+			// match with streakSeconds 4, 2 * 100 / 4 = 50 percent. If the decay is larger than the
+			// bonus, streakSeconds is 0 and the float division gives infinity, which the clamp below
 			// turns into 100.
-			float percentage = timeSinceMatch * 100 / points;
+			float percentage = timeSinceMatch * 100 / streakSeconds;
 
 			// The clamp keeps the counter at or above zero. Without it the streak would turn into
 			// a penalty once the window has passed.
@@ -522,8 +521,7 @@ public class GameGUI : MonoBehaviour
 		
 		if (Screen.width - x - z != spriteText.position.x) {
 			// The counter label shows the streak value plus 100.
-			int counter2 = counter + 100;
-			counterText.text = counter2.ToString();
+			counterText.text = (counter + 100).ToString();
 		}
 
 		if (gamePlaying) {
@@ -788,7 +786,7 @@ public class GameGUI : MonoBehaviour
 	}
 
 	public void changeToChristmasShader() {
-		Material enchantedMat = (Material)Resources.Load("Materials/Tile_Arcoiris") as Material;
+		Material enchantedMat = (Material)Resources.Load("Materials/Tile_Arcoiris");
 		for (int i = 0; i < totaltiles; i++) {
 			GameObject snowmanTile = arrayTiles[i];
 			snowmanTile.GetComponent<Renderer>().material = enchantedMat;
@@ -1077,7 +1075,7 @@ public class GameGUI : MonoBehaviour
 		string temp = sourceString.Substring(1, sourceString.Length - 2);
 		Vector3 vector;
 		
-		float value = 0.179f;
+		float multiplier = 0.179f;
 
 		string[] items = temp.Split(","[0]);
 		
@@ -1088,9 +1086,9 @@ public class GameGUI : MonoBehaviour
 		
 		// Everything is scaled by 0.179 into world units. Example: "(10,0,0)" with no adjustment
 		// gives x = 1.79.
-		vector.x *= value;
-		vector.y *= value;
-		vector.z *= value;
+		vector.x *= multiplier;
+		vector.y *= multiplier;
+		vector.z *= multiplier;
 		
 		return vector;
 	}
@@ -1113,9 +1111,7 @@ public class GameGUI : MonoBehaviour
 	}
 	
 	public void setPuzzleTilePosition(GameObject go, string pos) {
-		Vector3 vector = parseVector3FromString(pos);
-		
-		go.transform.position = vector;
+		go.transform.position = parseVector3FromString(pos);
 	}
 	
 	public void processPuzzleLine(string puzzleLine) {
@@ -1134,9 +1130,9 @@ public class GameGUI : MonoBehaviour
 
 				// Each "tile" line adds a copy of the prefab to the end of arrayTilesInPuzzle. The
 				// array holds 500 entries, so a file may place at most 500 tiles.
-				arrayTilesInPuzzle [puzzletiles] = (GameObject)Instantiate (arrayTiles [arrayIndex],
-				                                                            parseVector3FromString (vectorPosition),
-				                                                            getQuaternionEuler (vectorRotation));
+				arrayTilesInPuzzle [puzzletiles] = Instantiate (arrayTiles [arrayIndex],
+				                                                parseVector3FromString (vectorPosition),
+				                                                getQuaternionEuler (vectorRotation));
 				puzzletiles++;
 				
                 break;
@@ -1146,9 +1142,9 @@ public class GameGUI : MonoBehaviour
                 string vectorPosition2 = items2 [1];
                 string vectorRotation2 = items2 [2];
 
-                arrayTilesInPuzzle [puzzletiles] = (GameObject) Instantiate (arrayTiles [arrayIndex2],
-                                                                             parseVector3FromString (vectorPosition2),
-                                                                             parseQuaternionFromEulerString (vectorRotation2));
+                arrayTilesInPuzzle [puzzletiles] = Instantiate (arrayTiles [arrayIndex2],
+                                                                parseVector3FromString (vectorPosition2),
+                                                                parseQuaternionFromEulerString (vectorRotation2));
                 puzzletiles++;
 
                 break;
@@ -1525,8 +1521,6 @@ public class GameGUI : MonoBehaviour
             gameEnded_timeRanOut = false;
             gameEnded_noMoreMatches = true;
             
-            // Update's streak decay: integer division gives how many seconds the bonus lasts. With
-            // bonus 100 and decay 25 that is 4, so the counter falls by 25 points per second.
             starsWon = UnityEngine.Random.Range (1, 4); //1, 2 or 3 stars
             showLose = true;
         }
@@ -1804,8 +1798,8 @@ public class GameGUI : MonoBehaviour
 
                 // The position needs maxTileRow and maxTileColumn from the whole file, so
                 // preProcessPuzzleLine2d must have run over every line first.
-                GameObject go = (GameObject)Instantiate (tiles [arrayIndex],
-                                                         new Vector3 (
+                GameObject go = Instantiate (tiles [arrayIndex],
+                                             new Vector3 (
                     -0.36f * (maxTileColumn / 2) + 0.36f * column - 0.06f * depth + adjustX,
                     -0.455f * (maxTileRow / 2) + 0.455f * row + 0.06f * depth + adjustY,
                     300 - (depth * 50) + row * 0.2f - 0.2f * column),
@@ -1901,7 +1895,7 @@ public class GameGUI : MonoBehaviour
         reshuffleTilePositions2d ();
 
         if (activateChangeCameraSizeMethod) {
-            int total = getPuzzleWidth ();
+            getPuzzleWidth ();
         }
     }
 

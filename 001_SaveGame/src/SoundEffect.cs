@@ -390,7 +390,7 @@ public class SoundEffect : MonoBehaviour
 	{
 		// Theme 1 loads from AudioBM, every other theme from Audio. The same split is used for
 		// win2, fail1 and fail2.
-		if(PlayerPrefs.GetInt("CurrentTheme", 0) != 1)
+		if(PlayerPrefs.GetInt("CurrentTheme", 0) != (int)Theme.Barnyard)
 			_audio.clip = (AudioClip)Resources.Load("Audio/win1");
 		else
 			_audio.clip = (AudioClip)Resources.Load("AudioBM/win1");
@@ -407,7 +407,7 @@ public class SoundEffect : MonoBehaviour
 
 	private IEnumerator Win2()
 	{
-		if(PlayerPrefs.GetInt("CurrentTheme", 0) != 1)
+		if(PlayerPrefs.GetInt("CurrentTheme", 0) != (int)Theme.Barnyard)
 			_audio.clip = (AudioClip)Resources.Load("Audio/win2");
 		else
 			_audio.clip = (AudioClip)Resources.Load("AudioBM/win2");
@@ -424,7 +424,7 @@ public class SoundEffect : MonoBehaviour
 
 	private IEnumerator Fail1()
 	{
-		if(PlayerPrefs.GetInt("CurrentTheme", 0) != 1)
+		if(PlayerPrefs.GetInt("CurrentTheme", 0) != (int)Theme.Barnyard)
 			_audio.clip = (AudioClip)Resources.Load("Audio/fail1");
 		else
 			_audio.clip = (AudioClip)Resources.Load("AudioBM/fail1");
@@ -441,7 +441,7 @@ public class SoundEffect : MonoBehaviour
 
 	private IEnumerator Fail2()
 	{
-		if(PlayerPrefs.GetInt("CurrentTheme", 0) != 1)
+		if(PlayerPrefs.GetInt("CurrentTheme", 0) != (int)Theme.Barnyard)
 			_audio.clip = (AudioClip)Resources.Load("Audio/fail2");
 		else
 			_audio.clip = (AudioClip)Resources.Load("AudioBM/fail2");

@@ -56,10 +56,10 @@ public class TilesScript : MonoBehaviour
 			if (GameGUI.selectedtile == gameObject)
 			{
 				// In lower chapters the unselected flag makes the effect placement happen once per
-				// selection. The tint is applied only when androidversion is 0.
+				// selection. The tint is applied only on the Google Play build.
 				if (unselected == true)
 				{
-					if (GamePlay.androidversion == 0)
+					if (GamePlay.androidversion == AndroidVersion.GooglePlayVersion)
 						GetComponent<Renderer>().material.color = Color.cyan;
 					GameGUI.selectedeffect.transform.position = getGameObjectPosition();
 					GameGUI.selectedeffect.transform.rotation = getGameObjectRotation();
@@ -70,7 +70,7 @@ public class TilesScript : MonoBehaviour
 			else
 				if (unselected == false)
 				{
-					if (GamePlay.androidversion == 0)
+					if (GamePlay.androidversion == AndroidVersion.GooglePlayVersion)
 						GetComponent<Renderer>().material.color = Color.white;
 					unselected = true;
 				}
@@ -239,7 +239,7 @@ public class TilesScript : MonoBehaviour
 								SoundEffect.Play(Sound.circle);
 							}
 						}
-						if (PlayerPrefs.GetInt("CurrentTheme", 0) == 1)
+						if (PlayerPrefs.GetInt("CurrentTheme", 0) == (int)Theme.Barnyard)
 						{							
 							Vector3 selectedtilepos = getSelectedObjectPosition();
 							Vector3 gametilepos = getGameObjectPosition();
@@ -313,7 +313,7 @@ public class TilesScript : MonoBehaviour
 								SoundEffect.Play(Sound.othermatch);
 							}
 						}
-						if (PlayerPrefs.GetInt("CurrentTheme", 0) == 2)
+						if (PlayerPrefs.GetInt("CurrentTheme", 0) == (int)Theme.SweetCandy)
 						{							
 							Vector3 selectedtilepos = getSelectedObjectPosition();
 							Vector3 gametilepos = getGameObjectPosition();

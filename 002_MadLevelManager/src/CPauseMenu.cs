@@ -192,10 +192,10 @@ public class CPauseMenu : MonoBehaviour {
 		// uses the default scene.
 		switch(PlayerPrefs.GetInt("CurrentTheme"))
 		{
-			case 1:
+			case (int)Theme.Barnyard:
 				TransitionManager.Instance.LoadScene("LevelsSceneBarnyard", true);
 				break;
-			case 2:
+			case (int)Theme.SweetCandy:
 				TransitionManager.Instance.LoadScene("LevelsSceneSweetCandy", true);
 				break;
 			default:
@@ -219,10 +219,10 @@ public class CPauseMenu : MonoBehaviour {
 		else
 		switch(PlayerPrefs.GetInt("CurrentTheme"))
 		{
-			case 1:
+			case (int)Theme.Barnyard:
 				TransitionManager.Instance.LoadScene("GameSceneBarnyard", true);
 				break;
-			case 2:
+			case (int)Theme.SweetCandy:
 				TransitionManager.Instance.LoadScene("GameSceneSweetCandy", true);
 				break;
 			default:
@@ -239,10 +239,10 @@ public class CPauseMenu : MonoBehaviour {
 		
 		switch(PlayerPrefs.GetInt("CurrentTheme"))
 		{
-			case 1:
+			case (int)Theme.Barnyard:
 				TransitionManager.Instance.LoadScene("LevelsSceneBarnyard", true);
 				break;
-			case 2:
+			case (int)Theme.SweetCandy:
 				TransitionManager.Instance.LoadScene("LevelsSceneSweetCandy", true);
 				break;
 			default:

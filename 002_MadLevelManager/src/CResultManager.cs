@@ -320,7 +320,7 @@ ImageFinalScoreText.sprite = Localization.getLocalizedSprite("resultsScreen_21")
 	
 	public void ButtonNextLevel_Pressed()
 	{
-		if(PlayerPrefs.GetInt("CurrentTheme") == 1)
+		if(PlayerPrefs.GetInt("CurrentTheme") == (int)Theme.Barnyard)
 		{
 			// Random.Range with ints excludes the upper bound, so 0 to 2 select one of three
 			// sounds.
@@ -354,10 +354,10 @@ ImageFinalScoreText.sprite = Localization.getLocalizedSprite("resultsScreen_21")
 			
 		switch(PlayerPrefs.GetInt("CurrentTheme"))
 		{
-			case 1: // BARNYARD
+			case (int)Theme.Barnyard: // BARNYARD
 				TransitionManager.Instance.LoadScene("GameSceneBarnyard", true);
 				break;
-			case 2: // SWEET CANDY
+			case (int)Theme.SweetCandy: // SWEET CANDY
 				TransitionManager.Instance.LoadScene("GameSceneSweetCandy", true);
 				break;
 			default: // HARRY POTTER
@@ -382,10 +382,10 @@ ImageFinalScoreText.sprite = Localization.getLocalizedSprite("resultsScreen_21")
 			
 		switch(PlayerPrefs.GetInt("CurrentTheme"))
 		{
-			case 1: // BARNYARD
+			case (int)Theme.Barnyard: // BARNYARD
 				TransitionManager.Instance.LoadScene("LevelsSceneBarnyard", true);
 				break;
-			case 2: // SWEET CANDY
+			case (int)Theme.SweetCandy: // SWEET CANDY
 				TransitionManager.Instance.LoadScene("LevelsSceneSweetCandy", true);
 				break;
 			default: // HARRY POTTER
@@ -400,7 +400,7 @@ ImageFinalScoreText.sprite = Localization.getLocalizedSprite("resultsScreen_21")
 	{	
 		GameGUI.skillzRandomSeed = Random.Range(int.MinValue, int.MaxValue);
 		
-		if(PlayerPrefs.GetInt("CurrentTheme") == 1)
+		if(PlayerPrefs.GetInt("CurrentTheme") == (int)Theme.Barnyard)
 		{
 			switch(UnityEngine.Random.Range(0,3))
 			{
@@ -425,10 +425,10 @@ ImageFinalScoreText.sprite = Localization.getLocalizedSprite("resultsScreen_21")
 		else
 		switch(PlayerPrefs.GetInt("CurrentTheme"))
 		{
-			case 1: // BARNYARD
+			case (int)Theme.Barnyard: // BARNYARD
 				TransitionManager.Instance.LoadScene("GameSceneBarnyard", true);
 				break;
-			case 2: // SWEET CANDY
+			case (int)Theme.SweetCandy: // SWEET CANDY
 				TransitionManager.Instance.LoadScene("GameSceneSweetCandy", true);
 				break;
 			default: // HARRY POTTER

@@ -94,7 +94,7 @@ public class NextButtonPage : MonoBehaviour
 		// The static is stored before the version check, so it keeps the requested value even when
 		// the button is forced hidden below.
 		showButton = show;
-		if(GamePlay.version == 0)
+		if(GamePlay.version == Version.Demo)
 		{
 			if(Application.loadedLevelName.ToLower().IndexOf("tutorial") == -1)
 				show = false;

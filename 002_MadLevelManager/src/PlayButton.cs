@@ -77,7 +77,7 @@ public class PlayButton : MonoBehaviour
 	void StartGame()
 	{
 		int theme = PlayerPrefs.GetInt("CurrentTheme",0);
-		if(theme == 1)
+		if(theme == (int)Theme.Barnyard)
 		{
 			// The integer Random.Range excludes its upper bound, so this picks 0, 1 or 2. Every
 			// theme other than 1 uses the Level1–3 cues.
@@ -118,10 +118,10 @@ public class PlayButton : MonoBehaviour
 		// Theme 2 loads its own scene but plays the default music chosen above.
 		switch(PlayerPrefs.GetInt("CurrentTheme", 0))
 		{
-		case 1:
+		case (int)Theme.Barnyard:
 			TransitionManager.Instance.LoadScene("LevelsSceneBarnyard", true);
 			break;
-		case 2:
+		case (int)Theme.SweetCandy:
 			TransitionManager.Instance.LoadScene("LevelsSceneSweetCandy", true);
 			break;
 		default:

@@ -158,10 +158,10 @@ public class ReturnToWorldsButton : MonoBehaviour {
             // CurrentTheme picks the menu scene: 1 Barnyard, 2 SweetCandy, anything else or unset
             // MainMenu.
             switch (PlayerPrefs.GetInt("CurrentTheme", 0)) {
-                case 1:
+                case (int)Theme.Barnyard:
                     TransitionManager.Instance.LoadScene("MainMenuBarnyard", true);
                     break;
-                case 2:
+                case (int)Theme.SweetCandy:
                     TransitionManager.Instance.LoadScene("MainMenuSweetCandy", true);
                     break;
                 default:  TransitionManager.Instance.LoadScene("MainMenu", true);

@@ -353,8 +353,7 @@ public class JoystickCircle : MonoBehaviour {
         }
 
 		
-        int iNumTouch = Input.touchCount;
-        if (iNumTouch > 0)
+        if (Input.touchCount > 0)
         {
             TouchControlForJoystick();
         }

@@ -13,7 +13,7 @@ public class NativeAndroidBridge : MonoBehaviour
 		using (AndroidJavaClass jclass = new AndroidJavaClass("com.lanmeza.nativedialog.NativeDialog"))
 	    if (jclass != null)
 	    {
-	        int result = jclass.CallStatic<int>("showDialogRating", title, msg, url);
+	        jclass.CallStatic<int>("showDialogRating", title, msg, url);
 	    }
 	}
 
@@ -24,7 +24,7 @@ public class NativeAndroidBridge : MonoBehaviour
 
 		if (jclass != null)
 	    {
-	        int result = jclass.CallStatic<int>("showResetScoreDialog", title, msg);
+	        jclass.CallStatic<int>("showResetScoreDialog", title, msg);
 	    }
 
 }

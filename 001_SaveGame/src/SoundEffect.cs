@@ -14,18 +14,18 @@ public class SoundEffect : MonoBehaviour
 		{
 			// Looks the object up by name on every access. The name set below is what lets later
 			// calls find it instead of creating another.
-			GameObject obj = GameObject.Find("SoundEffect");
-			if (obj == null)
+			GameObject soundGO = GameObject.Find("SoundEffect");
+			if (soundGO == null)
 			{
 				// Reads the mute flag before the prefab's Awake, which reads it again. A stored
 				// value of 1 means muted.
 				isMute = SaveGameManager.GetInt("SoundOn", 0) == 1;
-				obj = Instantiate(Resources.Load("SoundEffect")) as GameObject;
-				obj.name = "SoundEffect";
-				obj.transform.localPosition = new Vector3(0, 0, 0);
+				soundGO = Instantiate(Resources.Load("SoundEffect")) as GameObject;
+				soundGO.name = "SoundEffect";
+				soundGO.transform.localPosition = new Vector3(0, 0, 0);
 
-				instance = obj.GetComponent<SoundEffect>();
-				instance._audio = obj.GetComponent<AudioSource>();
+				instance = soundGO.GetComponent<SoundEffect>();
+				instance._audio = soundGO.GetComponent<AudioSource>();
 
 				// Kept across scene loads so later lookups keep finding the same object.
 				DontDestroyOnLoad(instance.gameObject);

@@ -100,8 +100,7 @@ public class TilesScript : MonoBehaviour
 				RaycastHit hit;
 				if (Physics.Raycast(ray,out hit))
 				{
-					GameObject inputObject = hit.collider.gameObject;
-					if (inputObject == gameObject)
+					if (hit.collider.gameObject == gameObject)
 					{
 						OnMouseDown();
 						OnMouseUp();
@@ -118,8 +117,7 @@ public class TilesScript : MonoBehaviour
 				RaycastHit hit;
 				if (Physics.Raycast(ray,out hit))
 				{
-					GameObject inputObject = hit.collider.gameObject;
-					if (inputObject == gameObject)
+					if (hit.collider.gameObject == gameObject)
 					{
 						OnMouseDown();
 						OnMouseUp();
@@ -182,10 +180,10 @@ public class TilesScript : MonoBehaviour
 					// This must strip the selected tile's name the same way Start built mytag.
 					// Otherwise equal tiles never compare equal. The Substring runs even when
 					// chapter < 6 replaces it, so names need at least two characters.
-					string temptag = GameGUI.selectedtile.name.Substring(0, GameGUI.selectedtile.name.Length-2);
+					string selectedtag = GameGUI.selectedtile.name.Substring(0, GameGUI.selectedtile.name.Length-2);
 					if (GameGUI.globalChapter < 6)
-						temptag = GameGUI.selectedtile.name;
-					if (mytag.Equals(temptag))
+						selectedtag = GameGUI.selectedtile.name;
+					if (mytag.Equals(selectedtag))
 					{
 						GameGUI.selectedeffect.SetActive(false);
 						GameGUI.selectedeffect2.SetActive(false);
@@ -198,25 +196,25 @@ public class TilesScript : MonoBehaviour
 							// holding several keywords fires every matching effect and sound.
 							if (mytag.IndexOf("bamboo") > 0)
 							{
-								Instantiate<GameObject>(GameGUI.gameGui.bambooEffect, selectedtilepos, new Quaternion((float)0.0, (float)180.0, (float)0.0, (float)0.0));								
-								Instantiate<GameObject>(GameGUI.gameGui.bambooEffect, gametilepos, new Quaternion((float)0.0, (float)180.0, (float)0.0, (float)0.0));
+								Instantiate<GameObject>(GameGUI.gameGui.bambooEffect, selectedtilepos, new Quaternion(0f, 180f, 0f, 0f));								
+								Instantiate<GameObject>(GameGUI.gameGui.bambooEffect, gametilepos, new Quaternion(0f, 180f, 0f, 0f));
 								SoundEffect.Play(Sound.bamboo);
-								GameGUI.lastTileMatched = temptag;
+								GameGUI.lastTileMatched = selectedtag;
 							}
 							if (mytag.IndexOf("dragons") > 0)
 							{
-								Instantiate<GameObject>(GameGUI.gameGui.dragonEffect, selectedtilepos, new Quaternion((float)0.0, (float)180.0, (float)0.0, (float)0.0));								
-								Instantiate<GameObject>(GameGUI.gameGui.dragonEffect, gametilepos, new Quaternion((float)0.0, (float)180.0, (float)0.0, (float)0.0));
+								Instantiate<GameObject>(GameGUI.gameGui.dragonEffect, selectedtilepos, new Quaternion(0f, 180f, 0f, 0f));								
+								Instantiate<GameObject>(GameGUI.gameGui.dragonEffect, gametilepos, new Quaternion(0f, 180f, 0f, 0f));
 								// The dragon counters reset only when this pair differs from the
 								// previous match. lastTileMatched must be updated after this
 								// comparison, not before.
-								if (GameGUI.lastTileMatched != temptag)
+								if (GameGUI.lastTileMatched != selectedtag)
 								{
 									GameGUI.greenDragonCounter = 0;
 									GameGUI.redDragonCounter = 0;
 									GameGUI.blackDragonCounter = 0;
 								}
-								GameGUI.lastTileMatched = temptag;
+								GameGUI.lastTileMatched = selectedtag;
 								if (mytag.IndexOf("dragons_1") > 0)
 									SoundEffect.Play(Sound.reddragon);
 								if (mytag.IndexOf("dragons_2") > 0)
@@ -226,16 +224,16 @@ public class TilesScript : MonoBehaviour
 							}
 							if (mytag.IndexOf("character") > 0)
 							{
-								Instantiate<GameObject>(GameGUI.gameGui.characterEffect, selectedtilepos, new Quaternion((float)0.0, (float)180.0, (float)0.0, (float)0.0));								
-								Instantiate<GameObject>(GameGUI.gameGui.characterEffect, gametilepos, new Quaternion((float)0.0, (float)180.0, (float)0.0, (float)0.0));
-								GameGUI.lastTileMatched = temptag;
+								Instantiate<GameObject>(GameGUI.gameGui.characterEffect, selectedtilepos, new Quaternion(0f, 180f, 0f, 0f));								
+								Instantiate<GameObject>(GameGUI.gameGui.characterEffect, gametilepos, new Quaternion(0f, 180f, 0f, 0f));
+								GameGUI.lastTileMatched = selectedtag;
 								SoundEffect.Play(Sound.character);
 								}
 							if (mytag.IndexOf("circle") > 0)
 							{
-								Instantiate<GameObject>(GameGUI.gameGui.circleEffect, selectedtilepos, new Quaternion((float)0.0, (float)180.0, (float)0.0, (float)0.0));								
-								Instantiate<GameObject>(GameGUI.gameGui.circleEffect, gametilepos, new Quaternion((float)0.0, (float)180.0, (float)0.0, (float)0.0));
-								GameGUI.lastTileMatched = temptag;
+								Instantiate<GameObject>(GameGUI.gameGui.circleEffect, selectedtilepos, new Quaternion(0f, 180f, 0f, 0f));								
+								Instantiate<GameObject>(GameGUI.gameGui.circleEffect, gametilepos, new Quaternion(0f, 180f, 0f, 0f));
+								GameGUI.lastTileMatched = selectedtag;
 								SoundEffect.Play(Sound.circle);
 							}
 						}
@@ -246,22 +244,22 @@ public class TilesScript : MonoBehaviour
 							if ( (mytag.IndexOf("tomato") > 0) || (mytag.IndexOf("greenpepper") > 0) || (mytag.IndexOf("corn") > 0) || (mytag.IndexOf("carrot") > 0) || 
 								(mytag.IndexOf("mushroom") > 0) || (mytag.IndexOf("potato") > 0) || (mytag.IndexOf("onion") > 0) || (mytag.IndexOf("radish") > 0) || (mytag.IndexOf("celery") > 0))
 							{
-								Instantiate<GameObject>(GameGUI.gameGui.bambooEffect, selectedtilepos, new Quaternion((float)0.0, (float)180.0, (float)0.0, (float)0.0));								
-								Instantiate<GameObject>(GameGUI.gameGui.bambooEffect, gametilepos, new Quaternion((float)0.0, (float)180.0, (float)0.0, (float)0.0));
+								Instantiate<GameObject>(GameGUI.gameGui.bambooEffect, selectedtilepos, new Quaternion(0f, 180f, 0f, 0f));								
+								Instantiate<GameObject>(GameGUI.gameGui.bambooEffect, gametilepos, new Quaternion(0f, 180f, 0f, 0f));
 								SoundEffect.Play(Sound.character);
-								GameGUI.lastTileMatched = temptag;
+								GameGUI.lastTileMatched = selectedtag;
 							}
 							if ( (mytag.IndexOf("dog") > 0) || (mytag.IndexOf("cat") > 0) || (mytag.IndexOf("duck") > 0) )
 							{
-								Instantiate<GameObject>(GameGUI.gameGui.dragonEffect, selectedtilepos, new Quaternion((float)0.0, (float)180.0, (float)0.0, (float)0.0));								
-								Instantiate<GameObject>(GameGUI.gameGui.dragonEffect, gametilepos, new Quaternion((float)0.0, (float)180.0, (float)0.0, (float)0.0));
-								if (GameGUI.lastTileMatched != temptag)
+								Instantiate<GameObject>(GameGUI.gameGui.dragonEffect, selectedtilepos, new Quaternion(0f, 180f, 0f, 0f));								
+								Instantiate<GameObject>(GameGUI.gameGui.dragonEffect, gametilepos, new Quaternion(0f, 180f, 0f, 0f));
+								if (GameGUI.lastTileMatched != selectedtag)
 								{
 									GameGUI.greenDragonCounter = 0;
 									GameGUI.redDragonCounter = 0;
 									GameGUI.blackDragonCounter = 0;
 								}
-								GameGUI.lastTileMatched = temptag;
+								GameGUI.lastTileMatched = selectedtag;
 								if (mytag.IndexOf("dog") > 0)
 									SoundEffect.Play(Sound.dog);
 								if (mytag.IndexOf("cat") > 0)
@@ -272,9 +270,9 @@ public class TilesScript : MonoBehaviour
 							if ( (mytag.IndexOf("horse") > 0) || (mytag.IndexOf("cow") > 0) || (mytag.IndexOf("pig") > 0) || (mytag.IndexOf("chicken") > 0) || (mytag.IndexOf("rabbit") > 0) || (mytag.IndexOf("goat") > 0) || (mytag.IndexOf("sheep") > 0) || 
 								(mytag.IndexOf("turkey") > 0) || (mytag.IndexOf("bull") > 0) || (mytag.IndexOf("rooster") > 0) || (mytag.IndexOf("babychick") > 0) || (mytag.IndexOf("tractor") > 0) || (mytag.IndexOf("farmer") > 0) || (mytag.IndexOf("windmill") > 0) )
 							{
-								Instantiate<GameObject>(GameGUI.gameGui.characterEffect, selectedtilepos, new Quaternion((float)0.0, (float)180.0, (float)0.0, (float)0.0));								
-								Instantiate<GameObject>(GameGUI.gameGui.characterEffect, gametilepos, new Quaternion((float)0.0, (float)180.0, (float)0.0, (float)0.0));
-								GameGUI.lastTileMatched = temptag;
+								Instantiate<GameObject>(GameGUI.gameGui.characterEffect, selectedtilepos, new Quaternion(0f, 180f, 0f, 0f));								
+								Instantiate<GameObject>(GameGUI.gameGui.characterEffect, gametilepos, new Quaternion(0f, 180f, 0f, 0f));
+								GameGUI.lastTileMatched = selectedtag;
 								if (mytag.IndexOf("horse") > 0)
 									SoundEffect.Play(Sound.horse);
 								if (mytag.IndexOf("cow") > 0)
@@ -307,9 +305,9 @@ public class TilesScript : MonoBehaviour
 							if ( (mytag.IndexOf("strawberry") > 0) || (mytag.IndexOf("apple") > 0) || (mytag.IndexOf("orange") > 0) || (mytag.IndexOf("pear") > 0) || (mytag.IndexOf("banana") > 0) ||
 								(mytag.IndexOf("lemon") > 0) || (mytag.IndexOf("grapes") > 0) || (mytag.IndexOf("peach") > 0) || (mytag.IndexOf("lime") > 0) )
 							{
-								Instantiate<GameObject>(GameGUI.gameGui.circleEffect, selectedtilepos, new Quaternion((float)0.0, (float)180.0, (float)0.0, (float)0.0));								
-								Instantiate<GameObject>(GameGUI.gameGui.circleEffect, gametilepos, new Quaternion((float)0.0, (float)180.0, (float)0.0, (float)0.0));	
-								GameGUI.lastTileMatched = temptag;
+								Instantiate<GameObject>(GameGUI.gameGui.circleEffect, selectedtilepos, new Quaternion(0f, 180f, 0f, 0f));								
+								Instantiate<GameObject>(GameGUI.gameGui.circleEffect, gametilepos, new Quaternion(0f, 180f, 0f, 0f));	
+								GameGUI.lastTileMatched = selectedtag;
 								SoundEffect.Play(Sound.othermatch);
 							}
 						}
@@ -319,22 +317,22 @@ public class TilesScript : MonoBehaviour
 							Vector3 gametilepos = getGameObjectPosition();
 							if (mytag.IndexOf("bamboo") > 0)
 							{
-								Instantiate<GameObject>(GameGUI.gameGui.bambooEffect, selectedtilepos, new Quaternion((float)0.0, (float)180.0, (float)0.0, (float)0.0));								
-								Instantiate<GameObject>(GameGUI.gameGui.bambooEffect, gametilepos, new Quaternion((float)0.0, (float)180.0, (float)0.0, (float)0.0));
+								Instantiate<GameObject>(GameGUI.gameGui.bambooEffect, selectedtilepos, new Quaternion(0f, 180f, 0f, 0f));								
+								Instantiate<GameObject>(GameGUI.gameGui.bambooEffect, gametilepos, new Quaternion(0f, 180f, 0f, 0f));
 								SoundEffect.Play(Sound.bamboo);
-								GameGUI.lastTileMatched = temptag;
+								GameGUI.lastTileMatched = selectedtag;
 							}
 							if (mytag.IndexOf("dragons") > 0)
 							{
-								Instantiate<GameObject>(GameGUI.gameGui.dragonEffect, selectedtilepos, new Quaternion((float)0.0, (float)180.0, (float)0.0, (float)0.0));								
-								Instantiate<GameObject>(GameGUI.gameGui.dragonEffect, gametilepos, new Quaternion((float)0.0, (float)180.0, (float)0.0, (float)0.0));
-								if (GameGUI.lastTileMatched != temptag)
+								Instantiate<GameObject>(GameGUI.gameGui.dragonEffect, selectedtilepos, new Quaternion(0f, 180f, 0f, 0f));								
+								Instantiate<GameObject>(GameGUI.gameGui.dragonEffect, gametilepos, new Quaternion(0f, 180f, 0f, 0f));
+								if (GameGUI.lastTileMatched != selectedtag)
 								{
 									GameGUI.greenDragonCounter = 0;
 									GameGUI.redDragonCounter = 0;
 									GameGUI.blackDragonCounter = 0;
 								}
-								GameGUI.lastTileMatched = temptag;
+								GameGUI.lastTileMatched = selectedtag;
 								if (mytag.IndexOf("dragons_1") > 0)
 									SoundEffect.Play(Sound.reddragon);
 								if (mytag.IndexOf("dragons_2") > 0)
@@ -344,16 +342,16 @@ public class TilesScript : MonoBehaviour
 							}
 							if (mytag.IndexOf("character") > 0)
 							{
-								Instantiate<GameObject>(GameGUI.gameGui.characterEffect, selectedtilepos, new Quaternion((float)0.0, (float)180.0, (float)0.0, (float)0.0));								
-								Instantiate<GameObject>(GameGUI.gameGui.characterEffect, gametilepos, new Quaternion((float)0.0, (float)180.0, (float)0.0, (float)0.0));
-								GameGUI.lastTileMatched = temptag;
+								Instantiate<GameObject>(GameGUI.gameGui.characterEffect, selectedtilepos, new Quaternion(0f, 180f, 0f, 0f));								
+								Instantiate<GameObject>(GameGUI.gameGui.characterEffect, gametilepos, new Quaternion(0f, 180f, 0f, 0f));
+								GameGUI.lastTileMatched = selectedtag;
 								SoundEffect.Play(Sound.character);
 							}
 							if (mytag.IndexOf("circle") > 0)
 							{
-								Instantiate<GameObject>(GameGUI.gameGui.circleEffect, selectedtilepos, new Quaternion((float)0.0, (float)180.0, (float)0.0, (float)0.0));								
-								Instantiate<GameObject>(GameGUI.gameGui.circleEffect, gametilepos, new Quaternion((float)0.0, (float)180.0, (float)0.0, (float)0.0));
-								GameGUI.lastTileMatched = temptag;
+								Instantiate<GameObject>(GameGUI.gameGui.circleEffect, selectedtilepos, new Quaternion(0f, 180f, 0f, 0f));								
+								Instantiate<GameObject>(GameGUI.gameGui.circleEffect, gametilepos, new Quaternion(0f, 180f, 0f, 0f));
+								GameGUI.lastTileMatched = selectedtag;
 								SoundEffect.Play(Sound.circle);
 							}
 						}
@@ -437,8 +435,7 @@ public class TilesScript : MonoBehaviour
 			Vector3 tilepos = gamecamera3d.GetComponent<Camera>().WorldToScreenPoint(gameObject.transform.position);
 			tilepos.z = 4;
 			GameObject effectcamera3d = GameObject.Find("EffectCamera");
-			Vector3 pos = effectcamera3d.GetComponent<Camera>().ScreenToWorldPoint(tilepos);
-			return pos;
+			return effectcamera3d.GetComponent<Camera>().ScreenToWorldPoint(tilepos);
 		}
 	}
 	
@@ -462,8 +459,7 @@ public class TilesScript : MonoBehaviour
 		Vector3 tilepos = gamecamera3d.GetComponent<Camera>().WorldToScreenPoint(GameGUI.selectedtile.transform.position);
 		tilepos.z = 4;
 		GameObject effectcamera3d = GameObject.Find("EffectCamera");
-		Vector3 pos = effectcamera3d.GetComponent<Camera>().ScreenToWorldPoint(tilepos);
-		return pos;
+		return effectcamera3d.GetComponent<Camera>().ScreenToWorldPoint(tilepos);
 	}
 	
 	public Quaternion getSelectedObjectRotation()

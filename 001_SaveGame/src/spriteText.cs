@@ -160,9 +160,7 @@ public class SpriteText : MonoBehaviour {
             var txtBIndex = usableLetters.IndexOf(this._text[to]);
             var txtB = this.textures[txtBIndex];
             dd2=txtB;
-            var width = (int)(this.outputs[this.outputs.Length - 1 - from].pixelInset.x + this.outputs[this.outputs.Length - 1 - from].pixelInset.width - txtB.whiteSpaceRight - (this.outputs[this.outputs.Length - 1 - to].pixelInset.x + txtA.whiteSpaceLeft));
-
-            return width;
+            return (int)(this.outputs[this.outputs.Length - 1 - from].pixelInset.x + this.outputs[this.outputs.Length - 1 - from].pixelInset.width - txtB.whiteSpaceRight - (this.outputs[this.outputs.Length - 1 - to].pixelInset.x + txtA.whiteSpaceLeft));
         }
     }
 
@@ -248,8 +246,7 @@ public class SpriteText : MonoBehaviour {
             gui.name = "Dynamic Character" + i;
             gui.transform.parent = this.transform;
             gui.transform.localPosition = this.transform.localPosition;
-            GUITexture gt = gui.AddComponent<GUITexture>();
-            this.outputs[i] = gt;
+            this.outputs[i] = gui.AddComponent<GUITexture>();
         }
     }
 }

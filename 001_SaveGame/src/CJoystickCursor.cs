@@ -162,27 +162,27 @@ public class CJoystickCursor : MonoBehaviour
     {
         // Unity can report empty names for joystick slots with nothing connected, which is why
         // empty entries are skipped.
-        string[] msg = Input.GetJoystickNames();
-        if (msg.Length > 0)
+        string[] joystickNames = Input.GetJoystickNames();
+        if (joystickNames.Length > 0)
         {
-            for (int i = 0; i < msg.Length; i++)
+            for (int i = 0; i < joystickNames.Length; i++)
             {
-                if (!string.IsNullOrEmpty(msg[i]))
+                if (!string.IsNullOrEmpty(joystickNames[i]))
                 {
                     // A match counts only where IndexOf is above zero, so the text must appear
                     // after the first character of the name.
-                    if (msg[i].ToUpper().IndexOf("XBOX 360") > 0 || msg[i].ToUpper().IndexOf("XBOX ONE") > 0)
+                    if (joystickNames[i].ToUpper().IndexOf("XBOX 360") > 0 || joystickNames[i].ToUpper().IndexOf("XBOX ONE") > 0)
                     {
                         return JController.Xbox;
                     }
 
-                    if (msg[i] == "Wireless Controller" || msg[i] == "Blue controller")
+                    if (joystickNames[i] == "Wireless Controller" || joystickNames[i] == "Blue controller")
                     {
                         return JController.PlayStation;
                     }
 
                     // In case that I don't know this kind of Controller
-                    Debug.Log("Another weird Controller! - (Use Xbox Mapping) --> " + msg[i]);
+                    Debug.Log("Another weird Controller! - (Use Xbox Mapping) --> " + joystickNames[i]);
                     // The first non-empty name decides the result. Unrecognised names get the Xbox
                     // mapping, and later joysticks are never examined.
                     return JController.Xbox;

@@ -121,7 +121,7 @@ public class CJoystickCursor3D : MonoBehaviour
 			pos.x = Input.GetAxis ("Horizontal") * acceleration * Time.deltaTime;
 			
 			// The lower limit is zero on both axes.
-			if (GetComponent<RectTransform>().position.x >= -(0f)){
+			if (GetComponent<RectTransform>().position.x >= 0f){
 				GetComponent<RectTransform>().position = new Vector3(GetComponent<RectTransform>().position.x + pos.x, GetComponent<RectTransform>().position.y, GetComponent<RectTransform>().position.z);
 			}
 		}
@@ -139,7 +139,7 @@ public class CJoystickCursor3D : MonoBehaviour
 			Vector3 pos = Vector3.zero;
 			pos.y = Input.GetAxis ("Vertical") * acceleration * Time.deltaTime;
 			
-			if (GetComponent<RectTransform>().position.y >= -(0f)){
+			if (GetComponent<RectTransform>().position.y >= 0f){
 				GetComponent<RectTransform>().position = new Vector3(GetComponent<RectTransform>().position.x, GetComponent<RectTransform>().position.y + pos.y, GetComponent<RectTransform>().position.z);
 			}
 		}
@@ -167,25 +167,25 @@ public class CJoystickCursor3D : MonoBehaviour
 	
 	private JController GetJoystick()
 	{
-		string[] msg = Input.GetJoystickNames();
-		if (msg.Length > 0)
+		string[] joystickNames = Input.GetJoystickNames();
+		if (joystickNames.Length > 0)
 		{
-			for (int i = 0; i < msg.Length; i++)
+			for (int i = 0; i < joystickNames.Length; i++)
 			{
-				if (!string.IsNullOrEmpty(msg[i]))
+				if (!string.IsNullOrEmpty(joystickNames[i]))
 				{
-					if (msg[i].ToUpper().IndexOf("XBOX 360") > 0 || msg[i].ToUpper().IndexOf("XBOX ONE") > 0)
+					if (joystickNames[i].ToUpper().IndexOf("XBOX 360") > 0 || joystickNames[i].ToUpper().IndexOf("XBOX ONE") > 0)
 					{
 						return JController.Xbox;
 					}
 					
-					if (msg[i] == "Wireless Controller" || msg[i] == "Blue controller")
+					if (joystickNames[i] == "Wireless Controller" || joystickNames[i] == "Blue controller")
 					{
 						return JController.PlayStation;
 					}
 					
 					// In case that I don't know this kind of Controller
-					Debug.Log("Another weird Controller! - (Use Xbox Mapping) --> " + msg[i]);
+					Debug.Log("Another weird Controller! - (Use Xbox Mapping) --> " + joystickNames[i]);
 					return JController.Xbox;
 				}
 				

@@ -206,7 +206,7 @@ public class CMenuCursor : MonoBehaviour
 
     public void HideCursor()
     {
-        if (GamePlay.isConsole == true && GamePlay.isConsole == true)
+        if (GamePlay.isConsole == true)
         {
             isVisible = false;
             this.GetComponent<Renderer>().enabled = false;

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using System.Collections;
 using System.Collections.Generic;
-using System.Collections.Generic;
 using SaveGame;
 using Firebase.Analytics;
 using MadLevelManager;
@@ -48,12 +47,12 @@ public class CResultManager : MonoBehaviour
 	
 	// RESULT MANAGER CONTROLLER SUPPORT
 	private int currSelection	= 0;
-	/// <summary>
-	/// The counters animate over duration seconds; 1.5 s by default.
-	/// </summary>
 	private int countdownTimer	= 200;
 	private long startTime = 0;
 	private bool bIsFirstUpdate = false;
+	/// <summary>
+	/// The counters animate over duration seconds; 1.5 s by default.
+	/// </summary>
 	public float duration = 1.5f;
 	/// <summary>
 	/// Shared by all four count coroutines, which run together, so each overwrites the others'

@@ -169,7 +169,7 @@ public class GDPRController : MonoBehaviour
             }
 
             // Runs for every status so the buttons match the reported EU value.
-            GetConsentStatus();
+            ShowConsentButtons();
 
         });
 
@@ -264,7 +264,7 @@ public class GDPRController : MonoBehaviour
     /// <summary>
     /// The privacy button is always shown; the consent button is shown only to EU users.
     /// </summary>
-    void GetConsentStatus()
+    void ShowConsentButtons()
     {
         if (userInEU)
         {

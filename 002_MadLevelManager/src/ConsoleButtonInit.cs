@@ -72,7 +72,7 @@ public class ConsoleButtonInit : MonoBehaviour {
 		{
 			for(int i = 0; i < JoyNames.Length; i++)
 			{
-				if( JoyNames[i] != string.Empty || JoyNames[i] != string.Empty)
+				if( JoyNames[i] != string.Empty)
 				{
 					// IndexOf must be greater than zero, so a name that begins with the Xbox text
 					// does not match this test and falls through to the other branches.

@@ -40,41 +40,41 @@ public class MouseLook : MonoBehaviour
             {
                 rotationX += lastInputX;
                 rotationY += lastInputY;
-                this.rotationX = MouseLook.ClampAngle(this.rotationX, this.minimumX, this.maximumX);
-                this.rotationY = MouseLook.ClampAngle(this.rotationY, this.minimumY, this.maximumY);
-                Quaternion quaternion = Quaternion.AngleAxis(this.rotationX, Vector3.up);
-                Quaternion quaternion2 = Quaternion.AngleAxis(this.rotationY, Vector3.left);
+                this.rotationX = ClampAngle(this.rotationX, this.minimumX, this.maximumX);
+                this.rotationY = ClampAngle(this.rotationY, this.minimumY, this.maximumY);
+                Quaternion xQuaternion = Quaternion.AngleAxis(this.rotationX, Vector3.up);
+                Quaternion yQuaternion = Quaternion.AngleAxis(this.rotationY, Vector3.left);
                 // Yaw is applied first, then pitch, both relative to the rotation stored in Start.
-                base.transform.localRotation = this.originalRotation * quaternion * quaternion2;
+                transform.localRotation = this.originalRotation * xQuaternion * yQuaternion;
             }
            
 
         }
         else if (this.axes == RotationAxes.MouseX)
         {
-            this.rotationX += UnityEngine.Input.GetAxis("Mouse X") * this.sensitivityX;
-            this.rotationX = MouseLook.ClampAngle(this.rotationX, this.minimumX, this.maximumX);
-            Quaternion quaternion = Quaternion.AngleAxis(this.rotationX, Vector3.up);
-            base.transform.localRotation = this.originalRotation * quaternion;
+            this.rotationX += Input.GetAxis("Mouse X") * this.sensitivityX;
+            this.rotationX = ClampAngle(this.rotationX, this.minimumX, this.maximumX);
+            Quaternion xQuaternion = Quaternion.AngleAxis(this.rotationX, Vector3.up);
+            transform.localRotation = this.originalRotation * xQuaternion;
         }
         else
         {
-            this.rotationY += UnityEngine.Input.GetAxis("Mouse Y") * this.sensitivityY;
-            this.rotationY = MouseLook.ClampAngle(this.rotationY, this.minimumY, this.maximumY);
-            Quaternion quaternion2 = Quaternion.AngleAxis(this.rotationY, Vector3.left);
-            base.transform.localRotation = this.originalRotation * quaternion2;
+            this.rotationY += Input.GetAxis("Mouse Y") * this.sensitivityY;
+            this.rotationY = ClampAngle(this.rotationY, this.minimumY, this.maximumY);
+            Quaternion yQuaternion = Quaternion.AngleAxis(this.rotationY, Vector3.left);
+            transform.localRotation = this.originalRotation * yQuaternion;
         }
     }
 
     private void Start()
     {
         // Physics could otherwise turn the body and fight the rotation set here.
-        if (base.GetComponent<Rigidbody>())
+        if (GetComponent<Rigidbody>())
         {
-            base.GetComponent<Rigidbody>().freezeRotation = true;
+            GetComponent<Rigidbody>().freezeRotation = true;
         }
         // Saved once; all later rotations are offsets from this pose.
-        this.originalRotation = base.transform.localRotation;
+        this.originalRotation = transform.localRotation;
     }
 
     /// <summary>
